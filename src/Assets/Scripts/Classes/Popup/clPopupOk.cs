@@ -1,0 +1,39 @@
+using UnityEngine;
+using TMPro;
+
+public class clPopupOk : clPopup
+{
+    public TextMeshPro caption;
+    public TextMeshPro message;
+    public clMenuTouchComponent buttonA;
+    public TextMeshPro buttonAText;
+
+    private void Start()	
+    {
+        if (pivot == null || caption == null || message == null || buttonA == null || buttonAText == null)
+        {
+            Debug.Log("ERROR: Null components found on popup: "  + gameObject.name);
+        }
+    }
+	
+    public override void SetCaption (string captionString)
+    {
+        caption.text = captionString;
+    }
+
+    public override void SetMessage (string textString)
+    {
+        message.text = textString;
+    }
+
+    public override void SetButtonAText (string textString)
+    {
+        buttonAText.text = textString;
+    }
+
+    public override void SetButtonANotification (string notificationName)
+    {
+        buttonA.touchUpNotification = notificationName;
+        buttonA.touchNotificationHash = popupID.ToString();
+    }
+}
