@@ -190,7 +190,7 @@ public class clSubMain : clSubMenu
       // verify internet - show popup if none
       if(VerifyInternetWithFeedbackPopup())
       {	    
-		    clAndroidTools.mCallFacebook();
+		    clIOSTools.mCallFacebook();
 	    }
     }    
     
@@ -242,7 +242,7 @@ public class clSubMain : clSubMenu
 
     public static bool VerifyInternetWithFeedbackPopup()
     {
-      if(clAndroidTools.mIsConnected() == false)
+      if(clIOSTools.mGetNetworkAvailability() == false)
       {
         clGameRefs.pMenuManager.pPopupManager.RequestPopupOK(0,
                                        clLocStrings.cLST_POPUP_TITLE_ERROR[clGameData.pLocalization.pLanguageIdx],
@@ -258,7 +258,7 @@ public class clSubMain : clSubMenu
 
     public static bool VerifyInternetNoPopup()
     {
-      if(clAndroidTools.mIsConnected() == false)
+      if(clIOSTools.mGetNetworkAvailability() == false)
       {
         return false;
       }

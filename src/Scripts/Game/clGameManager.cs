@@ -169,7 +169,7 @@ public class clGameManager : MonoBehaviour
 		pTutorial = clGameRefs.pProfileManager.mGetTutorial();
 		
 		clGameData.mReset();
-		clGameData.pGame.pMode = (pTutorial) ? clGameData.enGameMode.Tutorial : clGameData.enGameMode.Play;
+		clGameData.pGame.pMode = (pTutorial) ? clGameData.enGameMode.Tutorial : clGameData.enGameMode.Normal;
 		clGameData.pGame.pRunning = true;
 		clGameRefs.pMainCamera.pScript.mReset();
 		clOceanManager.instance.ResetTilesToDefaultPosition();

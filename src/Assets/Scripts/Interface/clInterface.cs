@@ -70,6 +70,7 @@ public class clInterface : MonoBehaviour
 	public static int activeTab = clInterface.cTAB_STRENGTH;
 	public static stVideoUpgrade videoUpgrade = new stVideoUpgrade(-1,0,0);
 	public static bool requestDailyRewardPopup = false;
+	public static bool freeBtu;
 
 	// -----------------------------------------------------------------------------------
 	public struct stVideoUpgrade

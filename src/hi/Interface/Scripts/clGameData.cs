@@ -81,8 +81,8 @@ public class clGameData
 		pLocalization.pLanguageIdx = cLANGUAGE_IDX_CN_S;
 		
 		if( Application.platform == RuntimePlatform.Android ) {
-			pLocalization.pCountry = clAndroidTools.mGetAndroidLocaleCountryCode();
-			pLocalization.pLanguage = clAndroidTools.mGetAndroidLocaleLanguageCode();
+			pLocalization.pCountry = clIOSTools.mGetCountryCode();
+			pLocalization.pLanguage = clIOSTools.mGetLanguageCode();
 		}
 		pLocalization.pLanguageIdx = cLANGUAGE_IDX_CN_S;
 		if( pLocalization.pCountry != null && pLocalization.pCountry.Contains( "HANT" ) ) {

@@ -45,7 +45,7 @@ public class clPopupFunnyUnlock : clPopup
             Debug.Log("ERROR: Null components found on popup: " + gameObject.name);
         }
 
-        clGameRefs.pSoundManager.mPlaySound(clSoundManager.SoundClips.SFX_SUCCESS);
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_UNLOCK_CHAR);
 
         int ballToBeUnlocked = BallToBeUnlockedIndex;
 

@@ -27,7 +27,7 @@ public class clPopupEndRun : clPopup
 		buttonAText.text = clLocStrings.cLST_COLLECT[ clGameData.pLocalization.pLanguageIdx ];
 		buttonBText.text = clLocStrings.cLST_COLLECT[ clGameData.pLocalization.pLanguageIdx ];
 
-		if ( clGameData.pLocalization.pLanguageIdx == (int) clLocStrings.LANGUAGE_LIST.LANGUAGE_RUSSIAN )
+		if ( clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_RU )
 		{
 			buttonAText.fontSize -= 0.5f;
 			buttonBText.fontSize -= 0.5f;

@@ -321,7 +321,7 @@ public class clSubOptions : clSubMenu
         int slotState = clMissionSystem.GetInstance().GetMissionSystemSlotState();
         if (slotState == 2)
         {
-            clMissionSystem.GetInstance().MoveToNextMission();
+            clMissionSystem.GetInstance().MoveToNextMission(true);
         }
         else if (slotState == 1)
         {
@@ -329,7 +329,7 @@ public class clSubOptions : clSubMenu
         }
         else if (slotState == 0)
         {
-            clMissionSystem.GetInstance().MoveToNextMission();
+            clMissionSystem.GetInstance().MoveToNextMission(true);
         }
 
         clMissionSystem.ReloadMissionSlot();

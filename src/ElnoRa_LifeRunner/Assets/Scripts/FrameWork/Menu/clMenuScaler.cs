@@ -152,7 +152,7 @@ public class clMenuScaler : MonoBehaviour
 			
 			}
 			
-			if (statusIn == clInterpolator.STATUS_INTERPOLATION_OVER)
+			if (statusIn == clInterpolator.DIR_CHANGED)
 			{
 				switch(style)
 				{
@@ -217,7 +217,7 @@ public class clMenuScaler : MonoBehaviour
 				}
 			}
 			
-			if (statusOut == clInterpolator.STATUS_INTERPOLATION_OVER)
+			if (statusOut == clInterpolator.DIR_CHANGED)
 			{
 				switch(style)
 				{

@@ -26,7 +26,7 @@ public class clPopupDailyChallengeUnlocked : clPopup
 			return;
 		}
 		
-		if (status != (int)clMissionSystem.MISSION_SLOT_STATUS.UNLOCKED)
+		if (status != clMissionSystem.cMISSION_STATE_UNLOCKED)
 		{
 			Debug.Log("ERROR: Can't do popup for mission that is not in unlocked state. id "+missionID+" state "+status);
 			return;

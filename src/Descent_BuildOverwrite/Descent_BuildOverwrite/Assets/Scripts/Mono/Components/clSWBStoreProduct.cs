@@ -154,7 +154,7 @@ public class clSWBStoreProduct : clSwipeControlBlock
         // Category products
         switch (clSubShop.cProductMetaData[productID].category)
         {
-            case clSubShop.META_PRODUCT_CAT_BALL:
+            case clSubShop.META_PRODUCT_CAT_PROGRESS:
                 categoryBase.sprite = sprCategoryRegular;
                 txtPowerDesc.text = string.Empty;
 
@@ -166,7 +166,7 @@ public class clSWBStoreProduct : clSwipeControlBlock
                 }
                 break;
 
-            case clSubShop.META_PRODUCT_CAT_GEM:
+            case clSubShop.META_PRODUCT_CAT_REGULAR:
                 categoryBase.sprite = sprCategoryRegular;
                 txtPowerDesc.text = string.Empty;
 
@@ -179,7 +179,7 @@ public class clSWBStoreProduct : clSwipeControlBlock
                 }
                 break;
 
-            case clSubShop.META_PRODUCT_CAT_GEM_SOCIAL:
+            case clSubShop.META_PRODUCT_CAT_SOCIAL:
                 categoryBase.sprite = sprCategoryRegular;
                 txtPowerDesc.color = colorRegular;
                 txtPowerDesc.text = string.Empty;
@@ -285,13 +285,13 @@ public class clSWBStoreProduct : clSwipeControlBlock
     {
         switch (clSubShop.cProductMetaData[productID].category)
         {
-            case clSubShop.META_PRODUCT_CAT_BALL:
+            case clSubShop.META_PRODUCT_CAT_PROGRESS:
                 break;
 
-            case clSubShop.META_PRODUCT_CAT_GEM:
+            case clSubShop.META_PRODUCT_CAT_REGULAR:
                 break;
 
-            case clSubShop.META_PRODUCT_CAT_GEM_SOCIAL:
+            case clSubShop.META_PRODUCT_CAT_SOCIAL:
                 break;
 
             case clSubShop.META_PRODUCT_CAT_SPECIAL:
@@ -313,13 +313,13 @@ public class clSWBStoreProduct : clSwipeControlBlock
     {
         switch (clSubShop.cProductMetaData[productID].category)
         {
-            case clSubShop.META_PRODUCT_CAT_BALL:
+            case clSubShop.META_PRODUCT_CAT_PROGRESS:
                 break;
 
-            case clSubShop.META_PRODUCT_CAT_GEM:
+            case clSubShop.META_PRODUCT_CAT_REGULAR:
                 break;
 
-            case clSubShop.META_PRODUCT_CAT_GEM_SOCIAL:
+            case clSubShop.META_PRODUCT_CAT_SOCIAL:
                 break;
 
             case clSubShop.META_PRODUCT_CAT_SPECIAL:
