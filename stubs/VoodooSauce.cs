@@ -1,6 +1,6 @@
 // Stand-in for the VoodooSauce SDK (analytics, cross-promo and the app store) and Unity IAP's two
 // enums. Analytics calls write a line; no cross-promo is shown. The store answers unpaid: it reports
-// initialisation, refuses every purchase on a later frame, and finds nothing to restore. Only a test's
+// initialisation, refuses every purchase half a second later, and finds nothing to restore. Only a test's
 // own call (AnswerPaidForTest) may make it answer paid.
 using System;
 using System.Collections.Generic;
@@ -43,6 +43,9 @@ public class AssetModel
 
 public static class VoodooSauce
 {
+	// The store answers after this many seconds
+	const float cSTORE_DELAY = 0.5f;
+
 	static IPurchaseDelegate pDelegate;
 	static readonly HashSet<string> pPaidForTest = new HashSet<string>();
 
@@ -60,7 +63,7 @@ public static class VoodooSauce
 	public static void Purchase(string productId)
 	{
 		StandIn.Out.WriteLine("VoodooSauce.Purchase: " + productId);
-		StandIn.Later(() =>
+		StandIn.Later(cSTORE_DELAY, () =>
 		{
 			if (pPaidForTest.Contains(productId))
 			{
@@ -76,7 +79,7 @@ public static class VoodooSauce
 	public static void RestorePurchases()
 	{
 		StandIn.Out.WriteLine("VoodooSauce.RestorePurchases");
-		StandIn.Later(() => pDelegate.OnPurchaseFailure(string.Empty, PurchaseFailureReason.ProductUnavailable));
+		StandIn.Later(cSTORE_DELAY, () => pDelegate.OnPurchaseFailure(string.Empty, PurchaseFailureReason.ProductUnavailable));
 	}
 
 	public static string GetLocalizedProductPrice(string productId)

@@ -27,7 +27,7 @@ namespace UnityEngine
 		static readonly List<string> pGuiLabels = new List<string>();
 		static readonly List<string> pGuiDrawing = new List<string>();
 		static readonly Dictionary<string, MethodInfo> pMethodCache = new Dictionary<string, MethodInfo>();
-		static readonly List<Action> pLater = new List<Action>();
+		static readonly List<KeyValuePair<float, Action>> pLater = new List<KeyValuePair<float, Action>>();
 		static string pGuiClick;
 		static int pOrder;
 		static int pFrame;
@@ -259,13 +259,13 @@ namespace UnityEngine
 		// One frame in Unity's order: Start, Update, coroutines, LateUpdate, OnGUI, then destruction.
 		public static void RunFrame()
 		{
-			List<Action> lLater = new List<Action>(pLater);
-			pLater.Clear();
-			foreach (Action lAction in lLater)
+			List<KeyValuePair<float, Action>> lLater = pLater.FindAll(e => e.Key <= Time.time);
+			pLater.RemoveAll(e => e.Key <= Time.time);
+			foreach (KeyValuePair<float, Action> lAction in lLater)
 			{
 				try
 				{
-					lAction();
+					lAction.Value();
 				}
 				catch (Exception ex)
 				{
@@ -333,10 +333,10 @@ namespace UnityEngine
 			pFrame++;
 		}
 
-		// Runs an answer of an outside service at the next frame.
-		public static void Later(Action aAction)
+		// Runs the answer of an outside service after the delay given (in game time).
+		public static void Later(float aDelay, Action aAction)
 		{
-			pLater.Add(aAction);
+			pLater.Add(new KeyValuePair<float, Action>(Time.time + aDelay, aAction));
 		}
 
 		// The application goes to the background (true) or comes back (false).

@@ -27,7 +27,7 @@ public class clMainCamera : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		if (clGameRefs.pEngine == null || clGameRefs.pEngine.pScript == null || clGameRefs.pEngine.pScript.jumper == null)
+		if (!clJumper.isFlying || clGameRefs.pEngine == null || clGameRefs.pEngine.pScript == null)
 		{
 			return;
 		}
