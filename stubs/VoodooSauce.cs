@@ -47,7 +47,7 @@ public static class VoodooSauce
 	const float cSTORE_DELAY = 0.5f;
 
 	static IPurchaseDelegate pDelegate;
-	static readonly HashSet<string> pPaidForTest = new HashSet<string>();
+	static HashSet<string> pPaidForTest = new HashSet<string>();
 
 	public static void AnswerPaidForTest(string productId)
 	{

@@ -51,8 +51,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Touch[] pTouches = new Touch[0];
-		internal static readonly HashSet<string> pKeysDown = new HashSet<string>();
-		internal static readonly HashSet<string> pKeysUp = new HashSet<string>();
+		internal static HashSet<string> pKeysDown = new HashSet<string>();
+		internal static HashSet<string> pKeysUp = new HashSet<string>();
 
 		public static int touchCount
 		{
@@ -207,7 +207,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly string[] cLAYERS = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "MenuCamera", "SwipeControl" };
+		static string[] cLAYERS = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "MenuCamera", "SwipeControl" };
 
 		public static int NameToLayer(string layerName)
 		{

@@ -18,16 +18,16 @@ namespace UnityEngine
 		// While true, new GameObjects are assets (prefabs or a scene not yet loaded): they never wake.
 		public static bool PrefabMode;
 
-		internal static readonly Dictionary<string, Object> pResources = new Dictionary<string, Object>();
-		internal static readonly List<KeyValuePair<string, Object>> pResourceOrder = new List<KeyValuePair<string, Object>>();
+		internal static Dictionary<string, Object> pResources = new Dictionary<string, Object>();
+		internal static List<KeyValuePair<string, Object>> pResourceOrder = new List<KeyValuePair<string, Object>>();
 
-		static readonly List<GameObject> pRoots = new List<GameObject>();
-		static readonly List<KeyValuePair<float, Object>> pDestroyQueue = new List<KeyValuePair<float, Object>>();
-		static readonly List<AudioSource> pAudio = new List<AudioSource>();
-		static readonly List<string> pGuiLabels = new List<string>();
-		static readonly List<string> pGuiDrawing = new List<string>();
-		static readonly Dictionary<string, MethodInfo> pMethodCache = new Dictionary<string, MethodInfo>();
-		static readonly List<KeyValuePair<float, Action>> pLater = new List<KeyValuePair<float, Action>>();
+		static List<GameObject> pRoots = new List<GameObject>();
+		static List<KeyValuePair<float, Object>> pDestroyQueue = new List<KeyValuePair<float, Object>>();
+		static List<AudioSource> pAudio = new List<AudioSource>();
+		static List<string> pGuiLabels = new List<string>();
+		static List<string> pGuiDrawing = new List<string>();
+		static Dictionary<string, MethodInfo> pMethodCache = new Dictionary<string, MethodInfo>();
+		static List<KeyValuePair<float, Action>> pLater = new List<KeyValuePair<float, Action>>();
 		static string pGuiClick;
 		static int pOrder;
 		static int pFrame;
