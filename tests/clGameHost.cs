@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The games of the tests run one at a time in this process
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the player does, in this process. Each test runs in a load context of its
+// own, so that the statics of the game, the player and the stand-in start afresh for every game.
+public class clGameHost
+{
+	private static readonly string[] cISOLATED = { "Stubs", "Game", "Player", "Game.Tests" };
+
+	public readonly string pData;
+	public readonly StringWriter pOut = new StringWriter();
+	public readonly clPlayer pPlayer;
+
+	public clGameHost() : this(Path.Combine(Path.GetTempPath(), "stones-" + Guid.NewGuid().ToString("N")))
+	{
+	}
+
+	public clGameHost(string aData)
+	{
+		pData = aData;
+		pPlayer = new clPlayer(aData, pOut);
+	}
+
+	private class clContext : AssemblyLoadContext
+	{
+		public clContext() : base("game", true)
+		{
+		}
+
+		protected override Assembly Load(AssemblyName aName)
+		{
+			return Array.IndexOf(cISOLATED, aName.Name) >= 0 ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, aName.Name + ".dll")) : null;
+		}
+	}
+
+	// Called first by each test: outside a context of its own, runs the calling test in a fresh one
+	// and answers true; inside it, answers false and the test goes on.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public static bool mRunIsolated()
+	{
+		if (AssemblyLoadContext.GetLoadContext(typeof(clGameHost).Assembly) != AssemblyLoadContext.Default)
+		{
+			return false;
+		}
+
+		MethodBase lTest = new StackFrame(1).GetMethod();
+		clContext lContext = new clContext();
+		try
+		{
+			Type lClass = lContext.LoadFromAssemblyName(new AssemblyName("Game.Tests")).GetType(lTest.DeclaringType.FullName);
+			lClass.GetMethod(lTest.Name).Invoke(Activator.CreateInstance(lClass), null);
+		}
+		catch (TargetInvocationException ex)
+		{
+			ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+		}
+		finally
+		{
+			lContext.Unload();
+		}
+		return true;
+	}
+
+	// Runs the commands; returns what the game printed meanwhile
+	public string mRun(params string[] aCommands)
+	{
+		int lStart = pOut.GetStringBuilder().Length;
+		foreach (string lCommand in aCommands)
+		{
+			Assert.True(pPlayer.mExecute(lCommand), "command failed: " + lCommand + "\n" + pOut.ToString().Substring(lStart));
+		}
+		return pOut.ToString().Substring(lStart);
+	}
+
+	public string mScreen()
+	{
+		return mRun("screen");
+	}
+
+	// The text shown by the active object of that name
+	public string mText(string aName)
+	{
+		Match lMatch = Regex.Match(mScreen(), "^ *" + Regex.Escape(aName) + " [^\n]*text=\"([^\"]*)\"", RegexOptions.Multiline);
+		Assert.True(lMatch.Success, aName + " shows no text");
+		return lMatch.Groups[1].Value;
+	}
+
+	public void mStartRun()
+	{
+		mRun("wait 9", "tap PlayButton", "wait 3");
+	}
+
+	// Pulls the slingshot and lets the stone fly until the end-of-run popup
+	public string mThrow()
+	{
+		return mRun("drag 0.5 0.6 0.5 0.45 0.3", "wait 14");
+	}
+
+	// Ten taps on the options' sound button open the debug features
+	public void mOpenDebugFeatures()
+	{
+		mRun("tap SettingsButton", "wait 2");
+		for (int i = 0; i < 10; i++)
+		{
+			mRun("tap SoundButton");
+		}
+		mRun("wait 1");
+	}
+
+	public string mFile(string aName)
+	{
+		return Path.Combine(pData, aName);
+	}
+}
