@@ -55,11 +55,26 @@ public class clGameHost
 		}
 
 		MethodBase lTest = new StackFrame(1).GetMethod();
+		mInNewContext(lTest.DeclaringType.FullName, lTest.Name, null);
+		return true;
+	}
+
+	// The game starts again on the same data, as after the player closed it: the static method
+	// aPhase of the calling test's class runs in a fresh context with the data folder
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void mRestart(string aPhase)
+	{
+		mInNewContext(new StackFrame(1).GetMethod().DeclaringType.FullName, aPhase, pData);
+	}
+
+	private static void mInNewContext(string aClass, string aMethod, string aData)
+	{
 		clContext lContext = new clContext();
 		try
 		{
-			Type lClass = lContext.LoadFromAssemblyName(new AssemblyName("Game.Tests")).GetType(lTest.DeclaringType.FullName);
-			lClass.GetMethod(lTest.Name).Invoke(Activator.CreateInstance(lClass), null);
+			Type lClass = lContext.LoadFromAssemblyName(new AssemblyName("Game.Tests")).GetType(aClass);
+			MethodInfo lMethod = lClass.GetMethod(aMethod, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+			lMethod.Invoke(lMethod.IsStatic ? null : Activator.CreateInstance(lClass), lMethod.IsStatic ? new object[] { aData } : null);
 		}
 		catch (TargetInvocationException ex)
 		{
@@ -69,7 +84,6 @@ public class clGameHost
 		{
 			lContext.Unload();
 		}
-		return true;
 	}
 
 	// Runs the commands; returns what the game printed meanwhile
