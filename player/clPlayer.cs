@@ -103,7 +103,7 @@ public class clPlayer
 			{
 				continue;
 			}
-			if (lTarget == null || mTapRank(lObject) < mTapRank(lTarget))
+			if (lTarget == null || mTapsBefore(lObject, lTarget))
 			{
 				lTarget = lObject;
 			}
@@ -123,11 +123,29 @@ public class clPlayer
 		return true;
 	}
 
-	// Objects that take taps come first, then the nearest to the camera
-	private static float mTapRank(GameObject aObject)
+	// Of objects of one name: those that take taps first, then the nearest to the camera, then the
+	// nearest to the middle of the screen
+	private static bool mTapsBefore(GameObject aObject, GameObject aOther)
+	{
+		bool lTaps = mTakesTaps(aObject);
+		if (lTaps != mTakesTaps(aOther))
+		{
+			return lTaps;
+		}
+		float lZ = aObject.transform.position.z;
+		float lOtherZ = aOther.transform.position.z;
+		if (lZ != lOtherZ)
+		{
+			return lZ < lOtherZ;
+		}
+		Vector2 lMiddle = clScene.pMenuCamera.transform.position;
+		return Vector2.Distance(aObject.transform.position, lMiddle) < Vector2.Distance(aOther.transform.position, lMiddle);
+	}
+
+	private static bool mTakesTaps(GameObject aObject)
 	{
 		BoxCollider2D lBox = aObject.GetComponent<BoxCollider2D>();
-		return (lBox != null && lBox.enabled ? 0.0f : 100000.0f) + aObject.transform.position.z;
+		return lBox != null && lBox.enabled;
 	}
 
 	// One touch across the screen (fractions of width and height, 0,0 bottom left) over S seconds
