@@ -328,6 +328,34 @@ public class clRuleTests
 	}
 
 	[Fact]
+	public void Shop_AStoneForMoneyIsBoughtOnlyWithEnoughMoney()
+	{
+		if (clGameHost.mRunIsolated())
+		{
+			return;
+		}
+		// The shipped shop sells no stone for money: stone 5 gets a price of 300
+		clSubShop.cProductMetaData[5] = new clSubShop.stProductMetaData(5, clSubShop.META_PRODUCT_CAT_REGULAR, 300, 0, 0, string.Empty);
+		clGameHost lGame = new clGameHost();
+		lGame.mStartRun();
+
+		lGame.mRun("tap ShopButton", "wait 2", "tap MarkerRegular", "wait 3");
+		Assert.Equal("300", lGame.mText("CostRegular"));
+		lGame.mRun("tap BuyButton", "wait 1");
+		Assert.False(clGameRefs.pProfileManager.mGetShopPurchaseState(5));
+		Assert.DoesNotContain("PopupUnlockChar", lGame.mScreen());
+		lGame.mRun("tap BackButton", "wait 2");
+
+		lGame.mOpenDebugFeatures();
+		lGame.mRun("tap DbgMONEY1000", "tap CloseButton", "wait 1", "tap BackButton", "wait 2");
+		lGame.mRun("tap ShopButton", "wait 2", "tap MarkerRegular", "wait 3", "tap BuyButton", "wait 1");
+		Assert.Contains("PopupUnlockChar(Clone)", lGame.mScreen());
+		Assert.True(clGameRefs.pProfileManager.mGetShopPurchaseState(5));
+		Assert.Equal(5, clGameRefs.pProfileManager.mGetShopIndex());
+		Assert.Equal(700, clGameRefs.pProfileManager.mGetShopTokens());
+	}
+
+	[Fact]
 	public void Store_APaidAnswerIsApplied()
 	{
 		if (clGameHost.mRunIsolated())

@@ -237,10 +237,6 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1.0f)
-		{
-		}
-
 		public static Color black { get { return new Color(0.0f, 0.0f, 0.0f, 1.0f); } }
 		public static Color white { get { return new Color(1.0f, 1.0f, 1.0f, 1.0f); } }
 		public static Color red { get { return new Color(1.0f, 0.0f, 0.0f, 1.0f); } }

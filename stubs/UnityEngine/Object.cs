@@ -158,10 +158,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -502,11 +498,6 @@ namespace UnityEngine
 			{
 				position = position + translation;
 			}
-		}
-
-		public int childCount
-		{
-			get { return pChildren.Count; }
 		}
 
 		public IEnumerator GetEnumerator()

@@ -21,7 +21,9 @@ public class clPrecision : MonoBehaviour
 	public Transform pNeedle;
 	public float pNeedleTravel = 1.0f;
 
+	// Perfect throws in a row, over the runs
 	public int perfectCounter;
+	private static int pPerfectsInARow;
 
 	// Where the needle stood at the throw: 1 in the middle of the gauge, 0 at its ends
 	public float pThrowPrecision;
@@ -109,14 +111,14 @@ public class clPrecision : MonoBehaviour
 
 		if (pPerfectThrow)
 		{
-			perfectCounter++;
+			perfectCounter = ++pPerfectsInARow;
 			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_PERFECT_PRECISION);
 			clGameRefs.pEngine.pScript.handManager.FirePerfectStage1Particles();
 			clMissionSystem.NotifyMissionEvent(clMissionDefs.MISSION_EVENT_PERFECT, 1, null);
 		}
 		else
 		{
-			perfectCounter = 0;
+			perfectCounter = pPerfectsInARow = 0;
 		}
 
 		pState = cSTATE_THROWN;

@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 // Delivers a notification by name: on each observer registered for that name it calls the method
@@ -58,50 +56,7 @@ public class clNotificationCenter
 				continue;
 			}
 
-			mDeliver(lObserver, lNotification);
-		}
-	}
-
-	private static void mDeliver(Component aObserver, clNotification aNotification)
-	{
-		MethodInfo lWithArgument = null;
-		MethodInfo lWithout = null;
-
-		for (Type lType = aObserver.GetType(); lType != null && lWithArgument == null && lWithout == null; lType = lType.BaseType)
-		{
-			foreach (MethodInfo lMethod in lType.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				if (lMethod.Name != aNotification.pName)
-				{
-					continue;
-				}
-
-				ParameterInfo[] lParameters = lMethod.GetParameters();
-				if (lParameters.Length == 1 && lParameters[0].ParameterType.IsAssignableFrom(typeof(clNotification)))
-				{
-					lWithArgument = lMethod;
-				}
-				else if (lParameters.Length == 0)
-				{
-					lWithout = lMethod;
-				}
-			}
-		}
-
-		try
-		{
-			if (lWithArgument != null)
-			{
-				lWithArgument.Invoke(aObserver, new object[] { aNotification });
-			}
-			else if (lWithout != null)
-			{
-				lWithout.Invoke(aObserver, null);
-			}
-		}
-		catch (TargetInvocationException ex)
-		{
-			Debug.Log("clNotificationCenter::" + aNotification.pName + " -> Exception: " + ex.InnerException);
+			lObserver.SendMessage(aName, lNotification);
 		}
 	}
 }
