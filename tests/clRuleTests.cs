@@ -328,6 +328,52 @@ public class clRuleTests
 	}
 
 	[Fact]
+	public void Precision_TheNeedleInTheMiddleMakesAPerfectThrow()
+	{
+		if (clGameHost.mRunIsolated())
+		{
+			return;
+		}
+		clGameHost lGame = new clGameHost();
+		lGame.mRun("wait 9");
+		clGameRefs.pProfileManager.mSetShopPurchaseState(42, true);
+		clGameRefs.pProfileManager.mSaveData();
+		clTestFiles.mWriteMissions(lGame.mFile("ms.dat"), 2, 0, false, false, DateTime.Now);
+		lGame.mRestart("mPerfectThrow");
+	}
+
+	// The slingshot's release judges the needle where it stands
+	private static void mReleaseWhen(clGameHost aGame, Func<float, bool> aNeedle)
+	{
+		clPrecision lPrecision = clGameRefs.pEngine.pScript.precision;
+		for (int i = 0; i < 300 && !aNeedle(lPrecision.pNeedle.localPosition.x); i++)
+		{
+			aGame.pPlayer.mRunFrames(1);
+		}
+		lPrecision.ExternalTouchDown();
+	}
+
+	private static void mPerfectThrow(string aData)
+	{
+		// Day 3: a perfect throw
+		clGameHost lGame = new clGameHost(aData);
+		lGame.mStartRun();
+		clPrecision lPrecision = clGameRefs.pEngine.pScript.precision;
+		mReleaseWhen(lGame, x => Mathf.Abs(x) > 0.5f);
+		Assert.False(lPrecision.pPerfectThrow);
+		Assert.Equal(0, lPrecision.perfectCounter);
+		Assert.False(lPrecision.IsIdle());
+		Assert.Equal(0, clMissionSystem.missionSlot.missionDone);
+
+		lGame.mRun("drag 0.5 0.6 0.5 0.45 0.3", "wait 14", "tap CollectButton", "wait 4");
+		mReleaseWhen(lGame, x => Mathf.Abs(x) < 0.05f);
+		lPrecision = clGameRefs.pEngine.pScript.precision;
+		Assert.True(lPrecision.pPerfectThrow);
+		Assert.Equal(1, lPrecision.perfectCounter);
+		Assert.Equal(1, clMissionSystem.missionSlot.missionDone);
+	}
+
+	[Fact]
 	public void Shop_AStoneForMoneyIsBoughtOnlyWithEnoughMoney()
 	{
 		if (clGameHost.mRunIsolated())
