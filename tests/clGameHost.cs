@@ -132,6 +132,25 @@ public class clGameHost
 		mRun("wait 1");
 	}
 
+	// Taps these debug buttons, then goes back to the run
+	public void mDebug(params string[] aButtons)
+	{
+		mOpenDebugFeatures();
+		foreach (string lButton in aButtons)
+		{
+			mRun("tap Dbg" + lButton);
+		}
+		mRun("tap CloseButton", "wait 1", "tap BackButton", "wait 2");
+	}
+
+	// The player owns a challenge stone and is on that day of the daily challenges
+	public void mSetDay(int aMission, bool aLocked, DateTime aUnlockTime)
+	{
+		clGameRefs.pProfileManager.mSetShopPurchaseState(42, true);
+		clGameRefs.pProfileManager.mSaveData();
+		clTestFiles.mWriteMissions(mFile("ms.dat"), aMission, 0, false, aLocked, aUnlockTime);
+	}
+
 	public string mFile(string aName)
 	{
 		return Path.Combine(pData, aName);

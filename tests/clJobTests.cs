@@ -110,8 +110,7 @@ public class clJobTests
 		}
 		clGameHost lGame = new clGameHost();
 		lGame.mStartRun();
-		lGame.mOpenDebugFeatures();
-		lGame.mRun("tap DbgMONEY1000", "tap CloseButton", "wait 1", "tap BackButton", "wait 2");
+		lGame.mDebug("MONEY1000");
 		Assert.Equal("等级 1", lGame.mText("TabLevel"));
 
 		lGame.mRun("tap UpgradeButton");
@@ -176,8 +175,8 @@ public class clJobTests
 		lGame.mRun("tap OkButton", "wait 1", "tap BackButton", "wait 2");
 		Assert.DoesNotContain("SubShop", lGame.mScreen());
 
-		lGame.mOpenDebugFeatures();
-		lGame.mRun("tap DbgCHAR_UNLOCK", "tap CloseButton", "wait 1", "tap BackButton", "wait 2", "tap ShopButton", "wait 2");
+		lGame.mDebug("CHAR_UNLOCK");
+		lGame.mRun("tap ShopButton", "wait 2");
 		lGame.mRun("drag 0.7 0.62 0.3 0.62 0.3", "wait 2");
 		int lSelected = clGameRefs.pProfileManager.mGetShopIndex();
 		Assert.NotEqual(0, lSelected);
@@ -223,9 +222,7 @@ public class clJobTests
 		clProfileManagerDefs.stIdleData lIdle = clGameRefs.pProfileManager.mGetIdleData();
 		lIdle.strengthLevel = 1;
 		clGameRefs.pProfileManager.mSetIdleData(lIdle);
-		clGameRefs.pProfileManager.mSetShopPurchaseState(42, true);
-		clGameRefs.pProfileManager.mSaveData();
-		clTestFiles.mWriteMissions(lGame.mFile("ms.dat"), 0, 0, false, true, DateTime.Now.AddMinutes(-1));
+		lGame.mSetDay(0, true, DateTime.Now.AddMinutes(-1));
 		lGame.mRestart("mDailyChallengeAfterRestart");
 	}
 
@@ -305,8 +302,7 @@ public class clJobTests
 		}
 		clGameHost lGame = new clGameHost();
 		lGame.mStartRun();
-		lGame.mOpenDebugFeatures();
-		lGame.mRun("tap DbgMONEY1000", "tap CloseButton", "wait 1", "tap BackButton", "wait 2");
+		lGame.mDebug("MONEY1000");
 		lGame.mThrow();
 		lGame.mRun("tap CollectButton", "wait 4");
 

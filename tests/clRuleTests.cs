@@ -149,8 +149,7 @@ public class clRuleTests
 		lGame.mRun("tap UpgradeButton");
 		Assert.Equal(0, clIdleManager.GetInstance().strengthLevel);
 
-		lGame.mOpenDebugFeatures();
-		lGame.mRun("tap DbgMONEY10K", "tap CloseButton", "wait 1", "tap BackButton", "wait 2");
+		lGame.mDebug("MONEY10K");
 		clIdleManager.GetInstance().strengthLevel = clIdleManager.cMAX_LEVEL;
 		clGameRefs.pEngine.pScript.theInterface.ActivateTab(clInterface.cTAB_STRENGTH);
 		Assert.Equal("满级", lGame.mText("TabLevel"));
@@ -260,8 +259,7 @@ public class clRuleTests
 		}
 		clGameHost lGame = new clGameHost();
 		lGame.mStartRun();
-		lGame.mOpenDebugFeatures();
-		lGame.mRun("tap DbgLVL_UP5", "tap DbgLVL_UP5", "tap CloseButton", "wait 1", "tap BackButton", "wait 2");
+		lGame.mDebug("LVL_UP5", "LVL_UP5");
 		lGame.mRun("drag 0.5 0.6 0.5 0.45 0.3", "wait 40");
 
 		Assert.True(clGameRefs.pProfileManager.mGetScoreBest() >= 500);
@@ -297,9 +295,7 @@ public class clRuleTests
 		}
 		clGameHost lGame = new clGameHost();
 		lGame.mRun("wait 9");
-		clGameRefs.pProfileManager.mSetShopPurchaseState(42, true);
-		clGameRefs.pProfileManager.mSaveData();
-		clTestFiles.mWriteMissions(lGame.mFile("ms.dat"), 9, 0, false, false, DateTime.Now);
+		lGame.mSetDay(9, false, DateTime.Now);
 		lGame.mRestart("mObstacleAndMud");
 	}
 
@@ -336,9 +332,7 @@ public class clRuleTests
 		}
 		clGameHost lGame = new clGameHost();
 		lGame.mRun("wait 9");
-		clGameRefs.pProfileManager.mSetShopPurchaseState(42, true);
-		clGameRefs.pProfileManager.mSaveData();
-		clTestFiles.mWriteMissions(lGame.mFile("ms.dat"), 2, 0, false, false, DateTime.Now);
+		lGame.mSetDay(2, false, DateTime.Now);
 		lGame.mRestart("mPerfectThrow");
 	}
 
@@ -392,8 +386,7 @@ public class clRuleTests
 		Assert.DoesNotContain("PopupUnlockChar", lGame.mScreen());
 		lGame.mRun("tap BackButton", "wait 2");
 
-		lGame.mOpenDebugFeatures();
-		lGame.mRun("tap DbgMONEY1000", "tap CloseButton", "wait 1", "tap BackButton", "wait 2");
+		lGame.mDebug("MONEY1000");
 		lGame.mRun("tap ShopButton", "wait 2", "tap MarkerRegular", "wait 3", "tap BuyButton", "wait 1");
 		Assert.Contains("PopupUnlockChar(Clone)", lGame.mScreen());
 		Assert.True(clGameRefs.pProfileManager.mGetShopPurchaseState(5));
