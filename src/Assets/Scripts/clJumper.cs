@@ -16,7 +16,7 @@ public class clJumper : MonoBehaviour
 	private const float cGRAVITY = 10.0f;
 	private const float cBOUNCE_LOSS = 0.25f;
 	private const float cSKIP_FRICTION = 0.95f;
-	private const float cMIN_SKIP_VELOCITY = 2.0f;
+	private const float cMIN_SKIP_RATIO = 0.2f;
 	private const float cPERFECT_POWER = 1.2f;
 	private const float cHIT_SLOWDOWN = 0.5f;
 
@@ -35,6 +35,7 @@ public class clJumper : MonoBehaviour
 	private float pVelocityY;
 	private float pLaunchVelocityY;
 	private float pBounce;
+	private float pGravity;
 	private int pHitCount;
 	private int pStoneIndex = -1;
 
@@ -87,7 +88,11 @@ public class clJumper : MonoBehaviour
 		pVelocityZ = lIdle.GetSpeedForCurrentLevel() * cSPEED_TO_VELOCITY * lPower;
 		pVelocityY = lIdle.GetStrengthForCurrentLevel() * cSTRENGTH_TO_VELOCITY * lPower;
 		pLaunchVelocityY = pVelocityY;
-		pBounce = 1.0f - cBOUNCE_LOSS / lIdle.GetSkippingForCurrentLevel();
+
+		// A harder throw flies higher and longer, a skilled one skips more: both grow slower than the
+		// upgrades, so that a run stays short
+		pGravity = cGRAVITY * Mathf.Sqrt(pVelocityY / (10.0f * cSTRENGTH_TO_VELOCITY));
+		pBounce = 1.0f - cBOUNCE_LOSS / Mathf.Sqrt(lIdle.GetSkippingForCurrentLevel());
 
 		currentState = ePlayerState.FLYING;
 		isFlying = true;
@@ -113,7 +118,7 @@ public class clJumper : MonoBehaviour
 		float lDelta = Time.deltaTime * clEngine.scrollFactor;
 		Vector3 lFrom = transform.position;
 
-		pVelocityY -= cGRAVITY * lDelta;
+		pVelocityY -= pGravity * lDelta;
 		Vector3 lTo = new Vector3(lFrom.x, lFrom.y + pVelocityY * lDelta, lFrom.z + pVelocityZ * lDelta);
 
 		if (lTo.y <= 0.0f && pVelocityY < 0.0f)
@@ -146,7 +151,7 @@ public class clJumper : MonoBehaviour
 	{
 		pVelocityY = -pVelocityY * pBounce;
 
-		if (pVelocityY < cMIN_SKIP_VELOCITY)
+		if (pVelocityY < cMIN_SKIP_RATIO * pLaunchVelocityY)
 		{
 			currentState = ePlayerState.STOPPED;
 			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_SINK);
