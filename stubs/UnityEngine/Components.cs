@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5.0f;
 		float pAspect = -1.0f;
 

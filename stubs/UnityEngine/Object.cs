@@ -152,7 +152,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> pComponents = new List<Component>();
 		internal bool pActiveSelf = true;
-		internal readonly int pOrder;
 		Transform pTransform;
 
 		public int layer;
@@ -162,7 +161,6 @@ namespace UnityEngine
 		{
 			this.name = name;
 			pIsAsset = StandIn.PrefabMode;
-			pOrder = StandIn.mNextOrder();
 			pTransform = new Transform();
 			pTransform.mAttach(this);
 			pComponents.Add(pTransform);
@@ -184,7 +182,7 @@ namespace UnityEngine
 			get { return pActiveSelf; }
 		}
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get
 			{
@@ -217,7 +215,7 @@ namespace UnityEngine
 			return (T)AddComponent(typeof(T));
 		}
 
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			foreach (RequireComponent lRequire in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
@@ -242,7 +240,7 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component lComponent in pComponents)
 			{
@@ -307,11 +305,6 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			return pGameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return pGameObject.GetComponent(type);
 		}
 
 		public T[] GetComponents<T>()

@@ -29,18 +29,6 @@ namespace UnityEngine
 		static Dictionary<string, MethodInfo> pMethodCache = new Dictionary<string, MethodInfo>();
 		static List<KeyValuePair<float, Action>> pLater = new List<KeyValuePair<float, Action>>();
 		static string pGuiClick;
-		static int pOrder;
-		static int pFrame;
-
-		public static int Frame
-		{
-			get { return pFrame; }
-		}
-
-		internal static int mNextOrder()
-		{
-			return pOrder++;
-		}
 
 		// ---------------------------------------------------------------- registry
 
@@ -330,7 +318,6 @@ namespace UnityEngine
 			Time.pTime += Time.deltaTime;
 			Input.pKeysDown.Clear();
 			Input.pKeysUp.Clear();
-			pFrame++;
 		}
 
 		// Runs the answer of an outside service after the delay given (in game time).
