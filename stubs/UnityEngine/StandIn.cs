@@ -50,7 +50,7 @@ namespace UnityEngine
 
 		internal static void mRemoveRoot(GameObject aObject)
 		{
-			pRoots.Remove(aObject);
+			pRoots.RemoveAll(o => ReferenceEquals(o, aObject));
 		}
 
 		public static List<GameObject> Roots
@@ -428,16 +428,16 @@ namespace UnityEngine
 				}
 				if (!ReferenceEquals(lObject.transform.pParent, null))
 				{
-					lObject.transform.pParent.pChildren.Remove(lObject.transform);
+					lObject.transform.pParent.pChildren.RemoveAll(t => ReferenceEquals(t, lObject.transform));
 				}
-				pRoots.Remove(lObject);
+				mRemoveRoot(lObject);
 				return;
 			}
 			Component lOwn = aObject as Component;
 			if (!ReferenceEquals(lOwn, null) && !(lOwn is Transform))
 			{
 				mDestroyComponent(lOwn);
-				lOwn.gameObject.pComponents.Remove(lOwn);
+				lOwn.gameObject.pComponents.RemoveAll(c => ReferenceEquals(c, lOwn));
 				return;
 			}
 			aObject.pDestroyed = true;
