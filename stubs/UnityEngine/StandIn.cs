@@ -85,11 +85,21 @@ namespace UnityEngine
 		// Loads a scene built in PrefabMode: its objects become live, then wake as Unity wakes a scene.
 		public static void LoadScene(params GameObject[] roots)
 		{
-			List<GameObject> lObjects = new List<GameObject>();
 			foreach (GameObject lRoot in roots)
 			{
-				mCollect(lRoot.transform, lObjects);
+				mMakeLive(lRoot);
 			}
+			foreach (GameObject lRoot in roots)
+			{
+				mWakeHierarchy(lRoot);
+			}
+		}
+
+		// An asset hierarchy becomes a live root of the scene (not yet awake).
+		static void mMakeLive(GameObject aRoot)
+		{
+			List<GameObject> lObjects = new List<GameObject>();
+			mCollect(aRoot.transform, lObjects);
 			foreach (GameObject lObject in lObjects)
 			{
 				lObject.pIsAsset = false;
@@ -98,17 +108,7 @@ namespace UnityEngine
 					lComponent.pIsAsset = false;
 				}
 			}
-			foreach (GameObject lRoot in roots)
-			{
-				mAddRoot(lRoot);
-			}
-			foreach (GameObject lRoot in roots)
-			{
-				if (lRoot.activeInHierarchy)
-				{
-					mWakeHierarchy(lRoot);
-				}
-			}
+			mAddRoot(aRoot);
 		}
 
 		// ---------------------------------------------------------------- messages
@@ -498,17 +498,7 @@ namespace UnityEngine
 			}
 			if (!PrefabMode)
 			{
-				List<GameObject> lAll = new List<GameObject>();
-				mCollect(lClone.transform, lAll);
-				foreach (GameObject lEach in lAll)
-				{
-					lEach.pIsAsset = false;
-					foreach (Component lComponent in lEach.pComponents)
-					{
-						lComponent.pIsAsset = false;
-					}
-				}
-				mAddRoot(lClone);
+				mMakeLive(lClone);
 				mWakeHierarchy(lClone);
 			}
 			Object lResult;
