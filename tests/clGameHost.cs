@@ -17,12 +17,14 @@ using Xunit;
 public class clGameHost
 {
 	private static readonly string[] cISOLATED = { "Stubs", "Game", "Player", "Game.Tests" };
+	// The data folder of the running test: the tests run one at a time, and each removes it at its end
+	public static readonly string cDATA = Path.Combine(Path.GetTempPath(), "stones-" + Environment.ProcessId);
 
 	public readonly string pData;
 	public readonly StringWriter pOut = new StringWriter();
 	public readonly clPlayer pPlayer;
 
-	public clGameHost() : this(Path.Combine(Path.GetTempPath(), "stones-" + Guid.NewGuid().ToString("N")))
+	public clGameHost() : this(cDATA)
 	{
 	}
 
@@ -55,7 +57,17 @@ public class clGameHost
 		}
 
 		MethodBase lTest = new StackFrame(1).GetMethod();
-		mInNewContext(lTest.DeclaringType.FullName, lTest.Name, null);
+		try
+		{
+			mInNewContext(lTest.DeclaringType.FullName, lTest.Name, null);
+		}
+		finally
+		{
+			if (Directory.Exists(cDATA))
+			{
+				Directory.Delete(cDATA, true);
+			}
+		}
 		return true;
 	}
 

@@ -9,7 +9,7 @@ public class clRuleTests
 {
 	private static string mNewFolder()
 	{
-		string lFolder = Path.Combine(Path.GetTempPath(), "stones-" + Guid.NewGuid().ToString("N"));
+		string lFolder = clGameHost.cDATA;
 		Directory.CreateDirectory(lFolder);
 		StandIn.DataPath = lFolder;
 		return lFolder;

@@ -35,11 +35,6 @@ public class clOceanManager : MonoBehaviour
 
 	private void Update()
 	{
-		if (clGameRefs.pMainCamera == null || clGameRefs.pMainCamera.pTransform == null)
-		{
-			return;
-		}
-
 		float lCameraZ = clGameRefs.pMainCamera.pTransform.position.z;
 
 		for (int i = 0; i < pTiles.Length; i++)

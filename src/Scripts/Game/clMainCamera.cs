@@ -27,7 +27,7 @@ public class clMainCamera : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		if (!clJumper.isFlying || clGameRefs.pEngine == null || clGameRefs.pEngine.pScript == null)
+		if (!clJumper.isFlying)
 		{
 			return;
 		}

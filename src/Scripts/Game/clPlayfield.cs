@@ -9,7 +9,7 @@ public class clPlayfield : MonoBehaviour
 	public Transform mGetParentFolder(int aElementType)
 	{
 		Transform lFolder;
-		if (!pFolders.TryGetValue(aElementType, out lFolder) || lFolder == null)
+		if (!pFolders.TryGetValue(aElementType, out lFolder))
 		{
 			lFolder = new GameObject("Folder_" + aElementType).transform;
 			lFolder.parent = transform;

@@ -22,11 +22,6 @@ public class clAuxFunctions
 		return mIsMobile();
 	}
 
-	public static string mFormatValue(int aValue)
-	{
-		return mFormatValue((long)aValue);
-	}
-
 	public static string mFormatValue(long aValue)
 	{
 		return aValue.ToString("N0", CultureInfo.InvariantCulture);
