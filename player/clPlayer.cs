@@ -79,6 +79,10 @@ public class clPlayer
 			case "screen":
 				mScreen();
 				return true;
+			case "offline":
+			case "online":
+				StandIn.Offline = lWords[0] == "offline";
+				return true;
 			case "quit":
 				pQuit = true;
 				return true;

@@ -308,7 +308,7 @@ public static class clPrefabs
 		lTutorial.txtTap = clBuild.mTmp("TutorialTapText", lTutorial.stages[0].transform, 0.0f, 1.0f);
 		lTutorial.stages[1] = clBuild.mObject("TutorialUpgrade", lTutorialRoot.transform);
 		lTutorial.txtUpgrade = clBuild.mTmp("TutorialUpgradeText", lTutorial.stages[1].transform, 0.0f, -3.0f);
-		lTutorial.stages[2] = clBuild.mObject("TutorialSteer", lTutorialRoot.transform);
+		lTutorial.stages[2] = clBuild.mSprite("TutorialSteer", lTutorialRoot.transform, 0.0f, 0.0f).gameObject;
 		lTutorial.txtSteer = clBuild.mTmp("TutorialSteerText", lTutorial.stages[2].transform, 0.0f, 1.0f);
 
 		return lInterface;

@@ -190,7 +190,7 @@ public class clSubMain : clSubMenu
       // verify internet - show popup if none
       if(VerifyInternetWithFeedbackPopup())
       {	    
-		    clIOSTools.mCallFacebook();
+		    clAndroidTools.mCallFacebook();
 	    }
     }    
     
@@ -242,7 +242,7 @@ public class clSubMain : clSubMenu
 
     public static bool VerifyInternetWithFeedbackPopup()
     {
-      if(clIOSTools.mGetNetworkAvailability() == false)
+      if(clAndroidTools.mIsConnected() == false)
       {
         clGameRefs.pMenuManager.pPopupManager.RequestPopupOK(0,
                                        clLocStrings.cLST_POPUP_TITLE_ERROR[clGameData.pLocalization.pLanguageIdx],
@@ -258,7 +258,7 @@ public class clSubMain : clSubMenu
 
     public static bool VerifyInternetNoPopup()
     {
-      if(clIOSTools.mGetNetworkAvailability() == false)
+      if(clAndroidTools.mIsConnected() == false)
       {
         return false;
       }

@@ -19,17 +19,19 @@ public class clJobTests
 		lGame.mRun("wait 1");
 		Assert.Contains("SplashTitle texture=Splash_iPhone6", lGame.mScreen());
 
-		lGame.mRun("wait 5.1");
+		lGame.mRun("wait 4.2");
 		Assert.Matches("^[0-9]+$", lGame.mText("LoadingText"));
 
-		lGame.mRun("wait 3");
-		Assert.Contains("PlayButton sprite=button [tap]", lGame.mScreen());
+		Assert.DoesNotContain("Exception", lGame.mRun("wait 3"));
+		string lScreen = lGame.mScreen();
+		Assert.Contains("PlayButton sprite=button [tap]", lScreen);
+		Assert.DoesNotContain("Loader", lScreen);
 		Assert.True(File.Exists(lGame.mFile("profiles.dat")));
 		Assert.True(File.Exists(lGame.mFile("sound.dat")));
 	}
 
 	[Fact]
-	public void MainMenu_SoundRateAndSettings()
+	public void MainMenu_SoundRateLikeAndSettings()
 	{
 		if (clGameHost.mRunIsolated())
 		{
@@ -45,12 +47,24 @@ public class clJobTests
 		Assert.Contains("OpenURL: market://details?id=com.calvora.generic", lGame.mRun("tap RateButton"));
 		Assert.False(clGameRefs.pProfileManager.mGetRateEnabled());
 
+		Assert.Contains("OpenURL: https://www.facebook.com/calvora", lGame.mRun("tap LikeButton"));
+		string lOffline = lGame.mRun("offline", "tap LikeButton", "wait 1", "screen");
+		Assert.DoesNotContain("OpenURL", lOffline);
+		Assert.Contains("Message text=\"无网络连接\"", lOffline);
+		lGame.mRun("tap OkButton", "wait 1");
+		Assert.DoesNotContain("PopupOk", lGame.mScreen());
+
+		// Options from the main menu go back to it, and Play still starts a run
 		lGame.mRun("tap SettingsButton", "wait 2");
 		Assert.Contains("SubOptions(Clone)", lGame.mScreen());
+		Assert.DoesNotContain("Exception", lGame.mRun("tap BackButton", "wait 2"));
+		Assert.Contains("SubMain(Clone)", lGame.mScreen());
+		lGame.mRun("tap PlayButton", "wait 3");
+		Assert.Contains("Hand sprite=hand", lGame.mScreen());
 	}
 
 	[Fact]
-	public void Run_TheStoneSkipsAndTheCameraProgressAndDispenserFollow()
+	public void Run_TheStoneSkipsAndSteers_TheCameraProgressAndDispenserFollow()
 	{
 		if (clGameHost.mRunIsolated())
 		{
@@ -60,8 +74,19 @@ public class clJobTests
 		lGame.mStartRun();
 		Assert.Equal("0m", lGame.mText("ProgressCurrent"));
 
-		lGame.mRun("drag 0.5 0.6 0.5 0.45 0.3", "wait 4");
+		lGame.mRun("drag 0.5 0.6 0.5 0.45 0.3", "wait 2");
 		clEngine lEngine = clGameRefs.pEngine.pScript;
+		Assert.Contains("TutorialSteer sprite=tutorialsteer", lGame.mScreen());
+		Assert.Equal(0.0f, lEngine.jumper.transform.position.x);
+
+		// A sideways swipe steers the stone, ends the hint, and goes no farther than the outer lane
+		lGame.mRun("drag 0.5 0.5 0.8 0.5 0.3", "wait 0.2");
+		Assert.True(lEngine.jumper.transform.position.x > 0.0f);
+		Assert.DoesNotContain("TutorialSteer", lGame.mScreen());
+		Assert.False(clGameRefs.pProfileManager.mGetTutorialSteer());
+		lGame.mRun("drag 0.0 0.5 1.0 0.5 0.3", "wait 1.2");
+		Assert.Equal(19.0f, lEngine.jumper.transform.position.x);
+
 		Assert.True(clJumper.isFlying);
 		Assert.True(lEngine.jumper.skipCounter > 0);
 		int lMetres = int.Parse(lGame.mText("ProgressCurrent").TrimEnd('m'));
@@ -73,6 +98,18 @@ public class clJobTests
 		lGame.mRun("wait 10");
 		Assert.False(clJumper.isFlying);
 		Assert.Contains("PopupEndRun(Clone)", lGame.mScreen());
+		lGame.mRestart(nameof(mRunAfterTheSteerHint));
+	}
+
+	// The hint is not shown again, and a run with no swipe stays in the middle
+	private static void mRunAfterTheSteerHint(string aData)
+	{
+		clGameHost lAgain = new clGameHost(aData);
+		lAgain.mStartRun();
+		lAgain.mRun("drag 0.5 0.6 0.5 0.45 0.3", "wait 2");
+		Assert.True(clJumper.isFlying);
+		Assert.DoesNotContain("TutorialSteer", lAgain.mScreen());
+		Assert.Equal(0.0f, clGameRefs.pEngine.pScript.jumper.transform.position.x);
 	}
 
 	[Fact]
@@ -291,6 +328,7 @@ public class clJobTests
 		string lScreen = lGame.mScreen();
 		Assert.DoesNotContain("SubOptions", lScreen);
 		Assert.Contains("MissionsButton sprite=button [tap]", lScreen);
+		Assert.Contains("Hand sprite=hand", lScreen);
 	}
 
 	[Fact]

@@ -202,7 +202,7 @@ public class clSubShop : clSubMenu
 			int network = clSubShop.cProductMetaData[clSubShop.socialUnlockProductID].cost;
 			if (network == 0)
 			{
-				clIOSTools.mCallFacebook();
+				clAndroidTools.mCallFacebook();
 			}
 			else if (network == 2)
 			{

@@ -126,8 +126,19 @@ namespace UnityEngine
 		Android = 11,
 	}
 
+	public enum NetworkReachability
+	{
+		NotReachable = 0,
+		ReachableViaLocalAreaNetwork = 2,
+	}
+
 	public static class Application
 	{
+		public static NetworkReachability internetReachability
+		{
+			get { return StandIn.Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+		}
+
 		public static bool isWebPlayer
 		{
 			get { return false; }

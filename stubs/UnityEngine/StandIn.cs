@@ -18,6 +18,9 @@ namespace UnityEngine
 		// While true, new GameObjects are assets (prefabs or a scene not yet loaded): they never wake.
 		public static bool PrefabMode;
 
+		// The device's network, set by the player's offline and online commands
+		public static bool Offline;
+
 		internal static Dictionary<string, Object> pResources = new Dictionary<string, Object>();
 		internal static List<KeyValuePair<string, Object>> pResourceOrder = new List<KeyValuePair<string, Object>>();
 

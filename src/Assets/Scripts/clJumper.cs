@@ -19,6 +19,8 @@ public class clJumper : MonoBehaviour
 	private const float cMIN_SKIP_RATIO = 0.2f;
 	private const float cPERFECT_POWER = 1.2f;
 	private const float cHIT_SLOWDOWN = 0.5f;
+	private const float cSTEER_PER_PIXEL = 0.05f;
+	private const float cSTEER_LIMIT = 19.0f;		// The outer obstacle lane and half an obstacle
 
 	// Distance score of one unit of z (the best-score marker divides by it)
 	public readonly float cTRANSFORM_Z_SCORE_MULT = 1.0f;
@@ -38,6 +40,8 @@ public class clJumper : MonoBehaviour
 	private float pGravity;
 	private int pHitCount;
 	private int pStoneIndex = -1;
+	private bool pSteerTouch;
+	private float pSteerTouchX;
 
 	public void Init()
 	{
@@ -101,6 +105,7 @@ public class clJumper : MonoBehaviour
 
 		clGameRefs.pEngine.pScript.enemyDispenser.StartHeuristicMode();
 		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_THROW_1);
+		clTutorial.ActivateSteerTutorial();
 
 		if (lPrecision.pPerfectThrow)
 		{
@@ -121,6 +126,7 @@ public class clJumper : MonoBehaviour
 		pVelocityY -= pGravity * lDelta;
 		Vector3 lTo = new Vector3(lFrom.x, lFrom.y + pVelocityY * lDelta, lFrom.z + pVelocityZ * lDelta);
 
+		mSteer(ref lTo);
 		if (lTo.y <= 0.0f && pVelocityY < 0.0f)
 		{
 			lTo.y = 0.0f;
@@ -139,6 +145,31 @@ public class clJumper : MonoBehaviour
 		{
 			mEndRun();
 		}
+	}
+
+	// A touch that moves sideways moves the stone with it; the first move ends the steer hint
+	private void mSteer(ref Vector3 aTo)
+	{
+		if (Input.touchCount == 0)
+		{
+			pSteerTouch = false;
+			return;
+		}
+
+		float lTouchX = Input.GetTouch(0).position.x;
+		if (pSteerTouch && lTouchX != pSteerTouchX)
+		{
+			aTo.x = Mathf.Clamp(aTo.x + (lTouchX - pSteerTouchX) * cSTEER_PER_PIXEL, -cSTEER_LIMIT, cSTEER_LIMIT);
+			if (clGameRefs.pProfileManager.mGetTutorialSteer())
+			{
+				clTutorial.HideSteerTutorial();
+				clGameRefs.pProfileManager.mSetSteerTutorial(false);
+				clGameRefs.pProfileManager.mSaveData();
+			}
+		}
+
+		pSteerTouch = true;
+		pSteerTouchX = lTouchX;
 	}
 
 	private int mGetScore()

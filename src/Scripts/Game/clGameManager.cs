@@ -415,6 +415,7 @@ public class clGameManager : MonoBehaviour
 			switch (pPrgCtrl)
 			{
 			case enPrgCtrl.Init:
+				if (!clMonoBase.pWarmUpDone) break;
 				clGameRefs.pAdManager.mShowBanner(mBannerCallback);
 				clGameRefs.pMenuManager.Initialize();
 				clGameRefs.pSoundManager.mLoadInitAudio();

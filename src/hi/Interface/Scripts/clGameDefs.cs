@@ -25,6 +25,7 @@ public class clGameDefs {
 		
 		// ------------------------------------ Social URLs
 			public const string	cCALVORA_TWITTER_PAGE				= "https://twitter.com/calvora";
+			public const string	cCALVORA_FACEBOOK_PAGE				= "https://www.facebook.com/calvora";
 			public const string	cRATE_APP_URL_IOS					= "https://itunes.apple.com/app/idxxxxxxxxxx";
 			public const string	cRATE_APP_URL_ADR					= "market://details?id=com.calvora.generic";
 		

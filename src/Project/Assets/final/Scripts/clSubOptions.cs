@@ -187,6 +187,11 @@ public class clSubOptions : clSubMenu
         willExit = true;
 
         SpringOutComponents();
+        if (clGameRefs.pEngine == null)
+        {
+            clMenuManager.GetInstance().RequestMenuIndex(0);
+            return;
+        }
         clGameRefs.pEngine.pScript.handManager.ShowHand();
 
         clGameRefs.pEngine.pScript.precision.IdleStateShow();

@@ -94,7 +94,7 @@ public class clIdleManager : MonoBehaviour
         }
 
         //Frame delayed startup evaluation
-        if(delayedApplicationStartupEvaluation > 0)
+        if(delayedApplicationStartupEvaluation > 0 && clMonoBase.pWarmUpDone)
         {
             delayedApplicationStartupEvaluation--;
 
