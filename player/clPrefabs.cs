@@ -479,6 +479,8 @@ public static class clPrefabs
 		lObject.GetComponent<BoxCollider2D>().size = new Vector2(7.2f, aBlockSize.y);
 		lSwipe.blockSize = aBlockSize;
 		lSwipe.blockSpacing = new Vector2(0.3f, 0.0f);
+		// A quick half-screen swipe goes on to the next block
+		lSwipe.momentumIndexFlingMultiplier = 0.2f;
 		lSwipe.showSceneViewGizmos = false;
 		return lSwipe;
 	}

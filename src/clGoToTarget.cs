@@ -31,7 +31,7 @@ public class clGoToTarget : MonoBehaviour {
 	
 	private void Awake()
 	{
-		interpolator = new clInterpolator(1.0f, 0.0f, startDelay, useEngineScrollFactor);
+		interpolator = new clInterpolator(timeToTarget, 0.0f, startDelay, useEngineScrollFactor);
 	}
 	
 	// Use this for initialization

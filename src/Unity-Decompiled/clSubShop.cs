@@ -20,7 +20,10 @@ public class clSubShop : clSubMenu
 
 	private void Start()
 	{
-		new AndroidJavaClass("org.roid.sharp.ILBridge").CallStatic("mediaLoadBanner", new object[] { false });
+		using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("org.roid.sharp.ILBridge"))
+		{
+			androidJavaClass.CallStatic("mediaLoadBanner", new object[] { false });
+		}
 		clInterface.freeBtu = false;
 		this.AddProducts();
 		this.processCurrencyEndValue = clGameRefs.pProfileManager.mGetShopTokens();
@@ -118,7 +121,7 @@ public class clSubShop : clSubMenu
 			int productID = clSWBStoreProduct.productID;
 			if (clSubShop.cProductMetaData[productID].category == 0)
 			{
-				this.specialFirstIndex = clSWBStoreProduct.swipeBlockIndex;
+				this.progressFirstIndex = clSWBStoreProduct.swipeBlockIndex;
 				break;
 			}
 		}

@@ -366,8 +366,9 @@ namespace UnityEngine
 	{
 	}
 
-	// There is no Java VM: a static call is written to the output and does nothing.
-	public class AndroidJavaObject
+	// There is no Java VM: a static call is written to the output and does nothing, and there is
+	// no Java reference to release.
+	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string pClassName;
 
@@ -379,6 +380,10 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args)
 		{
 			StandIn.Out.WriteLine("AndroidJavaClass " + pClassName + "." + methodName + "(" + string.Join(", ", args ?? new object[0]) + ")");
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 

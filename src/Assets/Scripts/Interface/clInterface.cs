@@ -469,8 +469,10 @@ public class clInterface : MonoBehaviour
 			tcSettingsButtons[t].SetInputEnabled(true);
 		}
 		Debug.Log ("into dev EnableInterfaceButtons ： "+clInterface.activeTab);
-		AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge");
-		bridge.CallStatic ("mediaHideBanner");
+		using (AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge"))
+		{
+			bridge.CallStatic ("mediaHideBanner");
+		}
 
 			ActivateTab(activeTab);
 		
@@ -685,8 +687,10 @@ public class clInterface : MonoBehaviour
 		Debug.Log ("into dev NTF_ACTIVATE_TAB_0");
 		ActivateTab(cTAB_STRENGTH);
 		if (UnityEngine.Random.Range (0, 10) < 2) {
-			AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge");
-			bridge.CallStatic ("mediaLoadNative");
+			using (AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge"))
+			{
+				bridge.CallStatic ("mediaLoadNative");
+			}
 		}
 		clGameRefs.pSoundManager.mPlaySound(0);
 	}
@@ -698,8 +702,10 @@ public class clInterface : MonoBehaviour
 		Debug.Log ("into dev NTF_ACTIVATE_TAB_1"); 
 		ActivateTab(cTAB_SPEED);
 		if (UnityEngine.Random.Range (0, 10) < 2) {
-			AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge");
-			bridge.CallStatic ("mediaLoadNative");
+			using (AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge"))
+			{
+				bridge.CallStatic ("mediaLoadNative");
+			}
 		}
 		clGameRefs.pSoundManager.mPlaySound(0);
 	}
@@ -711,8 +717,10 @@ public class clInterface : MonoBehaviour
 		Debug.Log ("into dev NTF_ACTIVATE_TAB_2");
 		ActivateTab(cTAB_SKIPPING);
 		if (UnityEngine.Random.Range (0, 10) < 2) {
-			AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge");
-			bridge.CallStatic ("mediaLoadNative");
+			using (AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge"))
+			{
+				bridge.CallStatic ("mediaLoadNative");
+			}
 		}
 		clGameRefs.pSoundManager.mPlaySound(0);
 	}
@@ -724,8 +732,10 @@ public class clInterface : MonoBehaviour
 		Debug.Log ("into dev NTF_ACTIVATE_TAB_3");
 		ActivateTab(cTAB_OFFLINE);
 		if (UnityEngine.Random.Range (0, 10) < 2) {
-			AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge");
-			bridge.CallStatic ("mediaLoadNative");
+			using (AndroidJavaClass bridge = new AndroidJavaClass ("org.roid.sharp.ILBridge"))
+			{
+				bridge.CallStatic ("mediaLoadNative");
+			}
 		}
 		clGameRefs.pSoundManager.mPlaySound(0);
 	}

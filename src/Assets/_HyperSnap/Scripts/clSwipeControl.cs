@@ -474,7 +474,7 @@ public class clSwipeControl : MonoBehaviour
 						int idx = GetNearestIndex();
 
 						float absMom = Mathf.Abs(momentum);
-						int imom = Mathf.RoundToInt(absMom*10f/5f);
+						int imom = Mathf.RoundToInt(absMom*10f*momentumIndexFlingMultiplier);
 						if(momentum < 0f)
 						{
 							idx += imom;

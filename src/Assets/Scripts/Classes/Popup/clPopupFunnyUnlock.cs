@@ -36,8 +36,10 @@ public class clPopupFunnyUnlock : clPopup
     {
         Debug.Log("clPopupFunnyUnlock");
         if (UnityEngine.Random.Range (0, 10) < 5) {
-            var jclass = new AndroidJavaClass("org.roid.sharp.ILBridge");
-            jclass.CallStatic("mediaLoadNative");
+            using (var jclass = new AndroidJavaClass("org.roid.sharp.ILBridge"))
+            {
+                jclass.CallStatic("mediaLoadNative");
+            }
 
         }
         if (pivot == null)

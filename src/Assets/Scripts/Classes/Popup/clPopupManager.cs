@@ -59,7 +59,7 @@ public class clPopupManager : MonoBehaviour
 
         for (int t=0;t<pPopupDefinitions.Length;t++)
         {
-            if (pPopupDefinitions == null)
+            if (string.IsNullOrEmpty(pPopupDefinitions[t]))
             {
                 Debug.Log("ERROR: Null PopUp Definition found on clPopupManager at index: " + t);
             }
@@ -90,7 +90,8 @@ public class clPopupManager : MonoBehaviour
     {
         // Instantiate Prefab
         string prefabPath = cPREFAB_POPUP_PATH + pPopupDefinitions[typeID];
-        GameObject popup = Instantiate(Resources.Load(prefabPath)) as GameObject;	
+        UnityEngine.Object prefab = Resources.Load(prefabPath);
+        GameObject popup = prefab != null ? Instantiate(prefab) as GameObject : null;
         if (popup == null)
         {
             Debug.Log("ERROR: Unable to instantiate requested popup of type index: " + typeID);
@@ -103,6 +104,7 @@ public class clPopupManager : MonoBehaviour
         if (popupScript == null)
         {
             Debug.Log("ERROR: Unable to get popup component out of prefab instance: " + popup);
+            Destroy(popup);
             return false;
         }
 

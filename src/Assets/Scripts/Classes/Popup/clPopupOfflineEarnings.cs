@@ -41,8 +41,10 @@ public class clPopupOfflineEarnings : clPopup
             buttonB.SetInputEnabled(false);
 
             if (UnityEngine.Random.Range (0, 10) < 5) {
-                var jclass = new AndroidJavaClass("org.roid.sharp.ILBridge");
-                jclass.CallStatic("mediaLoadNative");
+                using (var jclass = new AndroidJavaClass("org.roid.sharp.ILBridge"))
+                {
+                    jclass.CallStatic("mediaLoadNative");
+                }
             }
         }
 

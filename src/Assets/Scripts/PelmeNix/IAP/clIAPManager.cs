@@ -107,6 +107,7 @@ public class clIAPManager : MonoBehaviour, IPurchaseDelegate
 	private void mTransactionEnd()
 	{
 		pTransaction.pStatus 		= enTransaction.None;
+		pTransaction.pCallback 		= null;
 		pTransaction.pMsg			= String.Empty;
 		pPrgCtrl					= enPrgCtrl.FadeOut;
 	}

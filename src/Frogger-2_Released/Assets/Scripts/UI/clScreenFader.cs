@@ -298,6 +298,10 @@ public class clScreenFader : MonoBehaviour
 			{
 				pInstance = null;
 				
+				foreach (stTexture sT in pTextureList)
+				{
+					Destroy(sT.pT2D);
+				}
 				Destroy(gameObject);
 			}
 		}

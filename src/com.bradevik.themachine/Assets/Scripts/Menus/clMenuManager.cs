@@ -143,7 +143,10 @@ public class clMenuManager : MonoBehaviour
                     previousSubMenuIndex = activeSubMenuIndex;
                     activeSubMenuIndex = -1;
 
-                    DestroyObject(pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY);
+                    if (pSubMenu != null)
+                    {
+                        DestroyObject(pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY);
+                    }
                     pSubMenu = null;
                     pCurrentState = STATE.OFFLINE;
 
@@ -152,12 +155,16 @@ public class clMenuManager : MonoBehaviour
                 {
                     previousSubMenuIndex = activeSubMenuIndex;
 
-                    DestroyObject(pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY);
+                    if (pSubMenu != null)
+                    {
+                        DestroyObject(pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY);
+                    }
                     pSubMenu = null;
 
                     string prefabPath = cPREFAB_SUB_MENUS_PATH + pSubMenus[requestedMenuIndexBuffer];
 
-                    GameObject newMenuObj = Instantiate(Resources.Load(prefabPath)) as GameObject;
+                    Object prefab = Resources.Load(prefabPath);
+                    GameObject newMenuObj = prefab != null ? Instantiate(prefab) as GameObject : null;
 
                     if (newMenuObj != null)
                     {
@@ -222,7 +229,8 @@ public class clMenuManager : MonoBehaviour
                         {
 							string prefabPath = cPREFAB_SUB_MENUS_PATH + pSubMenus[requestedMenuIndexBuffer];
 
-							GameObject newMenuObj = Instantiate(Resources.Load(prefabPath)) as GameObject;
+							Object prefab = Resources.Load(prefabPath);
+							GameObject newMenuObj = prefab != null ? Instantiate(prefab) as GameObject : null;
 
                             if (newMenuObj != null)
                             {

@@ -30,6 +30,7 @@ public class clMenuPositionComponent : MonoBehaviour {
     public bool debugHide;
 
     float springDelay;
+    bool springingToHidden;
 
 	// Use this for initialization
 	void Awake () 
@@ -145,11 +146,11 @@ public class clMenuPositionComponent : MonoBehaviour {
             if (useWorldPosition)
             {
 
-                transform.localPosition = new Vector3(springComponent.p1.x, springComponent.p1.y, showingPosition.z);
+                transform.localPosition = new Vector3(springComponent.p1.x, springComponent.p1.y, springingToHidden ? hiddenPosition.z : showingPosition.z);
             }
             else
             {
-                transform.localPosition = new Vector3(springComponent.p1.x, springComponent.p1.y, showingPosition.z);
+                transform.localPosition = new Vector3(springComponent.p1.x, springComponent.p1.y, springingToHidden ? hiddenPosition.z : showingPosition.z);
             }
 
 	        
@@ -196,8 +197,9 @@ public class clMenuPositionComponent : MonoBehaviour {
         springComponent.SetP1(pWorkingHiddenPosition);
 
         processingSpring = true;
+        springingToHidden = true;
 
-        transform.localPosition = new Vector3(springComponent.p1.x, springComponent.p1.y, showingPosition.z);
+        transform.localPosition = new Vector3(springComponent.p1.x, springComponent.p1.y, hiddenPosition.z);
 
     }
 
@@ -207,6 +209,7 @@ public class clMenuPositionComponent : MonoBehaviour {
         springComponent.SetP1(pWorkingShowingPosition);
 
         processingSpring = true;
+        springingToHidden = false;
 
         transform.localPosition = new Vector3(springComponent.p1.x, springComponent.p1.y, showingPosition.z);
     }
@@ -218,6 +221,7 @@ public class clMenuPositionComponent : MonoBehaviour {
         springComponent.SetP0(pWorkingHiddenPosition);
 
         processingSpring = true;
+        springingToHidden = true;
     }
 
     public void SpringToShowingPosition(float springDelay_ = 0.0f)
@@ -227,6 +231,7 @@ public class clMenuPositionComponent : MonoBehaviour {
         springComponent.SetP0(pWorkingShowingPosition);
 
         processingSpring = true;
+        springingToHidden = false;
     }
 
     public bool IsIdle()

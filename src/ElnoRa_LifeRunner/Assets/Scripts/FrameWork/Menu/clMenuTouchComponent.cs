@@ -220,7 +220,7 @@ public class clMenuTouchComponent : MonoBehaviour
 					requestWasByMouseClick = false;
 					
 					if (touchEventsEnabled == true && 
-					    (GetComponent<Collider2D>()== Physics2D.OverlapPoint(lastTouchPosition)))// <- check if the current down event was registred on this object.
+					    (GetComponent<Collider2D>()== Physics2D.OverlapPoint(pCamera.ScreenToWorldPoint(Input.mousePosition))))// <- check if the current up event was registred on this object.
 					{
 						if (string.IsNullOrEmpty(touchUpNotification) == false)
 						{

@@ -12,6 +12,7 @@ public class clHandManagerSlingshot : clHandManager
 
     bool leavingScene;
     float throwElapsedTime;
+    float leavingElapsedTime;
 
     [Header("Animators")]
     public Animator subAnimator;
@@ -78,7 +79,7 @@ public class clHandManagerSlingshot : clHandManager
     {
         if (leavingScene)
         {
-            if (throwElapsedTime > 0.5f)
+            if (leavingElapsedTime > 0.5f)
             {
                 handAndArm.transform.Translate(-12f * Time.deltaTime, 0, -10f * Time.deltaTime);
 
@@ -89,7 +90,7 @@ public class clHandManagerSlingshot : clHandManager
             }
             else
             {
-                throwElapsedTime += Time.deltaTime;
+                leavingElapsedTime += Time.deltaTime;
             }
         }
 

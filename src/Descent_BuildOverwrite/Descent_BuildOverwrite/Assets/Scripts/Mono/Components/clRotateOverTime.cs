@@ -19,7 +19,7 @@ public class clRotateOverTime : MonoBehaviour {
     //========================================================================================
     void Start()
 	{
-        initialRotation = transform.eulerAngles;
+        initialRotation = local ? transform.localRotation.eulerAngles : transform.eulerAngles;
 
         if (randomDirection)
         {
@@ -53,7 +53,14 @@ public class clRotateOverTime : MonoBehaviour {
         }
         else
         {
-            transform.rotation = Quaternion.Euler(initialRotation + rotationVector * Time.time * rotationDirection);
+            if (!local)
+            {
+                transform.rotation = Quaternion.Euler(initialRotation + rotationVector * Time.time * rotationDirection);
+            }
+            else
+            {
+                transform.localRotation = Quaternion.Euler(initialRotation + rotationVector * Time.time * rotationDirection);
+            }
         }
     }
 }

@@ -144,6 +144,7 @@ public class clSubDebugConsole : clSubMenu
 
         if (toggleCloseOnCommand)
         {
+            toggleCloseOnCommand = false;
             clMenuManager.GetInstance().RequestClearMenu();
         }
 
