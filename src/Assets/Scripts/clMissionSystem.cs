@@ -665,9 +665,10 @@ public class clMissionSystem : MonoBehaviour
 	
 	public void mLoadData()
 	{
+		FileStream lFileStream = null;
 	    try
 	    {
-			FileStream		 		lFileStream				= new FileStream(pFilePath, FileMode.Open);  // create a file stream for reading the file
+			lFileStream				= new FileStream(pFilePath, FileMode.Open);  // create a file stream for reading the file
 			BinaryReader 			lBinReader				= new BinaryReader(lFileStream);     // create a binary reader
 			
 	        if(lBinReader != null)                      // if the binary reader was successfully opened
@@ -686,13 +687,18 @@ public class clMissionSystem : MonoBehaviour
 		{
 			Debug.Log("clMissionSystem::mLoadData -> Exception: " + e.ToString());
 		}
+		finally
+		{
+			if(lFileStream != null) lFileStream.Close();
+		}
 	}
 	
 	public void mSaveData()
 	{
+		FileStream lFileStream = null;
 	    try
 	    {
-			FileStream 			lFileStream				= new FileStream(pFilePath, FileMode.Create);  // create a file stream for writing into the file
+			lFileStream				= new FileStream(pFilePath, FileMode.Create);  // create a file stream for writing into the file
 			BinaryWriter 		lBinWriter				= new BinaryWriter(lFileStream);        // create a binary writer
 			
 	        if(lBinWriter != null)                      // only if the binary writer was successfully opened
@@ -710,6 +716,10 @@ public class clMissionSystem : MonoBehaviour
 		catch(Exception e)
 		{
 			Debug.Log("clMissionSystem::mSaveData -> Exception: " + e.ToString());
+		}
+		finally
+		{
+			if(lFileStream != null) lFileStream.Close();
 		}
 	}
 }

@@ -61,8 +61,9 @@ public class clProfileManager : MonoBehaviour
 	public bool mLoadData()
 	{
 		bool status = false;
+		FileStream FS = null;
 		try {
-			FileStream FS = new FileStream(pFilePath, FileMode.Open);
+			FS = new FileStream(pFilePath, FileMode.Open);
 			BinaryReader BR = new BinaryReader((Stream)FS);
 			if(BR != null) {
 				// Update data version
@@ -141,6 +142,8 @@ public class clProfileManager : MonoBehaviour
 			FS.Close();
 		} catch(Exception ex) {
 			Debug.Log("clSoundManager::mLoadData -> Exception: " + ex.ToString());
+		} finally {
+			if(FS != null) {FS.Close();}
 		}
 		return status;
 	}
@@ -154,8 +157,9 @@ public class clProfileManager : MonoBehaviour
 	public bool mSaveData()
 	{
 		bool status = false;
+		FileStream FS = null;
 		try {
-			FileStream FS = new FileStream(pFilePath, FileMode.Create);
+			FS = new FileStream(pFilePath, FileMode.Create);
 			BinaryWriter BR = new BinaryWriter((Stream)FS);
 			// Data version
 			BR.Write(pData.pVersion);
@@ -202,6 +206,8 @@ public class clProfileManager : MonoBehaviour
 			status = true;
 		} catch(Exception ex) {
 			Debug.Log("clProfiles::mSaveData -> Exception: " + ex.ToString());
+		} finally {
+			if(FS != null) {FS.Close();}
 		}
 		return status;
 	}

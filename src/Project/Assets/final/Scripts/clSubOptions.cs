@@ -83,8 +83,10 @@ public class clSubOptions : clSubMenu
         int rnd = Random.Range(0, 10);
         if (rnd < 2)
         {
-            AndroidJavaClass javaClass = new AndroidJavaClass("org.roid.sharp.ILBridge");
-            javaClass.CallStatic("mediaLoadNative");
+            using (AndroidJavaClass javaClass = new AndroidJavaClass("org.roid.sharp.ILBridge"))
+            {
+                javaClass.CallStatic("mediaLoadNative");
+            }
         }
     }
 

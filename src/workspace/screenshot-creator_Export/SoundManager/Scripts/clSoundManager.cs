@@ -263,6 +263,8 @@ public class clSoundManager : MonoBehaviour
                     return pAudio[i].pSource.clip.length;
                 }
             }
+
+            return ((AudioClip)pSoundList[aIdx]).length;
         }
 
         return 0.0f;
@@ -280,7 +282,7 @@ public class clSoundManager : MonoBehaviour
         aVolume = (aVolume > 0.0f) ? (pCapabilities.pSound.pVolume * aVolume) / 100.0f : 0.0f;
 
         // Check capabilities
-        if (pCapabilities.pSound.pCanPlay && aIdx > -1 && aIdx < pSoundList.Length)
+        if (aUnique && pCapabilities.pSound.pCanPlay && aIdx > -1 && aIdx < pSoundList.Length)
         {
             for (int i = 1, aLength = pAudio.Length; i < aLength; i ++)
             {
@@ -291,7 +293,7 @@ public class clSoundManager : MonoBehaviour
             }
         }
 
-        mPlaySound(aIdx, false, aDelay, aVolume, aPitch, enFade.Null, 0, 0);
+        mPlaySound(aIdx, aLoop, aDelay, aVolume, aPitch, enFade.Null, 0, 0);
     }
     private int mPlaySound(int aIdx, bool aLoop, float aDelay, float aVolume, float aPitch, enFade aFade, float aFadeFrequency, float aFadeAmount)
     {
@@ -300,7 +302,7 @@ public class clSoundManager : MonoBehaviour
         {
             for (int i = 1, aLength = pAudio.Length; i < aLength; i ++)
             {
-                if(!pAudio[i].pSource.isPlaying)
+                if(!pAudio[i].pSource.isPlaying && (!pAudio[i].pPaused || pAudio[i].pSource.clip == null))
                 {
                     pSoundID ++;
 
@@ -720,9 +722,10 @@ public class clSoundManager : MonoBehaviour
     {
         // Open the file
         bool aDone = false;
+        FileStream aFileStream = null;
         try
         {
-            FileStream aFileStream = new FileStream(pFilePath, FileMode.Open);
+            aFileStream = new FileStream(pFilePath, FileMode.Open);
             BinaryReader aBinaryReader = new BinaryReader(aFileStream);
             if(aBinaryReader != null)
             {
@@ -740,6 +743,10 @@ public class clSoundManager : MonoBehaviour
         {
             Debug.Log("clSoundManager::mLoadData -> Exception: " + ex);
         }
+        finally
+        {
+            if (aFileStream != null) aFileStream.Close();
+        }
 
         return aDone;
     }
@@ -751,9 +758,10 @@ public class clSoundManager : MonoBehaviour
     {
         // Open the file
         bool aDone = false;
+        FileStream aFileStream = null;
         try
         {
-            FileStream aFileStream = new FileStream(pFilePath, FileMode.Create);
+            aFileStream = new FileStream(pFilePath, FileMode.Create);
             BinaryWriter aBinaryWriter = new BinaryWriter(aFileStream);
 
             // Write file -> sound capabilities
@@ -768,6 +776,10 @@ public class clSoundManager : MonoBehaviour
         catch (Exception ex)
         {
             Debug.Log("clSoundManager::mSaveData -> Exception: " + ex);
+        }
+        finally
+        {
+            if (aFileStream != null) aFileStream.Close();
         }
 
         return aDone;
