@@ -600,63 +600,63 @@ public static class clPrefabs
 
 	static GameObject mPopupOk(string aName)
 	{
-		Transform p;
-		clPopupOk lPopup = mPopupRoot<clPopupOk>(aName, out p);
-		lPopup.caption = clBuild.mTmp("Caption", p, 0.0f, 2.0f);
-		lPopup.message = clBuild.mTmp("Message", p, 0.0f, 0.5f);
-		lPopup.buttonA = clBuild.mButton("OkButton", p, 0.0f, -1.5f, 2.4f, 0.9f, string.Empty);
+		Transform lPivot;
+		clPopupOk lPopup = mPopupRoot<clPopupOk>(aName, out lPivot);
+		lPopup.caption = clBuild.mTmp("Caption", lPivot, 0.0f, 2.0f);
+		lPopup.message = clBuild.mTmp("Message", lPivot, 0.0f, 0.5f);
+		lPopup.buttonA = clBuild.mButton("OkButton", lPivot, 0.0f, -1.5f, 2.4f, 0.9f, string.Empty);
 		lPopup.buttonAText = clBuild.mTmp("OkText", lPopup.buttonA.transform, 0.0f, 0.0f);
 		return lPopup.gameObject;
 	}
 
 	static GameObject mPopupYesNo(string aName)
 	{
-		Transform p;
-		clPopupYesNo lPopup = mPopupRoot<clPopupYesNo>(aName, out p);
-		lPopup.caption = clBuild.mTmp("Caption", p, 0.0f, 2.0f);
-		lPopup.message = clBuild.mTmp("Message", p, 0.0f, 0.5f);
-		lPopup.buttonA = clBuild.mButton("YesButton", p, -1.3f, -1.5f, 2.2f, 0.9f, string.Empty);
+		Transform lPivot;
+		clPopupYesNo lPopup = mPopupRoot<clPopupYesNo>(aName, out lPivot);
+		lPopup.caption = clBuild.mTmp("Caption", lPivot, 0.0f, 2.0f);
+		lPopup.message = clBuild.mTmp("Message", lPivot, 0.0f, 0.5f);
+		lPopup.buttonA = clBuild.mButton("YesButton", lPivot, -1.3f, -1.5f, 2.2f, 0.9f, string.Empty);
 		lPopup.buttonAText = clBuild.mTmp("YesText", lPopup.buttonA.transform, 0.0f, 0.0f);
-		lPopup.buttonB = clBuild.mButton("NoButton", p, 1.3f, -1.5f, 2.2f, 0.9f, string.Empty);
+		lPopup.buttonB = clBuild.mButton("NoButton", lPivot, 1.3f, -1.5f, 2.2f, 0.9f, string.Empty);
 		lPopup.buttonBText = clBuild.mTmp("NoText", lPopup.buttonB.transform, 0.0f, 0.0f);
 		return lPopup.gameObject;
 	}
 
 	static GameObject mPopupYesNoCancel()
 	{
-		Transform p;
-		clPopupYesNoCancel lPopup = mPopupRoot<clPopupYesNoCancel>("PopupYesNoCancel", out p);
-		lPopup.caption = clBuild.mTmp("Caption", p, 0.0f, 2.0f);
-		lPopup.message = clBuild.mTmp("Message", p, 0.0f, 0.5f);
-		lPopup.buttonA = clBuild.mButton("YesButton", p, -2.2f, -1.5f, 1.3f, 0.9f, string.Empty);
+		Transform lPivot;
+		clPopupYesNoCancel lPopup = mPopupRoot<clPopupYesNoCancel>("PopupYesNoCancel", out lPivot);
+		lPopup.caption = clBuild.mTmp("Caption", lPivot, 0.0f, 2.0f);
+		lPopup.message = clBuild.mTmp("Message", lPivot, 0.0f, 0.5f);
+		lPopup.buttonA = clBuild.mButton("YesButton", lPivot, -2.2f, -1.5f, 1.3f, 0.9f, string.Empty);
 		lPopup.buttonAText = clBuild.mTmp("YesText", lPopup.buttonA.transform, 0.0f, 0.0f);
-		lPopup.buttonB = clBuild.mButton("NoButton", p, 0.0f, -1.5f, 1.3f, 0.9f, string.Empty);
+		lPopup.buttonB = clBuild.mButton("NoButton", lPivot, 0.0f, -1.5f, 1.3f, 0.9f, string.Empty);
 		lPopup.buttonBText = clBuild.mTmp("NoText", lPopup.buttonB.transform, 0.0f, 0.0f);
-		lPopup.buttonC = clBuild.mButton("CancelButton", p, 2.2f, -1.5f, 1.3f, 0.9f, string.Empty);
+		lPopup.buttonC = clBuild.mButton("CancelButton", lPivot, 2.2f, -1.5f, 1.3f, 0.9f, string.Empty);
 		lPopup.buttonCText = clBuild.mTmp("CancelText", lPopup.buttonC.transform, 0.0f, 0.0f);
 		return lPopup.gameObject;
 	}
 
 	static GameObject mPopupNoButtons(string aName)
 	{
-		Transform p;
-		clPopupNoButtons lPopup = mPopupRoot<clPopupNoButtons>(aName, out p);
-		lPopup.caption = clBuild.mTmp("Caption", p, 0.0f, 2.0f);
-		lPopup.message = clBuild.mTmp("Message", p, 0.0f, 0.5f);
+		Transform lPivot;
+		clPopupNoButtons lPopup = mPopupRoot<clPopupNoButtons>(aName, out lPivot);
+		lPopup.caption = clBuild.mTmp("Caption", lPivot, 0.0f, 2.0f);
+		lPopup.message = clBuild.mTmp("Message", lPivot, 0.0f, 0.5f);
 		return lPopup.gameObject;
 	}
 
 	static GameObject mPopupUnlock()
 	{
-		Transform p;
-		clPopupFunnyUnlock lPopup = mPopupRoot<clPopupFunnyUnlock>("PopupUnlockChar", out p);
-		lPopup.pivotLeft = clBuild.mPivot("PivotLeft", p, new Vector3(-2.0f, 0.0f, 0.0f), new Vector3(-6.0f, 0.0f, 0.0f), true);
-		lPopup.pivotRight = clBuild.mPivot("PivotRight", p, new Vector3(2.0f, 0.0f, 0.0f), new Vector3(6.0f, 0.0f, 0.0f), true);
-		lPopup.confetiPivot = clBuild.mObject("Confetti", p).transform;
-		lPopup.txtCaption = clBuild.mTmp("Caption", p, 0.0f, 3.0f);
-		lPopup.txtShare = clBuild.mText("ShareText", p, 0.0f, -3.0f);
-		lPopup.stonePivot = clBuild.mObject("StonePivot", p).transform;
-		lPopup.buttonA = clBuild.mButton("OkButton", p, 0.0f, -2.0f, 2.4f, 0.9f, string.Empty);
+		Transform lPivot;
+		clPopupFunnyUnlock lPopup = mPopupRoot<clPopupFunnyUnlock>("PopupUnlockChar", out lPivot);
+		lPopup.pivotLeft = clBuild.mPivot("PivotLeft", lPivot, new Vector3(-2.0f, 0.0f, 0.0f), new Vector3(-6.0f, 0.0f, 0.0f), true);
+		lPopup.pivotRight = clBuild.mPivot("PivotRight", lPivot, new Vector3(2.0f, 0.0f, 0.0f), new Vector3(6.0f, 0.0f, 0.0f), true);
+		lPopup.confetiPivot = clBuild.mObject("Confetti", lPivot).transform;
+		lPopup.txtCaption = clBuild.mTmp("Caption", lPivot, 0.0f, 3.0f);
+		lPopup.txtShare = clBuild.mText("ShareText", lPivot, 0.0f, -3.0f);
+		lPopup.stonePivot = clBuild.mObject("StonePivot", lPivot).transform;
+		lPopup.buttonA = clBuild.mButton("OkButton", lPivot, 0.0f, -2.0f, 2.4f, 0.9f, string.Empty);
 		lPopup.buttonSprite = lPopup.buttonA.GetComponent<SpriteRenderer>();
 		lPopup.buttonsToActivate = new GameObject[] { lPopup.buttonA.gameObject };
 		return lPopup.gameObject;
@@ -664,68 +664,68 @@ public static class clPrefabs
 
 	static GameObject mPopupNewsfeed()
 	{
-		Transform p;
-		clPopupNewsfeed lPopup = mPopupRoot<clPopupNewsfeed>("PopupNewsfeed", out p);
-		lPopup.newsFeedImage = clBuild.mSprite("NewsfeedImage", p, 0.0f, 1.0f);
-		lPopup.buttonA = clBuild.mButton("GetNowButton", p, -1.3f, -2.0f, 2.2f, 0.9f, string.Empty);
-		lPopup.buttonB = clBuild.mButton("LaterButton", p, 1.3f, -2.0f, 2.2f, 0.9f, string.Empty);
+		Transform lPivot;
+		clPopupNewsfeed lPopup = mPopupRoot<clPopupNewsfeed>("PopupNewsfeed", out lPivot);
+		lPopup.newsFeedImage = clBuild.mSprite("NewsfeedImage", lPivot, 0.0f, 1.0f);
+		lPopup.buttonA = clBuild.mButton("GetNowButton", lPivot, -1.3f, -2.0f, 2.2f, 0.9f, string.Empty);
+		lPopup.buttonB = clBuild.mButton("LaterButton", lPivot, 1.3f, -2.0f, 2.2f, 0.9f, string.Empty);
 		return lPopup.gameObject;
 	}
 
 	// The debug features: a close button and the debug buttons the options menu answers
 	static GameObject mPopupDebugFeatures()
 	{
-		Transform p;
-		clPopupDebugFeatures lPopup = mPopupRoot<clPopupDebugFeatures>("PopupDebugFeatures", out p);
-		lPopup.caption = clBuild.mText("Caption", p, 0.0f, 5.0f);
-		lPopup.message = clBuild.mText("Message", p, 0.0f, 4.4f);
-		lPopup.txtLanguage = clBuild.mText("LanguageValue", p, 1.8f, -2.6f);
-		lPopup.txtCohorts = clBuild.mText("CohortsValue", p, -1.8f, -2.6f);
+		Transform lPivot;
+		clPopupDebugFeatures lPopup = mPopupRoot<clPopupDebugFeatures>("PopupDebugFeatures", out lPivot);
+		lPopup.caption = clBuild.mText("Caption", lPivot, 0.0f, 5.0f);
+		lPopup.message = clBuild.mText("Message", lPivot, 0.0f, 4.4f);
+		lPopup.txtLanguage = clBuild.mText("LanguageValue", lPivot, 1.8f, -2.6f);
+		lPopup.txtCohorts = clBuild.mText("CohortsValue", lPivot, -1.8f, -2.6f);
 		string[] lDebug = { "LVL_UP", "LVL_DN", "LVL_UP5", "LVL_DN5", "MONEY1000", "MONEY10K", "CHAR_UNLOCK", "LANG", "COHORTS", "NEXT_MISSION" };
 		for (int i = 0; i < lDebug.Length; i++)
 		{
-			clBuild.mButton("Dbg" + lDebug[i], p, (i % 2 == 0) ? -1.8f : 1.8f, 3.2f - (i / 2) * 1.1f, 3.2f, 0.9f, "NTF_DBG_" + lDebug[i]);
+			clBuild.mButton("Dbg" + lDebug[i], lPivot, (i % 2 == 0) ? -1.8f : 1.8f, 3.2f - (i / 2) * 1.1f, 3.2f, 0.9f, "NTF_DBG_" + lDebug[i]);
 		}
-		lPopup.buttonA = clBuild.mButton("CloseButton", p, 0.0f, -4.0f, 2.4f, 0.9f, string.Empty);
+		lPopup.buttonA = clBuild.mButton("CloseButton", lPivot, 0.0f, -4.0f, 2.4f, 0.9f, string.Empty);
 		lPopup.buttonAText = clBuild.mText("CloseText", lPopup.buttonA.transform, 0.0f, 0.0f);
 		return lPopup.gameObject;
 	}
 
 	static GameObject mPopupEndRun()
 	{
-		Transform p;
-		clPopupEndRun lPopup = mPopupRoot<clPopupEndRun>("PopupEndRun", out p);
-		lPopup.txtYouEarned = clBuild.mTmp("YouEarned", p, 0.0f, 2.0f);
-		lPopup.txtAmount = clBuild.mTmp("Amount", p, 0.0f, 1.0f);
-		lPopup.txtThisRun = clBuild.mTmp("ThisRun", p, 0.0f, 0.2f);
-		lPopup.buttonA = clBuild.mButton("CollectButton", p, 0.0f, -1.2f, 2.6f, 0.9f, string.Empty);
+		Transform lPivot;
+		clPopupEndRun lPopup = mPopupRoot<clPopupEndRun>("PopupEndRun", out lPivot);
+		lPopup.txtYouEarned = clBuild.mTmp("YouEarned", lPivot, 0.0f, 2.0f);
+		lPopup.txtAmount = clBuild.mTmp("Amount", lPivot, 0.0f, 1.0f);
+		lPopup.txtThisRun = clBuild.mTmp("ThisRun", lPivot, 0.0f, 0.2f);
+		lPopup.buttonA = clBuild.mButton("CollectButton", lPivot, 0.0f, -1.2f, 2.6f, 0.9f, string.Empty);
 		lPopup.buttonAText = clBuild.mTmp("CollectText", lPopup.buttonA.transform, 0.0f, 0.0f);
-		lPopup.buttonB = clBuild.mButton("CollectDoubleButton", p, 0.0f, -2.4f, 2.6f, 0.9f, string.Empty);
+		lPopup.buttonB = clBuild.mButton("CollectDoubleButton", lPivot, 0.0f, -2.4f, 2.6f, 0.9f, string.Empty);
 		lPopup.buttonBText = clBuild.mTmp("CollectDoubleText", lPopup.buttonB.transform, 0.0f, 0.0f);
 		return lPopup.gameObject;
 	}
 
 	static GameObject mPopupOffline()
 	{
-		Transform p;
-		clPopupOfflineEarnings lPopup = mPopupRoot<clPopupOfflineEarnings>("PopupOfflineEarnings", out p);
-		lPopup.txtYouEarned = clBuild.mTmp("YouEarned", p, 0.0f, 2.0f);
-		lPopup.txtAmount = clBuild.mTmp("Amount", p, 0.0f, 1.0f);
-		lPopup.txtWhileOffline = clBuild.mTmp("WhileOffline", p, 0.0f, 0.2f);
-		lPopup.buttonA = clBuild.mButton("CollectOfflineButton", p, 0.0f, -1.2f, 2.6f, 0.9f, string.Empty);
+		Transform lPivot;
+		clPopupOfflineEarnings lPopup = mPopupRoot<clPopupOfflineEarnings>("PopupOfflineEarnings", out lPivot);
+		lPopup.txtYouEarned = clBuild.mTmp("YouEarned", lPivot, 0.0f, 2.0f);
+		lPopup.txtAmount = clBuild.mTmp("Amount", lPivot, 0.0f, 1.0f);
+		lPopup.txtWhileOffline = clBuild.mTmp("WhileOffline", lPivot, 0.0f, 0.2f);
+		lPopup.buttonA = clBuild.mButton("CollectOfflineButton", lPivot, 0.0f, -1.2f, 2.6f, 0.9f, string.Empty);
 		lPopup.buttonAText = clBuild.mTmp("CollectText", lPopup.buttonA.transform, 0.0f, 0.0f);
-		lPopup.buttonB = clBuild.mButton("CollectOfflineDoubleButton", p, 0.0f, -2.4f, 2.6f, 0.9f, string.Empty);
+		lPopup.buttonB = clBuild.mButton("CollectOfflineDoubleButton", lPivot, 0.0f, -2.4f, 2.6f, 0.9f, string.Empty);
 		lPopup.buttonBText = clBuild.mTmp("CollectDoubleText", lPopup.buttonB.transform, 0.0f, 0.0f);
 		return lPopup.gameObject;
 	}
 
 	static GameObject mPopupDailyChallenge()
 	{
-		Transform p;
-		clPopupDailyChallengeUnlocked lPopup = mPopupRoot<clPopupDailyChallengeUnlocked>("PopupDailyChallengeUnlocked", out p);
-		lPopup.caption = clBuild.mTmp("Caption", p, 0.0f, 2.0f);
-		lPopup.message = clBuild.mTmp("Message", p, 0.0f, 0.5f);
-		lPopup.buttonA = clBuild.mButton("OkButton", p, 0.0f, -1.5f, 2.4f, 0.9f, string.Empty);
+		Transform lPivot;
+		clPopupDailyChallengeUnlocked lPopup = mPopupRoot<clPopupDailyChallengeUnlocked>("PopupDailyChallengeUnlocked", out lPivot);
+		lPopup.caption = clBuild.mTmp("Caption", lPivot, 0.0f, 2.0f);
+		lPopup.message = clBuild.mTmp("Message", lPivot, 0.0f, 0.5f);
+		lPopup.buttonA = clBuild.mButton("OkButton", lPivot, 0.0f, -1.5f, 2.4f, 0.9f, string.Empty);
 		lPopup.buttonAText = clBuild.mTmp("OkText", lPopup.buttonA.transform, 0.0f, 0.0f);
 		return lPopup.gameObject;
 	}

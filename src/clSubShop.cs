@@ -116,66 +116,66 @@ public class clSubShop : clSubMenu
 	private void UpdateMarkerIndexes()
 	{
 		this.progressFirstIndex = (this.regularFirstIndex = (this.socialFirstIndex = (this.specialFirstIndex = (this.ultimateFirstIndex = (this.videoFirstIndex = (this.challengeFirstIndex = 0))))));
-		foreach (clSWBStoreProduct clSWBStoreProduct in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			int productID = clSWBStoreProduct.productID;
+			int productID = product.productID;
 			if (clSubShop.cProductMetaData[productID].category == 0)
 			{
-				this.progressFirstIndex = clSWBStoreProduct.swipeBlockIndex;
+				this.progressFirstIndex = product.swipeBlockIndex;
 				break;
 			}
 		}
-		foreach (clSWBStoreProduct clSWBStoreProduct2 in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			int productID2 = clSWBStoreProduct2.productID;
-			if (clSubShop.cProductMetaData[productID2].category == 1)
+			int productID = product.productID;
+			if (clSubShop.cProductMetaData[productID].category == 1)
 			{
-				this.regularFirstIndex = clSWBStoreProduct2.swipeBlockIndex;
+				this.regularFirstIndex = product.swipeBlockIndex;
 				break;
 			}
 		}
-		foreach (clSWBStoreProduct clSWBStoreProduct3 in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			int productID3 = clSWBStoreProduct3.productID;
-			if (clSubShop.cProductMetaData[productID3].category == 2)
+			int productID = product.productID;
+			if (clSubShop.cProductMetaData[productID].category == 2)
 			{
-				this.socialFirstIndex = clSWBStoreProduct3.swipeBlockIndex;
+				this.socialFirstIndex = product.swipeBlockIndex;
 				break;
 			}
 		}
-		foreach (clSWBStoreProduct clSWBStoreProduct4 in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			int productID4 = clSWBStoreProduct4.productID;
-			if (clSubShop.cProductMetaData[productID4].category == 3)
+			int productID = product.productID;
+			if (clSubShop.cProductMetaData[productID].category == 3)
 			{
-				this.specialFirstIndex = clSWBStoreProduct4.swipeBlockIndex;
+				this.specialFirstIndex = product.swipeBlockIndex;
 				break;
 			}
 		}
-		foreach (clSWBStoreProduct clSWBStoreProduct5 in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			int productID5 = clSWBStoreProduct5.productID;
-			if (clSubShop.cProductMetaData[productID5].category == 4)
+			int productID = product.productID;
+			if (clSubShop.cProductMetaData[productID].category == 4)
 			{
-				this.ultimateFirstIndex = clSWBStoreProduct5.swipeBlockIndex;
+				this.ultimateFirstIndex = product.swipeBlockIndex;
 				break;
 			}
 		}
-		foreach (clSWBStoreProduct clSWBStoreProduct6 in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			int productID6 = clSWBStoreProduct6.productID;
-			if (clSubShop.cProductMetaData[productID6].category == 5)
+			int productID = product.productID;
+			if (clSubShop.cProductMetaData[productID].category == 5)
 			{
-				this.challengeFirstIndex = clSWBStoreProduct6.swipeBlockIndex;
+				this.challengeFirstIndex = product.swipeBlockIndex;
 				break;
 			}
 		}
-		foreach (clSWBStoreProduct clSWBStoreProduct7 in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			int productID7 = clSWBStoreProduct7.productID;
-			if (clSubShop.cProductMetaData[productID7].category == 6)
+			int productID = product.productID;
+			if (clSubShop.cProductMetaData[productID].category == 6)
 			{
-				this.videoFirstIndex = clSWBStoreProduct7.swipeBlockIndex;
+				this.videoFirstIndex = product.swipeBlockIndex;
 				break;
 			}
 		}
@@ -237,10 +237,10 @@ public class clSubShop : clSubMenu
 		int activeIndex = this.swipeControl.GetActiveIndex();
 		if (activeIndex != this.lastSwipeControlIndex)
 		{
-			clSWBStoreProduct clSWBStoreProduct = this.swipeControl.blocks[activeIndex] as clSWBStoreProduct;
-			if (clSWBStoreProduct.purchased)
+			clSWBStoreProduct product = this.swipeControl.blocks[activeIndex] as clSWBStoreProduct;
+			if (product.purchased)
 			{
-				this.SetSelectedProduct(clSWBStoreProduct.productID, true);
+				this.SetSelectedProduct(product.productID, true);
 			}
 			this.lastSwipeControlIndex = activeIndex;
 		}
@@ -248,23 +248,23 @@ public class clSubShop : clSubMenu
 
 	public void UpdateJumpPointsCurrency()
 	{
-		foreach (clSWBStoreProduct clSWBStoreProduct in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			clSWBStoreProduct.RefreshCost();
+			product.RefreshCost();
 		}
 	}
 
 	public void UpdatePlayerCurrency()
 	{
-		long num = clGameRefs.pProfileManager.mGetShopTokens();
-		if (num <= this.processCurrencyEndValue)
+		long tokens = clGameRefs.pProfileManager.mGetShopTokens();
+		if (tokens <= this.processCurrencyEndValue)
 		{
-			this.processCurrencyEndValue = num;
+			this.processCurrencyEndValue = tokens;
 			return;
 		}
 		this.processCurrencyUpdate = true;
 		this.processCurrencyStartValue = this.processCurrencyEndValue;
-		this.processCurrencyEndValue = num;
+		this.processCurrencyEndValue = tokens;
 		this.processCurrencyIncrement = (this.processCurrencyEndValue - this.processCurrencyStartValue) / 20L;
 		if (this.processCurrencyIncrement < 1L)
 		{
@@ -297,9 +297,9 @@ public class clSubShop : clSubMenu
 
 	public static void SilentUnlockProductByID(int productID)
 	{
-		clProfileManagerDefs.stShop stShop = clGameRefs.pProfileManager.mGetShopData();
-		stShop.pProduct[productID] = true;
-		clGameRefs.pProfileManager.mSetShopData(stShop);
+		clProfileManagerDefs.stShop shopData = clGameRefs.pProfileManager.mGetShopData();
+		shopData.pProduct[productID] = true;
+		clGameRefs.pProfileManager.mSetShopData(shopData);
 		clGameRefs.pProfileManager.mSaveData();
 	}
 
@@ -441,8 +441,8 @@ public class clSubShop : clSubMenu
 	private void DeselectProduct(int theProductID)
 	{
 		int swipeBlockIndexForProductID = this.GetSwipeBlockIndexForProductID(theProductID);
-		clSWBStoreProduct clSWBStoreProduct = this.swipeControl.blocks[swipeBlockIndexForProductID] as clSWBStoreProduct;
-		clSWBStoreProduct.SetSelected(false);
+		clSWBStoreProduct product = this.swipeControl.blocks[swipeBlockIndexForProductID] as clSWBStoreProduct;
+		product.SetSelected(false);
 	}
 
 	public void SetSelectedProduct(int theProductID, bool supressParticles)
@@ -453,92 +453,92 @@ public class clSubShop : clSubMenu
 			this.DeselectProduct(prevID);
 		}
 		int swipeBlockIndexForProductID = this.GetSwipeBlockIndexForProductID(theProductID);
-		clSWBStoreProduct clSWBStoreProduct = this.swipeControl.blocks[swipeBlockIndexForProductID] as clSWBStoreProduct;
-		clSWBStoreProduct.SetSelected(true);
+		clSWBStoreProduct product = this.swipeControl.blocks[swipeBlockIndexForProductID] as clSWBStoreProduct;
+		product.SetSelected(true);
 		clGameRefs.pProfileManager.mSetShopIndex(theProductID);
 		clGameRefs.pProfileManager.mSaveData();
 	}
 
 	private void AddProducts()
 	{
-		int num = 52;
+		int productCount = 52;
 		if (!clAbTests.MissionSystem())
 		{
-			num = 42;
+			productCount = 42;
 		}
-		this.productsArray = new clSWBStoreProduct[num];
-		int num2 = 0;
+		this.productsArray = new clSWBStoreProduct[productCount];
+		int productIndex = 0;
 		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
 			if (clSubShop.cProductMetaData[i].category == 2)
 			{
-				this.productsArray[num2] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
-				num2++;
+				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
+				productIndex++;
 			}
 		}
-		this.productsArray[num2] = (this.AddProduct(clSubShop.cProductMetaData[0].productID) as clSWBStoreProduct);
-		num2++;
-		for (int j = 1; j < clSubShop.cProductMetaData.Length; j++)
+		this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[0].productID) as clSWBStoreProduct);
+		productIndex++;
+		for (int i = 1; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[j].category == 0)
+			if (clSubShop.cProductMetaData[i].category == 0)
 			{
-				this.productsArray[num2] = (this.AddProduct(clSubShop.cProductMetaData[j].productID) as clSWBStoreProduct);
-				num2++;
+				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
+				productIndex++;
 			}
 		}
-		for (int k = 0; k < clSubShop.cProductMetaData.Length; k++)
+		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[k].category == 1)
+			if (clSubShop.cProductMetaData[i].category == 1)
 			{
-				this.productsArray[num2] = (this.AddProduct(clSubShop.cProductMetaData[k].productID) as clSWBStoreProduct);
-				num2++;
+				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
+				productIndex++;
 			}
 		}
-		for (int l = 0; l < clSubShop.cProductMetaData.Length; l++)
+		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[l].category == 3)
+			if (clSubShop.cProductMetaData[i].category == 3)
 			{
-				this.productsArray[num2] = (this.AddProduct(clSubShop.cProductMetaData[l].productID) as clSWBStoreProduct);
-				num2++;
+				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
+				productIndex++;
 			}
 		}
-		for (int m = 0; m < clSubShop.cProductMetaData.Length; m++)
+		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[m].category == 4)
+			if (clSubShop.cProductMetaData[i].category == 4)
 			{
-				this.productsArray[num2] = (this.AddProduct(clSubShop.cProductMetaData[m].productID) as clSWBStoreProduct);
-				num2++;
+				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
+				productIndex++;
 			}
 		}
 		if (clAbTests.MissionSystem())
 		{
-			for (int n = 0; n < clSubShop.cProductMetaData.Length; n++)
+			for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 			{
-				if (clSubShop.cProductMetaData[n].category == 5)
+				if (clSubShop.cProductMetaData[i].category == 5)
 				{
-					this.productsArray[num2] = (this.AddProduct(clSubShop.cProductMetaData[n].productID) as clSWBStoreProduct);
-					num2++;
+					this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
+					productIndex++;
 				}
 			}
 		}
-		for (int num3 = 0; num3 < clSubShop.cProductMetaData.Length; num3++)
+		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[num3].category == 6)
+			if (clSubShop.cProductMetaData[i].category == 6)
 			{
-				this.productsArray[num2] = (this.AddProduct(clSubShop.cProductMetaData[num3].productID) as clSWBStoreProduct);
-				num2++;
+				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
+				productIndex++;
 			}
 		}
-		for (int num4 = 0; num4 < num; num4++)
+		for (int i = 0; i < productCount; i++)
 		{
-			this.productsArray[num4].parentSwipeControl = this.swipeControl;
+			this.productsArray[i].parentSwipeControl = this.swipeControl;
 		}
-		int num5 = clGameRefs.pProfileManager.mGetShopIndex();
-		this.SetSelectedProduct(num5, true);
-		int swipeBlockIndexForProductID = this.GetSwipeBlockIndexForProductID(num5);
+		int selectedProductID = clGameRefs.pProfileManager.mGetShopIndex();
+		this.SetSelectedProduct(selectedProductID, true);
+		int swipeBlockIndexForProductID = this.GetSwipeBlockIndexForProductID(selectedProductID);
 		this.swipeControl.SnapToBlockIndex(swipeBlockIndexForProductID);
 		this.lastSwipeControlIndex = swipeBlockIndexForProductID;
-		this.lastValidProductID = num5;
+		this.lastValidProductID = selectedProductID;
 		this.soundSwipeIndex = this.lastSwipeControlIndex;
 		if (clSubShop.seekBallToUnlock)
 		{
@@ -562,31 +562,31 @@ public class clSubShop : clSubMenu
 			Debug.Log("ERROR: product model prefab is null! maybe its not assigned.");
 			return null;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.productPrefab);
-		clSwipeControlBlock clSwipeControlBlock = gameObject.GetComponent<clSwipeControlBlock>();
-		if (clSwipeControlBlock == null)
+		GameObject productObject = UnityEngine.Object.Instantiate<GameObject>(this.productPrefab);
+		clSwipeControlBlock block = productObject.GetComponent<clSwipeControlBlock>();
+		if (block == null)
 		{
 			Debug.Log("ERROR: Unable to get swipe control block script from provided product prefab");
 			return null;
 		}
-		this.swipeControl.AppendCustomBlock(gameObject);
-		clSWBStoreProduct clSWBStoreProduct = clSwipeControlBlock as clSWBStoreProduct;
-		if (clSWBStoreProduct == null)
+		this.swipeControl.AppendCustomBlock(productObject);
+		clSWBStoreProduct product = block as clSWBStoreProduct;
+		if (product == null)
 		{
 			Debug.Log("ERROR: unable to typecast swipe control block to store product block");
 			return null;
 		}
-		clSWBStoreProduct.SetParameters(clSwipeControlBlock.index, productID);
-		return clSwipeControlBlock;
+		product.SetParameters(block.index, productID);
+		return block;
 	}
 
 	public int GetSwipeBlockIndexForProductID(int productID)
 	{
-		foreach (clSWBStoreProduct clSWBStoreProduct in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			if (clSWBStoreProduct.productID == productID)
+			if (product.productID == productID)
 			{
-				return clSWBStoreProduct.index;
+				return product.index;
 			}
 		}
 		Debug.Log("ERROR: Requested product with ID:" + productID + " was not found in the swipe control!");
@@ -638,12 +638,12 @@ public class clSubShop : clSubMenu
 			return;
 		}
 		string path = "Particles/PAR_" + aParticle;
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(path)) as GameObject;
-		if (gameObject != null)
+		GameObject particle = UnityEngine.Object.Instantiate(Resources.Load(path)) as GameObject;
+		if (particle != null)
 		{
-			gameObject.name = aParticle;
-			gameObject.transform.parent = this.transform;
-			gameObject.transform.position = aPosition;
+			particle.name = aParticle;
+			particle.transform.parent = this.transform;
+			particle.transform.position = aPosition;
 		}
 	}
 
@@ -702,9 +702,9 @@ public class clSubShop : clSubMenu
 
 	public void RefreshIapProductsState()
 	{
-		foreach (clSWBStoreProduct clSWBStoreProduct in this.swipeControl.blocks)
+		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
-			clSWBStoreProduct.RefreshIAPstate();
+			product.RefreshIAPstate();
 		}
 	}
 

@@ -112,17 +112,17 @@ public abstract class clEnemyBase : MonoBehaviour
         }
         string lParticlePath = "Particles/PAR_" + aParticle;
 
-        GameObject lWorld = Instantiate(Resources.Load(lParticlePath)) as GameObject;
+        GameObject lParticle = Instantiate(Resources.Load(lParticlePath)) as GameObject;
 
-        if(lWorld != null)
+        if(lParticle != null)
         {
-            lWorld.name = aParticle;
+            lParticle.name = aParticle;
             if(aLocal == lLocal)
             {
                 if(pParticles != null)
                 {
-                    lWorld.transform.parent = pParticles;
-                    lWorld.transform.localPosition= aPosition;
+                    lParticle.transform.parent = pParticles;
+                    lParticle.transform.localPosition= aPosition;
                 }
                 else
                 {
@@ -131,8 +131,8 @@ public abstract class clEnemyBase : MonoBehaviour
             }
             else
             {
-                lWorld.transform.parent = clGameRefs.pEngine.pTransform;
-                lWorld.transform.position = aPosition;
+                lParticle.transform.parent = clGameRefs.pEngine.pTransform;
+                lParticle.transform.position = aPosition;
             }
         }
     }	

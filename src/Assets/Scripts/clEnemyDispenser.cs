@@ -133,9 +133,9 @@ public class clEnemyDispenser : MonoBehaviour {
 			if(Random.Range(0, 4) == 3)
 				continue;
 
-			int nn = SpawnEnemy(27);
-			if(nn != -1)
-				enemyFactory.enemyArray[nn].StartEnemy(150 + k*100, 0);
+			int enemyIdx = SpawnEnemy(27);
+			if(enemyIdx != -1)
+				enemyFactory.enemyArray[enemyIdx].StartEnemy(150 + k*100, 0);
 				
 		}
 	}
@@ -328,14 +328,14 @@ public class clEnemyDispenser : MonoBehaviour {
 	public static int					obstacleSkipCounter=0;
 	public void PlaceNewEnemy()
 	{
-		float xx;
-		Vector3 vv = clGameRefs.pMainCamera.pTransform.position;
-		xx = vv.z;
+		float cameraZ;
+		Vector3 cameraPosition = clGameRefs.pMainCamera.pTransform.position;
+		cameraZ = cameraPosition.z;
 
 		int jumpCount = clGameRefs.pEngine.pScript.jumper.skipCounter;
 		
 
-		if(xx > 500 && jumpCount > 1)
+		if(cameraZ > 500 && jumpCount > 1)
 			landPatchSkipCounter--;
 
 
@@ -346,17 +346,17 @@ public class clEnemyDispenser : MonoBehaviour {
 
 			landPatchSkipCounter = 15 + Random.Range(0, 10);
 
-			int rr = 28;
+			int enemyType = 28;
 
 
 			if(clAbTests.BigAndMoreObstacles() && Random.Range(0,2) == 0)
-				rr = 29;
+				enemyType = 29;
 
 				
 				
-			int nn = SpawnEnemy(rr);
-			if(nn != -1)
-				enemyFactory.enemyArray[nn].StartEnemy((int)(xx + 280), 0);
+			int enemyIdx = SpawnEnemy(enemyType);
+			if(enemyIdx != -1)
+				enemyFactory.enemyArray[enemyIdx].StartEnemy((int)(cameraZ + 280), 0);
 
 		}
 		else
@@ -369,14 +369,14 @@ public class clEnemyDispenser : MonoBehaviour {
 
 				if(jumpCount > 1)
 				{
-					int rr = 27;
+					int enemyType = 27;
 
 					if(clAbTests.JumpBoost() && Random.Range(0,5) == 0)
-						rr = 30;
+						enemyType = 30;
 
-					int nn = SpawnEnemy(rr);
-					if(nn != -1)
-						enemyFactory.enemyArray[nn].StartEnemy((int)(xx + 280), 0);
+					int enemyIdx = SpawnEnemy(enemyType);
+					if(enemyIdx != -1)
+						enemyFactory.enemyArray[enemyIdx].StartEnemy((int)(cameraZ + 280), 0);
 				}				
 			}
 			
@@ -401,151 +401,151 @@ public class clEnemyDispenser : MonoBehaviour {
 		int searchIdx = 1;
 
 
-		if(xx > 100)
+		if(cameraZ > 100)
 		{
 			searchIdx = 2;
 			skipPlacementCounter = 2;
 		}
 
-		if(xx > 300)
+		if(cameraZ > 300)
 		{
 			searchIdx = 3;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 500)
+		if(cameraZ > 500)
 		{
 			searchIdx = 4;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 700)
+		if(cameraZ > 700)
 		{
 			searchIdx = 5;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 900)
+		if(cameraZ > 900)
 		{
 			searchIdx = 6;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 1100)
+		if(cameraZ > 1100)
 		{
 			searchIdx = 7;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 1300)
+		if(cameraZ > 1300)
 		{
 			searchIdx = 8;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 1500)
+		if(cameraZ > 1500)
 		{
 			searchIdx = 9;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 1700)
+		if(cameraZ > 1700)
 		{
 			searchIdx = 10;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 1900)
+		if(cameraZ > 1900)
 		{
 			searchIdx = 11;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 2100)
+		if(cameraZ > 2100)
 		{
 			searchIdx = 12;
 			skipPlacementCounter = 2;
 		}
 
-		if(xx > 2300)
+		if(cameraZ > 2300)
 		{
 			searchIdx = 13;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 2500)
+		if(cameraZ > 2500)
 		{
 			searchIdx = 15;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 2700)
+		if(cameraZ > 2700)
 		{
 			searchIdx = 16;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 2900)
+		if(cameraZ > 2900)
 		{
 			searchIdx = 17;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 3100)
+		if(cameraZ > 3100)
 		{
 			searchIdx = 18;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 3300)
+		if(cameraZ > 3300)
 		{
 			searchIdx = 19;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 3500)
+		if(cameraZ > 3500)
 		{
 			searchIdx = 20;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 3700)
+		if(cameraZ > 3700)
 		{
 			searchIdx = 21;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 3900)
+		if(cameraZ > 3900)
 		{
 			searchIdx = 22;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 4100)
+		if(cameraZ > 4100)
 		{
 			searchIdx = 23;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 4300)
+		if(cameraZ > 4300)
 		{
 			searchIdx = 24;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 4500)
+		if(cameraZ > 4500)
 		{
 			searchIdx = 25;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 4700)
+		if(cameraZ > 4700)
 		{
 			searchIdx = 26;
 			skipPlacementCounter = 3;
 		}
 
-		if(xx > 5000)
+		if(cameraZ > 5000)
 		{
 			switch(Random.Range(0, 22))
 			{
@@ -600,10 +600,10 @@ public class clEnemyDispenser : MonoBehaviour {
 
 		int idx = SpawnEnemy(searchIdx);
 		if(idx != -1)
-			enemyFactory.enemyArray[idx].StartEnemy((int)(xx + 280), 0);
+			enemyFactory.enemyArray[idx].StartEnemy((int)(cameraZ + 280), 0);
 		int idxExtra = SpawnEnemy(14);
 		if(idxExtra != -1)
-			enemyFactory.enemyArray[idxExtra].StartEnemy((int)(xx + 280), 0);
+			enemyFactory.enemyArray[idxExtra].StartEnemy((int)(cameraZ + 280), 0);
 	}
 
 

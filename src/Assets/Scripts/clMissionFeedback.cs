@@ -62,17 +62,17 @@ public class clMissionFeedback : MonoBehaviour
             text.text = theText;
         }
 
-        int numberCount = 0;
+        int lineBreakCount = 0;
 
         for(int i = 0; i < text.text.Length; i++)
         {
             if(text.text[i] == '\n')
             {
-                numberCount++;
+                lineBreakCount++;
             }
         }
 
-        if(numberCount > 1)
+        if(lineBreakCount > 1)
         {
             baseFader.gameObject.transform.localScale = new Vector3(baseFader.gameObject.transform.localScale.x,
                                                                     baseFader.gameObject.transform.localScale.y*1.5f,

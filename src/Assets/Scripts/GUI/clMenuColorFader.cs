@@ -182,7 +182,7 @@ public class clMenuColorFader : MonoBehaviour {
 	    {
 	        case STATE.STATE_FADE_IN:
 	        {
-	            int flag = interpolator.process();
+	            int status = interpolator.process();
 
 	            if (!lerpRgb)
 	            {
@@ -217,7 +217,7 @@ public class clMenuColorFader : MonoBehaviour {
 	            }
 
 				// If the interpolation is one we should do somthing
-	            if (flag == 1)
+	            if (status == 1)
 	            {
 					// What style are we using for this fade. Should it loop? Should it not? How many times should it loop?
 	                switch (style)
@@ -258,7 +258,7 @@ public class clMenuColorFader : MonoBehaviour {
 
 	        case STATE.STATE_FADE_OUT:
 	        {
-	            int flag = interpolator.process();
+	            int status = interpolator.process();
 
 	            if (!lerpRgb)
 	            {
@@ -292,7 +292,7 @@ public class clMenuColorFader : MonoBehaviour {
 	                }
 	            }
                 
-                if (flag == 1)
+                if (status == 1)
                 {
                     switch (style)
                     {

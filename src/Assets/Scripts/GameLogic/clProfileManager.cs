@@ -160,48 +160,48 @@ public class clProfileManager : MonoBehaviour
 		FileStream FS = null;
 		try {
 			FS = new FileStream(pFilePath, FileMode.Create);
-			BinaryWriter BR = new BinaryWriter((Stream)FS);
+			BinaryWriter BW = new BinaryWriter((Stream)FS);
 			// Data version
-			BR.Write(pData.pVersion);
+			BW.Write(pData.pVersion);
 
 			// Tutorial
-			BR.Write(pData.pTutorial);
-			BR.Write(pData.pTutorialSkipTap);
-			BR.Write(pData.pTutorialSteer);
+			BW.Write(pData.pTutorial);
+			BW.Write(pData.pTutorialSkipTap);
+			BW.Write(pData.pTutorialSteer);
 
 			// Preferences
-			BR.Write(pData.pPrefs.pLanguage);
-			BR.Write(pData.pPrefs.pVibration);
+			BW.Write(pData.pPrefs.pLanguage);
+			BW.Write(pData.pPrefs.pVibration);
 
 			// Score
-			BR.Write(pData.pScore.pPrevious);
-			BR.Write(pData.pScore.pCurrent);
-			BR.Write(pData.pScore.pBest);
+			BW.Write(pData.pScore.pPrevious);
+			BW.Write(pData.pScore.pCurrent);
+			BW.Write(pData.pScore.pBest);
 
 			// Shop
-			BR.Write(pData.pShop.pTokens);
-			BR.Write(pData.pShop.pJumpPoints);
-			BR.Write(pData.pShop.pIndex);
-			for(int i = 0; i < 52; i++) {BR.Write(pData.pShop.pProduct[i]);}
+			BW.Write(pData.pShop.pTokens);
+			BW.Write(pData.pShop.pJumpPoints);
+			BW.Write(pData.pShop.pIndex);
+			for(int i = 0; i < 52; i++) {BW.Write(pData.pShop.pProduct[i]);}
 
 			// AdManager
-			BR.Write(pData.pStore.pNoAds);
+			BW.Write(pData.pStore.pNoAds);
 
 			// Rate
-			BR.Write(pData.pRate.pEnabled);
-			BR.Write(pData.pRate.pReview);
-			BR.Write(pData.pRate.pCount);
+			BW.Write(pData.pRate.pEnabled);
+			BW.Write(pData.pRate.pReview);
+			BW.Write(pData.pRate.pCount);
 
-			BR.Write(pData.pIdleData.strengthLevel);
-			BR.Write(pData.pIdleData.speedLevel);
-			BR.Write(pData.pIdleData.skippingLevel);
-			BR.Write(pData.pIdleData.offlineLevel);
-			BR.Write(pData.pIdleData.targetLevel);
-			BR.Write(pData.pIdleData.lastSession.Ticks);
+			BW.Write(pData.pIdleData.strengthLevel);
+			BW.Write(pData.pIdleData.speedLevel);
+			BW.Write(pData.pIdleData.skippingLevel);
+			BW.Write(pData.pIdleData.offlineLevel);
+			BW.Write(pData.pIdleData.targetLevel);
+			BW.Write(pData.pIdleData.lastSession.Ticks);
 
-			BR.Write(pData.pStatsData.gamesPlayed);
+			BW.Write(pData.pStatsData.gamesPlayed);
 
-			BR.Close();
+			BW.Close();
 			FS.Close();
 			status = true;
 		} catch(Exception ex) {

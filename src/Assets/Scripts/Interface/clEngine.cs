@@ -93,18 +93,18 @@ public class clEngine : MonoBehaviour
 		if( clAbTests.Slingshot() ) {
 			handPrefabAssetPath = "Game/HandRootSlingshot";
 		}
-		GameObject go = (GameObject)Object.Instantiate( Resources.Load( handPrefabAssetPath )) as GameObject;
-		go.transform.parent = this.handAngleRootTransform;
-		this.handManager = go.GetComponent<clHandManager>();
+		GameObject handObject = (GameObject)Object.Instantiate( Resources.Load( handPrefabAssetPath )) as GameObject;
+		handObject.transform.parent = this.handAngleRootTransform;
+		this.handManager = handObject.GetComponent<clHandManager>();
 		
 		// PRECISION
 		string uiPrecAssetPath = "Game/PrecisionOriginal";
 		if( clAbTests.RadialPrecision() ) {
 			uiPrecAssetPath = "Game/PrecisionRadial";
 		}
-		GameObject go2 = (GameObject)Object.Instantiate( Resources.Load( uiPrecAssetPath ) ) as GameObject;
-		go2.transform.parent = this.transform;
-		this.precision = go2.GetComponent<clPrecision>();
+		GameObject precisionObject = (GameObject)Object.Instantiate( Resources.Load( uiPrecAssetPath ) ) as GameObject;
+		precisionObject.transform.parent = this.transform;
+		this.precision = precisionObject.GetComponent<clPrecision>();
 		if( clAbTests.Slingshot() ) {
 			this.precision.SetInputMode( 1 );
 		} else {

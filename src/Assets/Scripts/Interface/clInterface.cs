@@ -123,22 +123,22 @@ public class clInterface : MonoBehaviour
 				int seconds = (int)DateTime.Now.Subtract(clGameRefs.pAdManager.pTimeSpan).TotalSeconds;
 				if(videoUpgrade.videoUpgradePlayedGamesCounter >= stVideoUpgrade.cTARGET_GAMES_COUNT && loaded && seconds > stVideoUpgrade.cTARGET_VIDEO_INTERVAL)
 				{
-					int downgradedCount = -1;
+					int upgradableTab = -1;
 					for(int t = 0; t < TAB_COUNT; t++)
 					{
 						if(CanUpgradeStat(t))
 						{
-							downgradedCount = t;
+							upgradableTab = t;
 							break;
 						}
 					}
-					if(downgradedCount == -1)
+					if(upgradableTab == -1)
 					{
 						DisableFreeUpgrade();
 						break;
 					}
 					
-					videoUpgrade.videoUpgradeTargetTab = downgradedCount;
+					videoUpgrade.videoUpgradeTargetTab = upgradableTab;
 					videoUpgrade.videoUpgradePlayedGamesCounter = 0;
 					videoUpgrade.currentState = stVideoUpgrade.cSTATE_SHOWING;
 				}
@@ -519,15 +519,15 @@ public class clInterface : MonoBehaviour
 	public void UpdateWarningTabs()
 	{
 		long tokens = clGameRefs.pProfileManager.mGetShopTokens();
-		bool flag1 = (clIdleManager.GetInstance().GetStrengthUpgradeCost() <= tokens || videoUpgrade.videoUpgradeTargetTab == cTAB_STRENGTH);
-		bool flag2 = (clIdleManager.GetInstance().GetSpeedUpgradeCost() <= tokens || cTAB_SPEED == videoUpgrade.videoUpgradeTargetTab);
-		bool flag3 = (clIdleManager.GetInstance().GetSkippingUpgradeCost() <= tokens || cTAB_SKIPPING == videoUpgrade.videoUpgradeTargetTab);
-		bool flag4 = (clIdleManager.GetInstance().GetOfflineUpgradeCost() <= tokens || cTAB_OFFLINE == videoUpgrade.videoUpgradeTargetTab);
+		bool strengthAffordable = (clIdleManager.GetInstance().GetStrengthUpgradeCost() <= tokens || videoUpgrade.videoUpgradeTargetTab == cTAB_STRENGTH);
+		bool speedAffordable = (clIdleManager.GetInstance().GetSpeedUpgradeCost() <= tokens || cTAB_SPEED == videoUpgrade.videoUpgradeTargetTab);
+		bool skippingAffordable = (clIdleManager.GetInstance().GetSkippingUpgradeCost() <= tokens || cTAB_SKIPPING == videoUpgrade.videoUpgradeTargetTab);
+		bool offlineAffordable = (clIdleManager.GetInstance().GetOfflineUpgradeCost() <= tokens || cTAB_OFFLINE == videoUpgrade.videoUpgradeTargetTab);
 		
-		warningTabs[0].SetActive(flag1 && clIdleManager.GetInstance().strengthLevel < 200);
-		warningTabs[1].SetActive(flag2 && clIdleManager.GetInstance().speedLevel < 200);
-		warningTabs[2].SetActive(flag3 && clIdleManager.GetInstance().skippingLevel < 200);
-		warningTabs[3].SetActive(flag4 && clIdleManager.GetInstance().offlineLevel < 200);
+		warningTabs[0].SetActive(strengthAffordable && clIdleManager.GetInstance().strengthLevel < 200);
+		warningTabs[1].SetActive(speedAffordable && clIdleManager.GetInstance().speedLevel < 200);
+		warningTabs[2].SetActive(skippingAffordable && clIdleManager.GetInstance().skippingLevel < 200);
+		warningTabs[3].SetActive(offlineAffordable && clIdleManager.GetInstance().offlineLevel < 200);
 
 	}
 	

@@ -104,14 +104,14 @@ public class clMenuPositionComponent : MonoBehaviour {
     {
         if (useWorldPosition)
         {
-            float var = pOriginalShowingOffset * pCamera.aspect / 0.7496617f;
+            float scaledOffset = pOriginalShowingOffset * pCamera.aspect / 0.7496617f;
 
-            pWorkingShowingPosition = new Vector2(var, 
+            pWorkingShowingPosition = new Vector2(scaledOffset, 
                                                   showingPosition.y);
 
-            var = pOriginalHiddingOffset * pCamera.aspect / 0.7496617f;
+            scaledOffset = pOriginalHiddingOffset * pCamera.aspect / 0.7496617f;
 
-            pWorkingHiddenPosition = new Vector2(var,
+            pWorkingHiddenPosition = new Vector2(scaledOffset,
                                                  hiddenPosition.y);
         }
         else

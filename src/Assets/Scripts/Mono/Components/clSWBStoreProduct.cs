@@ -81,9 +81,9 @@ public class clSWBStoreProduct : clSwipeControlBlock
     // STORE BLOCK AREA
     //========================================================================================
     //========================================================================================
-    public void SetParameters(int aSwipeblockIndex, int aProductID_0)
+    public void SetParameters(int aSwipeblockIndex, int aProductID)
     {
-        SetBlockParameters(aSwipeblockIndex, aProductID_0);
+        SetBlockParameters(aSwipeblockIndex, aProductID);
     }
 
     //========================================================================================
