@@ -116,7 +116,7 @@ public class clSubMissions: clSubMenu
     }
     
     // Create the block instance
-    GameObject bInstance = MonoBehaviour.Instantiate(blockPrefab) as GameObject;
+    GameObject bInstance = Instantiate(blockPrefab);
     
     // Get a hold of the block behaviour script
     clSwipeControlBlock block = bInstance.GetComponent<clSwipeControlBlock>();

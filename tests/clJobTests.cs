@@ -287,7 +287,7 @@ public class clJobTests
 		lAgain.mRun("tap CollectButton", "wait 1.5");
 		Assert.Contains("PopupUnlockChar(Clone)", lAgain.mScreen());
 		int lStone = clGameRefs.pProfileManager.mGetShopIndex();
-		Assert.True(lStone >= 42 && lStone != 42 && clGameRefs.pProfileManager.mGetShopPurchaseState(lStone));
+		Assert.True(lStone > 42 && clGameRefs.pProfileManager.mGetShopPurchaseState(lStone));
 
 		lAgain.mRun("tap OkButton", "wait 1");
 		lAgain.mRun("drag 0.7 0.58 0.2 0.58 0.3", "wait 2");

@@ -105,7 +105,6 @@ public abstract class clEnemyBase : MonoBehaviour
 
     protected void mFireParticle(string aParticle, Vector3 aPosition, bool aLocal)
     {
-        bool lLocal = true;
         if(aParticle.Length == 0)
         {
             return;
@@ -117,7 +116,7 @@ public abstract class clEnemyBase : MonoBehaviour
         if(lParticle != null)
         {
             lParticle.name = aParticle;
-            if(aLocal == lLocal)
+            if(aLocal)
             {
                 if(pParticles != null)
                 {

@@ -75,7 +75,7 @@ public class clEnemyFactory : MonoBehaviour {
 
 			for(int j=0; j<enemyTypeCacheCount[i]; ++j)
 			{
-				GameObject m = Instantiate(enemyPrefabs[i].gameObject) as GameObject;
+				GameObject m = Instantiate(enemyPrefabs[i].gameObject);
 				m.name = enemyPrefabs[i].name + j.ToString();
 				m.transform.parent = gameObject.transform;
 				m.transform.localPosition = new Vector3(30.0f, 0.0f, m.transform.localPosition.z);

@@ -39,7 +39,7 @@ public class clEnemy_A : clEnemyBase {
 
 	public override void StartEnemy(int maestroNode, int param)
 	{
-		transform.position = new Vector3(0.0f, .0f, (float)maestroNode);
+		transform.position = new Vector3(0.0f, .0f, maestroNode);
 	}
 
 	public override void Process () 

@@ -66,7 +66,7 @@ public class clEnemy_B : clEnemyBase {
 		}
 		
 
-		transform.position = new Vector3(fixedXpos, .0f, (float)maestroNode);
+		transform.position = new Vector3(fixedXpos, .0f, maestroNode);
 
 		transform.localRotation = Quaternion.Euler(0,Random.Range(0.0f, 360.0f),0);
 	}

@@ -58,7 +58,7 @@ public class clEnemy_C : clEnemyBase {
 		}
 		
 
-		transform.position = new Vector3(fixedXpos, .0f, (float)maestroNode);
+		transform.position = new Vector3(fixedXpos, .0f, maestroNode);
 	}
 
 	public override void Process () 

@@ -57,7 +57,7 @@ public class clEnemy_D : clEnemyBase {
 		}
 		
 
-		transform.position = new Vector3(fixedXpos, .0f, (float)maestroNode);
+		transform.position = new Vector3(fixedXpos, .0f, maestroNode);
 	}
 
 	public override void Process () 

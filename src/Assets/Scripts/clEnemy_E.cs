@@ -48,7 +48,7 @@ public class clEnemy_E : clEnemyBase {
 		}
 		
 
-		transform.position = new Vector3(fixedXpos, .0f, (float)maestroNode);
+		transform.position = new Vector3(fixedXpos, .0f, maestroNode);
 	}
 
 	public override void Process () 

@@ -70,7 +70,7 @@ public class clMissionSystem : MonoBehaviour
 						currentSlotID			= slotQueue.Dequeue();
 						int orgMissionID		= clMissionSystem.missionSlot.missionID;
 						
-						GameObject feedbackObj = (GameObject)GameObject.Instantiate(manager.feedbackPrefab);
+						GameObject feedbackObj = GameObject.Instantiate(manager.feedbackPrefab);
 						if(feedbackObj != null)
 						{
 							feedbackScript = feedbackObj.GetComponent<clMissionFeedback>();
@@ -441,7 +441,7 @@ public class clMissionSystem : MonoBehaviour
 		}
 		
 		// notify current mission
-		if(clMissionDefs.missionDefinitions[(int)missionSlot.missionID].overTime == false)
+		if(clMissionDefs.missionDefinitions[missionSlot.missionID].overTime == false)
 		{
 			missionSlot.executedAmount = 0;
 			missionSlot.bufferValue = 0;
@@ -533,7 +533,7 @@ public class clMissionSystem : MonoBehaviour
 		missionSlot.slotActive = 1;
 		missionSlot.missionDone =0;
 		
-		if(clMissionDefs.missionDefinitions[(int)missionSlot.missionID].overTime == true)
+		if(clMissionDefs.missionDefinitions[missionSlot.missionID].overTime == true)
 		{
 			missionSlot.executedAmount 	= pProfilesMissionData.pExecutedAmount;
 		}
@@ -573,7 +573,7 @@ public class clMissionSystem : MonoBehaviour
 		
 		int lCallbackResult = -1;
 
-		int lValidMissionID = (int)missionSlot.missionID;
+		int lValidMissionID = missionSlot.missionID;
 		if(clMissionDefs.missionDefinitions[lValidMissionID].evaluateConditionsCallBack != null)
 		{ // evaluate on thread independent condition pattern
 			lCallbackResult = clMissionDefs.missionDefinitions[lValidMissionID].evaluateConditionsCallBack(eventName, paramCount, paramData);

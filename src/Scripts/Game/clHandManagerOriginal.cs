@@ -84,7 +84,7 @@ public class clHandManagerOriginal : clHandManager {
 	{
 		int lSpeedLevel = clIdleManager.GetInstance().speedLevel;
 		
-		float lSpeed = (float)lSpeedLevel / (float)50;
+		float lSpeed = (float)lSpeedLevel / 50;
 		
 		if(lSpeed > 1){lSpeed = 1;}
 		

@@ -361,7 +361,7 @@ public class clHandManagerSlingshot : clHandManager
 
         if (SystemInfo.deviceType == DeviceType.Desktop && Input.GetButton("Fire1") && clEngine.tutorialModeActive == false)
         {
-            pos = (Vector2)Input.mousePosition;
+            pos = Input.mousePosition;
             result = true;
         }
 

@@ -657,9 +657,7 @@ public class clIdleManager : MonoBehaviour
         }
         
 
-        TimeSpan timeSpan;
-        DateTime currentData = DateTime.Now;
-        timeSpan = currentData.Subtract(idleData.lastSession);
+        TimeSpan timeSpan = DateTime.Now.Subtract(idleData.lastSession);
 
         int offlineMinutesCount = (int)timeSpan.TotalMinutes;
         long calculatedEarnings = GetOfflineEarningsForMinutes(offlineMinutesCount);

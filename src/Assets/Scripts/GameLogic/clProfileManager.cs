@@ -64,7 +64,7 @@ public class clProfileManager : MonoBehaviour
 		FileStream FS = null;
 		try {
 			FS = new FileStream(pFilePath, FileMode.Open);
-			BinaryReader BR = new BinaryReader((Stream)FS);
+			BinaryReader BR = new BinaryReader(FS);
 			if(BR != null) {
 				// Update data version
 				pData.pVersion = BR.ReadInt32();
@@ -160,7 +160,7 @@ public class clProfileManager : MonoBehaviour
 		FileStream FS = null;
 		try {
 			FS = new FileStream(pFilePath, FileMode.Create);
-			BinaryWriter BW = new BinaryWriter((Stream)FS);
+			BinaryWriter BW = new BinaryWriter(FS);
 			// Data version
 			BW.Write(pData.pVersion);
 

@@ -93,7 +93,7 @@ public class clEngine : MonoBehaviour
 		if( clAbTests.Slingshot() ) {
 			handPrefabAssetPath = "Game/HandRootSlingshot";
 		}
-		GameObject handObject = (GameObject)Object.Instantiate( Resources.Load( handPrefabAssetPath )) as GameObject;
+		GameObject handObject = (GameObject)Object.Instantiate( Resources.Load( handPrefabAssetPath ));
 		handObject.transform.parent = this.handAngleRootTransform;
 		this.handManager = handObject.GetComponent<clHandManager>();
 		
@@ -102,7 +102,7 @@ public class clEngine : MonoBehaviour
 		if( clAbTests.RadialPrecision() ) {
 			uiPrecAssetPath = "Game/PrecisionRadial";
 		}
-		GameObject precisionObject = (GameObject)Object.Instantiate( Resources.Load( uiPrecAssetPath ) ) as GameObject;
+		GameObject precisionObject = (GameObject)Object.Instantiate( Resources.Load( uiPrecAssetPath ) );
 		precisionObject.transform.parent = this.transform;
 		this.precision = precisionObject.GetComponent<clPrecision>();
 		if( clAbTests.Slingshot() ) {
@@ -116,7 +116,7 @@ public class clEngine : MonoBehaviour
 	{
 		int bestScore = clGameRefs.pProfileManager.mGetScoreBest();
 		if( bestScore != 0 ) {
-			float zPos = (float)bestScore / jumper.cTRANSFORM_Z_SCORE_MULT;	// Find the correct Z position (HACKISH)
+			float zPos = bestScore / jumper.cTRANSFORM_Z_SCORE_MULT;	// Find the correct Z position (HACKISH)
 			bestScoreLocator.transform.position = new Vector3( -1.3f, -0.1f, zPos );
 		}
 	}

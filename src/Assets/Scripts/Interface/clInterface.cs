@@ -384,7 +384,7 @@ public class clInterface : MonoBehaviour
 
 		txtCurrency.text = clAuxFunctions.mFormatValue(clGameRefs.pProfileManager.mGetShopTokens());
 		Debug.Log ("dev add UpdateTopPivotData " + clAuxFunctions.mFormatValue (clGameRefs.pProfileManager.mGetShopTokens ()));
-		txtBest.text = clAuxFunctions.mFormatValue((long)clGameRefs.pProfileManager.mGetScoreBest());
+		txtBest.text = clAuxFunctions.mFormatValue(clGameRefs.pProfileManager.mGetScoreBest());
 		int target = clIdleManager.GetInstance().GetCurrentTarget();
 		txtObjective.text = clLocStrings.cLST_REACH[clGameData.pLocalization.pLanguageIdx] + " " + target.ToString();
 		if(clGameRefs.pProfileManager.mGetNextProductAvailableForPurchase(0) != -1)

@@ -124,9 +124,7 @@ public class clSwipeControl : MonoBehaviour
 		{
 			block.blockSize = blockSize;
 			block.index = index++;
-			GameObject go;
-			go = ((Component)block).gameObject;
-			go.transform.parent = cursor.transform;
+			block.transform.parent = cursor.transform;
 		}
 
 		UpdateBlockOffsets();
@@ -157,7 +155,7 @@ public class clSwipeControl : MonoBehaviour
 
 			Vector3 blockOffset = new Vector3(curOffsetX, curOffsetY, block.transform.localPosition.z);
 
-			((Component)block).transform.localPosition = blockOffset;
+			block.transform.localPosition = blockOffset;
 
 			block.originalPosition = blockOffset;
 
@@ -221,12 +219,12 @@ public class clSwipeControl : MonoBehaviour
 		
 			if(blockDistance > scaleInvisibleDistance)
 			{
-				((Component)block).gameObject.SetActive(false);
+				block.gameObject.SetActive(false);
 			}
 			else
 			{
 
-				((Component)block).gameObject.SetActive(true);
+				block.gameObject.SetActive(true);
 
 				// Default
 
@@ -238,7 +236,7 @@ public class clSwipeControl : MonoBehaviour
 					{
 						float amount = 1f-(blockDistance-scaleDownDistance)/(scaleInvisibleDistance-scaleDownDistance != 0f ? scaleInvisibleDistance-scaleDownDistance: 0.0001f);
 				
-						((Component)block).transform.localScale = Vector3.Lerp(Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), amount);
+						block.transform.localScale = Vector3.Lerp(Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), amount);
 
 						continue;
 					}
@@ -246,7 +244,7 @@ public class clSwipeControl : MonoBehaviour
 					{
 						float amount = 1f-(blockDistance)/(scaleDownDistance != 0f ? scaleDownDistance : (0.0001f));
 
-						((Component)block).transform.localScale = Vector3.Lerp(new Vector3(0.5f, 0.5f, 0.5f), Vector3.one, amount);
+						block.transform.localScale = Vector3.Lerp(new Vector3(0.5f, 0.5f, 0.5f), Vector3.one, amount);
 					}
 				}
 
@@ -260,12 +258,12 @@ public class clSwipeControl : MonoBehaviour
 					{
 						float amount = 1f-(blockDistance-scaleDownDistance)/(scaleInvisibleDistance-scaleDownDistance != 0f ? scaleInvisibleDistance-scaleDownDistance: 0.0001f);
 						
-						((Component)block).transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, amount);
+						block.transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, amount);
 						
 					}
 					else
 					{
-						((Component)block).transform.localScale = Vector3.one;					
+						block.transform.localScale = Vector3.one;					
 					}
 				}
 		

@@ -49,9 +49,7 @@ public class clPopupFunnyUnlock : clPopup
 
         clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_UNLOCK_CHAR);
 
-        int ballToBeUnlocked = BallToBeUnlockedIndex;
-
-        CreateStone(ballToBeUnlocked);
+        CreateStone(BallToBeUnlockedIndex);
 
         for (int btna = 0; btna < buttonsToActivate.Length; btna++)
         {

@@ -24,7 +24,7 @@ public class clPopupOfflineEarnings : clPopup
 		Debug.Log ("Popup offline earnings... Start zx add------------------" +clGameData.pLocalization.pLanguageIdx);
         txtYouEarned.text = clLocStrings.cLST_YOU_EARNED_W[clGameData.pLocalization.pLanguageIdx];
         txtWhileOffline.text = clLocStrings.cLST_WHILE_OFFLINE[clGameData.pLocalization.pLanguageIdx];
-        txtAmount.text = clLocStrings.cLST_CURRENCY_PREFIX[clGameData.pLocalization.pLanguageIdx] + clAuxFunctions.mFormatValue((long)offlineEarningsBaseAmount) + clLocStrings.cLST_CURRENCY_SUFFIX[clGameData.pLocalization.pLanguageIdx];
+        txtAmount.text = clLocStrings.cLST_CURRENCY_PREFIX[clGameData.pLocalization.pLanguageIdx] + clAuxFunctions.mFormatValue(offlineEarningsBaseAmount) + clLocStrings.cLST_CURRENCY_SUFFIX[clGameData.pLocalization.pLanguageIdx];
 
         buttonAText.text = clLocStrings.cLST_COLLECT[clGameData.pLocalization.pLanguageIdx];
         buttonBText.text = clLocStrings.cLST_COLLECT[clGameData.pLocalization.pLanguageIdx];

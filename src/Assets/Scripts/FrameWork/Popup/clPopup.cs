@@ -52,7 +52,7 @@ public class clPopup : MonoBehaviour
 	
 	public void AttachShadow()
 	{
-		GameObject shObj = GameObject.Instantiate(managerRef.pShadowPrefab.gameObject) as GameObject;
+		GameObject shObj = GameObject.Instantiate(managerRef.pShadowPrefab.gameObject);
 		
 		shObj.transform.position += new Vector3(0,0,zOrder + 0.5f);//Behind The Popup.
 		

@@ -23,7 +23,7 @@ public class clPopupEndRun : clPopup
 		isActive = true;
 		txtYouEarned.text = clLocStrings.cLST_YOU_EARNED_T[ clGameData.pLocalization.pLanguageIdx ];
 		txtThisRun.text = clLocStrings.cLST_THIS_RUN[ clGameData.pLocalization.pLanguageIdx ];
-		txtAmount.text = clLocStrings.cLST_CURRENCY_PREFIX[ clGameData.pLocalization.pLanguageIdx ] + clAuxFunctions.mFormatValue( (long)clIdleManager.GetInstance().runScore ) +  clLocStrings.cLST_CURRENCY_SUFFIX[ clGameData.pLocalization.pLanguageIdx ];
+		txtAmount.text = clLocStrings.cLST_CURRENCY_PREFIX[ clGameData.pLocalization.pLanguageIdx ] + clAuxFunctions.mFormatValue( clIdleManager.GetInstance().runScore ) +  clLocStrings.cLST_CURRENCY_SUFFIX[ clGameData.pLocalization.pLanguageIdx ];
 		buttonAText.text = clLocStrings.cLST_COLLECT[ clGameData.pLocalization.pLanguageIdx ];
 		buttonBText.text = clLocStrings.cLST_COLLECT[ clGameData.pLocalization.pLanguageIdx ];
 

@@ -87,7 +87,7 @@ public class clInterpolator
 	
 	public void setWaveDirection(int newDir)
 	{
-		waveDirection = (float)newDir;	
+		waveDirection = newDir;	
 	}
 		
 	public void reset()
