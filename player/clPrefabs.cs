@@ -410,9 +410,9 @@ public static class clPrefabs
 		Transform lPivot = lMenu.pMainPivot.transform;
 		lMenu.dataPivotTransform = clBuild.mObject("DataPivot", lPivot).transform;
 		string[] lFields = { "Score", "Best", "Money" };
-		lMenu.pDataDesc = new TextMesh[3];
-		lMenu.pDataValues = new TextMesh[3];
-		for (int i = 0; i < 3; i++)
+		lMenu.pDataDesc = new TextMesh[clSubGameOver.DATA_FIELD_COUNT];
+		lMenu.pDataValues = new TextMesh[clSubGameOver.DATA_FIELD_COUNT];
+		for (int i = 0; i < clSubGameOver.DATA_FIELD_COUNT; i++)
 		{
 			lMenu.pDataDesc[i] = clBuild.mText(lFields[i] + "Label", lMenu.dataPivotTransform, -1.5f, 3.0f - i);
 			lMenu.pDataValues[i] = clBuild.mText(lFields[i] + "Value", lMenu.dataPivotTransform, 1.5f, 3.0f - i);

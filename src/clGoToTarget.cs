@@ -70,7 +70,7 @@ public class clGoToTarget : MonoBehaviour {
 			int phase = interpolator.process();
 			//update position
 			transform.position = Vector3.Lerp(startPos, target.transform.position, interpolator.currentIntepolationValue);
-			if(phase == 1) //done
+			if(phase == clInterpolator.DIR_CHANGED) //done
 			{
 				currentState = eState.DONE;
 				if(notification.CompareTo(string.Empty) != 0)

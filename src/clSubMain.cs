@@ -67,7 +67,7 @@ public class clSubMain : clSubMenu
 
       if(clAbTests.SoundLoops())
       {
-	      clGameRefs.pSoundManager.mPlaySound(15, true);         	
+	      clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WATER_LOOP, true);         	
       }
 
     }        
@@ -161,11 +161,11 @@ public class clSubMain : clSubMenu
       // play a nice sound if sound was turned on
       if(clGameRefs.pSoundManager.mGetSoundCapabilities() == true)
       {
-        clGameRefs.pSoundManager.mPlaySound(0);            
-      	if(clAbTests.SoundLoops() && !clGameRefs.pSoundManager.mIsSoundPlaying(15))
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);            
+      	if(clAbTests.SoundLoops() && !clGameRefs.pSoundManager.mIsSoundPlaying(clGameDefs.cSOUND_WATER_LOOP))
       	{
       		
-	      	clGameRefs.pSoundManager.mPlaySound(15, true);
+	      	clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WATER_LOOP, true);
 	    }
       }
       else
@@ -201,7 +201,7 @@ public class clSubMain : clSubMenu
 
     public static void ExecuteRateApp()
     {
-      Application.OpenURL("market://details?id=com.calvora.generic");
+      Application.OpenURL(clGameDefs.cRATE_APP_URL_ADR);
 
       clGameRefs.pProfileManager.mSetRate(1);
     }
@@ -220,7 +220,7 @@ public class clSubMain : clSubMenu
     {
       if(aParticle.Length > 0)
       {
-        string pFileParticleLoadString = "Particles/PAR_" + aParticle;
+        string pFileParticleLoadString = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 
         GameObject pCreatedParticle = Instantiate((Resources.Load(pFileParticleLoadString))) as GameObject;
   
@@ -237,14 +237,14 @@ public class clSubMain : clSubMenu
 
     public void NTF_BTN_SETTINGS()
     {
-       clGameRefs.pMenuManager.RequestMenuIndex(1);
+       clGameRefs.pMenuManager.RequestMenuIndex(clMenuManager.SUB_IDX_OPTIONS);
     }
 
     public static bool VerifyInternetWithFeedbackPopup()
     {
       if(clAndroidTools.mIsConnected() == false)
       {
-        clGameRefs.pMenuManager.pPopupManager.RequestPopupOK(0,
+        clGameRefs.pMenuManager.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_OK_A,
                                        clLocStrings.cLST_POPUP_TITLE_ERROR[clGameData.pLocalization.pLanguageIdx],
                                        clLocStrings.cLST_POPUP_MSG_NO_INTERNET[clGameData.pLocalization.pLanguageIdx],
                                        clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx],

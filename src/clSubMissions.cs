@@ -246,7 +246,7 @@ public class clSubMissions: clSubMenu
 
     switch(rewardType)
     {
-      case 2: // Award character to output position (for mission character)
+      case clMissionDefs.MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK: // Award character to output position (for mission character)
       {
           // Grab a random character from the challenge characters category with the active flag set to false
           int ballIndex = clGameRefs.pProfileManager.mGetRandomProductForPurchase(5, true);
@@ -273,7 +273,7 @@ public class clSubMissions: clSubMenu
           clPopupFunnyUnlock.BallToBeUnlockedIndex = ballIndex;
 
           // -- Prepare the popup
-          clGameRefs.pMenuManager.pPopupManager.RequestPopupOK(6,string.Empty, string.Empty, string.Empty, string.Empty, false);
+          clGameRefs.pMenuManager.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_UNLOCK_CHAR,string.Empty, string.Empty, string.Empty, string.Empty, false);
 
       }break;
 

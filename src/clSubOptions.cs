@@ -40,10 +40,10 @@ public class clSubOptions : clSubMenu
 
         if(clGameRefs.pSoundManager.mGetSoundCapabilities())
         {
-			clGameRefs.pSoundManager.mPlaySound(0);
+			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
 
-            if (clAbTests.SoundLoops() && !clGameRefs.pSoundManager.mIsSoundPlaying(15))
-                clGameRefs.pSoundManager.mPlaySound(15, true);
+            if (clAbTests.SoundLoops() && !clGameRefs.pSoundManager.mIsSoundPlaying(clGameDefs.cSOUND_WATER_LOOP))
+                clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WATER_LOOP, true);
         }
         else
 		{
@@ -191,7 +191,7 @@ public class clSubOptions : clSubMenu
         SpringOutComponents();
         if (clGameRefs.pEngine == null)
         {
-            clMenuManager.GetInstance().RequestMenuIndex(0);
+            clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_MAIN_MENU);
             return;
         }
         clGameRefs.pEngine.pScript.handManager.ShowHand();
@@ -217,7 +217,7 @@ public class clSubOptions : clSubMenu
         {
             pCheatCount = 0;
 
-            clMenuManager.GetInstance().pPopupManager.RequestPopupOK( 15, string.Empty, "DEBUG", "CLOSE", string.Empty );
+            clMenuManager.GetInstance().pPopupManager.RequestPopupOK( clPopupManager.POPUP_ID_DEBUG_FEATURES, string.Empty, "DEBUG", "CLOSE", string.Empty );
         }
 
         mChangeAudioSetting();
@@ -232,13 +232,13 @@ public class clSubOptions : clSubMenu
         }
 
         mChangeTutorialSetting();
-        clGameRefs.pMenuManager.pPopupManager.RequestPopupOK( 0, string.Empty, "the tutorial will show\nnext time you play", clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx], null);
+        clGameRefs.pMenuManager.pPopupManager.RequestPopupOK( clPopupManager.POPUP_ID_OK_A, string.Empty, "the tutorial will show\nnext time you play", clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx], null);
 
     }
 
     public void NTF_DBG_LANG()
     {
-        clGameData.pLocalization.pLanguageIdx = 10;
+        clGameData.pLocalization.pLanguageIdx = clGameData.cLANGUAGE_IDX_CN_T;
         clGameRefs.pProfileManager.mSetPrefsLanguage(clGameData.pLocalization.pLanguageIdx);
         UpdateMenuLanguage();
     }
@@ -257,10 +257,10 @@ public class clSubOptions : clSubMenu
 
     void DEBUG_BounceLevel( int val)
     {
-        clIdleManager.GetInstance().strengthLevel = Mathf.Clamp(clIdleManager.GetInstance().strengthLevel + val, 0, 200);
-        clIdleManager.GetInstance().speedLevel = Mathf.Clamp(clIdleManager.GetInstance().speedLevel + val, 0, 200);
-        clIdleManager.GetInstance().skippingLevel =  Mathf.Clamp(clIdleManager.GetInstance().skippingLevel + val, 0, 200);
-        clIdleManager.GetInstance().offlineLevel =  Mathf.Clamp(clIdleManager.GetInstance().offlineLevel + val, 0, 200);
+        clIdleManager.GetInstance().strengthLevel = Mathf.Clamp(clIdleManager.GetInstance().strengthLevel + val, 0, clIdleManager.cMAX_LEVEL);
+        clIdleManager.GetInstance().speedLevel = Mathf.Clamp(clIdleManager.GetInstance().speedLevel + val, 0, clIdleManager.cMAX_LEVEL);
+        clIdleManager.GetInstance().skippingLevel =  Mathf.Clamp(clIdleManager.GetInstance().skippingLevel + val, 0, clIdleManager.cMAX_LEVEL);
+        clIdleManager.GetInstance().offlineLevel =  Mathf.Clamp(clIdleManager.GetInstance().offlineLevel + val, 0, clIdleManager.cMAX_LEVEL);
         clGameRefs.pEngine.pScript.theInterface.EventPlayerReceivedMoney();
     }
     
@@ -326,15 +326,15 @@ public class clSubOptions : clSubMenu
             return;
 
         int slotState = clMissionSystem.GetInstance().GetMissionSystemSlotState();
-        if (slotState == 2)
+        if (slotState == clMissionSystem.cMISSION_STATE_COMPLETED)
         {
             clMissionSystem.GetInstance().MoveToNextMission(true);
         }
-        else if (slotState == 1)
+        else if (slotState == clMissionSystem.cMISSION_STATE_LOCKED)
         {
             clMissionSystem.UnlockCurrentMission();
         }
-        else if (slotState == 0)
+        else if (slotState == clMissionSystem.cMISSION_STATE_UNLOCKED)
         {
             clMissionSystem.GetInstance().MoveToNextMission(true);
         }

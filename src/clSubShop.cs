@@ -119,7 +119,7 @@ public class clSubShop : clSubMenu
 		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
 			int productID = product.productID;
-			if (clSubShop.cProductMetaData[productID].category == 0)
+			if (clSubShop.cProductMetaData[productID].category == clSubShop.META_PRODUCT_CAT_PROGRESS)
 			{
 				this.progressFirstIndex = product.swipeBlockIndex;
 				break;
@@ -128,7 +128,7 @@ public class clSubShop : clSubMenu
 		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
 			int productID = product.productID;
-			if (clSubShop.cProductMetaData[productID].category == 1)
+			if (clSubShop.cProductMetaData[productID].category == clSubShop.META_PRODUCT_CAT_REGULAR)
 			{
 				this.regularFirstIndex = product.swipeBlockIndex;
 				break;
@@ -137,7 +137,7 @@ public class clSubShop : clSubMenu
 		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
 			int productID = product.productID;
-			if (clSubShop.cProductMetaData[productID].category == 2)
+			if (clSubShop.cProductMetaData[productID].category == clSubShop.META_PRODUCT_CAT_SOCIAL)
 			{
 				this.socialFirstIndex = product.swipeBlockIndex;
 				break;
@@ -146,7 +146,7 @@ public class clSubShop : clSubMenu
 		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
 			int productID = product.productID;
-			if (clSubShop.cProductMetaData[productID].category == 3)
+			if (clSubShop.cProductMetaData[productID].category == clSubShop.META_PRODUCT_CAT_SPECIAL)
 			{
 				this.specialFirstIndex = product.swipeBlockIndex;
 				break;
@@ -155,7 +155,7 @@ public class clSubShop : clSubMenu
 		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
 			int productID = product.productID;
-			if (clSubShop.cProductMetaData[productID].category == 4)
+			if (clSubShop.cProductMetaData[productID].category == clSubShop.META_PRODUCT_CAT_ULTIMATE)
 			{
 				this.ultimateFirstIndex = product.swipeBlockIndex;
 				break;
@@ -164,7 +164,7 @@ public class clSubShop : clSubMenu
 		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
 			int productID = product.productID;
-			if (clSubShop.cProductMetaData[productID].category == 5)
+			if (clSubShop.cProductMetaData[productID].category == clSubShop.META_PRODUCT_CAT_CHALLENGE)
 			{
 				this.challengeFirstIndex = product.swipeBlockIndex;
 				break;
@@ -173,7 +173,7 @@ public class clSubShop : clSubMenu
 		foreach (clSWBStoreProduct product in this.swipeControl.blocks)
 		{
 			int productID = product.productID;
-			if (clSubShop.cProductMetaData[productID].category == 6)
+			if (clSubShop.cProductMetaData[productID].category == clSubShop.META_PRODUCT_CAT_VR_UNLOCK)
 			{
 				this.videoFirstIndex = product.swipeBlockIndex;
 				break;
@@ -193,7 +193,7 @@ public class clSubShop : clSubMenu
 		{
 		case 0:
 			this.socialUnlockElapsedTime = 0f;
-			this.popupPleaseWaitID = clGameRefs.pMenuManager.pPopupManager.RequestPopupNoButtons(3, string.Empty, clLocStrings.cLST_POPUP_MSG_PLEASE_WAIT[clGameData.pLocalization.pLanguageIdx], string.Empty, false, 0f);
+			this.popupPleaseWaitID = clGameRefs.pMenuManager.pPopupManager.RequestPopupNoButtons(clPopupManager.POPUP_ID_NO_BUTTONS, string.Empty, clLocStrings.cLST_POPUP_MSG_PLEASE_WAIT[clGameData.pLocalization.pLanguageIdx], string.Empty, false, 0f);
 			clSubShop.executeSocialUnlockRequestState++;
 			break;
 		case 1:
@@ -203,15 +203,15 @@ public class clSubShop : clSubMenu
 		{
 			clSubShop.executeSocialUnlockRequestState++;
 			int network = clSubShop.cProductMetaData[clSubShop.socialUnlockProductID].cost;
-			if (network == 0)
+			if (network == clSubShop.META_SOCIAL_FACEBOOK)
 			{
 				clAndroidTools.mCallFacebook();
 			}
-			else if (network == 2)
+			else if (network == clSubShop.META_SOCIAL_INSTAGRAM)
 			{
 				Debug.Log("TODO: Implement Android Instagram Unlock");
 			}
-			else if (network == 1)
+			else if (network == clSubShop.META_SOCIAL_TWITTER)
 			{
 				Debug.Log("TODO: Implement twitter unlock");
 			}
@@ -286,7 +286,7 @@ public class clSubShop : clSubMenu
 	{
 		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[i].category == 2 && clSubShop.cProductMetaData[i].cost == socialNetwork)
+			if (clSubShop.cProductMetaData[i].category == clSubShop.META_PRODUCT_CAT_SOCIAL && clSubShop.cProductMetaData[i].cost == socialNetwork)
 			{
 				return i;
 			}
@@ -461,7 +461,7 @@ public class clSubShop : clSubMenu
 
 	private void AddProducts()
 	{
-		int productCount = 52;
+		int productCount = clGameDefs.cNUMBER_PRODUCTS;
 		if (!clAbTests.MissionSystem())
 		{
 			productCount = 42;
@@ -470,7 +470,7 @@ public class clSubShop : clSubMenu
 		int productIndex = 0;
 		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[i].category == 2)
+			if (clSubShop.cProductMetaData[i].category == clSubShop.META_PRODUCT_CAT_SOCIAL)
 			{
 				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
 				productIndex++;
@@ -480,7 +480,7 @@ public class clSubShop : clSubMenu
 		productIndex++;
 		for (int i = 1; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[i].category == 0)
+			if (clSubShop.cProductMetaData[i].category == clSubShop.META_PRODUCT_CAT_PROGRESS)
 			{
 				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
 				productIndex++;
@@ -488,7 +488,7 @@ public class clSubShop : clSubMenu
 		}
 		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[i].category == 1)
+			if (clSubShop.cProductMetaData[i].category == clSubShop.META_PRODUCT_CAT_REGULAR)
 			{
 				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
 				productIndex++;
@@ -496,7 +496,7 @@ public class clSubShop : clSubMenu
 		}
 		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[i].category == 3)
+			if (clSubShop.cProductMetaData[i].category == clSubShop.META_PRODUCT_CAT_SPECIAL)
 			{
 				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
 				productIndex++;
@@ -504,7 +504,7 @@ public class clSubShop : clSubMenu
 		}
 		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[i].category == 4)
+			if (clSubShop.cProductMetaData[i].category == clSubShop.META_PRODUCT_CAT_ULTIMATE)
 			{
 				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
 				productIndex++;
@@ -514,7 +514,7 @@ public class clSubShop : clSubMenu
 		{
 			for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 			{
-				if (clSubShop.cProductMetaData[i].category == 5)
+				if (clSubShop.cProductMetaData[i].category == clSubShop.META_PRODUCT_CAT_CHALLENGE)
 				{
 					this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
 					productIndex++;
@@ -523,7 +523,7 @@ public class clSubShop : clSubMenu
 		}
 		for (int i = 0; i < clSubShop.cProductMetaData.Length; i++)
 		{
-			if (clSubShop.cProductMetaData[i].category == 6)
+			if (clSubShop.cProductMetaData[i].category == clSubShop.META_PRODUCT_CAT_VR_UNLOCK)
 			{
 				this.productsArray[productIndex] = (this.AddProduct(clSubShop.cProductMetaData[i].productID) as clSWBStoreProduct);
 				productIndex++;
@@ -637,7 +637,7 @@ public class clSubShop : clSubMenu
 		{
 			return;
 		}
-		string path = "Particles/PAR_" + aParticle;
+		string path = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 		GameObject particle = UnityEngine.Object.Instantiate(Resources.Load(path)) as GameObject;
 		if (particle != null)
 		{
@@ -674,11 +674,11 @@ public class clSubShop : clSubMenu
 
 	public void NTF_POPUP_RESULT_NOT_ENOUGH_COINS(clNotification n)
 	{
-		switch ((int)n.pData["result"])
+		switch ((int)n.pData[clPopupManager.HASH_RESULT])
 		{
-		case 0:
+		case clPopupManager.RESULT_BTN_A:
 			break;
-		case 1:
+		case clPopupManager.RESULT_BTN_B:
 			break;
 		}
 	}

@@ -62,13 +62,13 @@ public class clLoader : MonoBehaviour
 			String							lName;
 			GameObject						lObjectUnInst;
             
-			lName														= "Particles/PAR_" + aParticle;
+			lName														= clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 			lObjectUnInst 												= Instantiate(Resources.Load(lName)) as GameObject;
 			
 			if (lObjectUnInst != null)
 			{	
 				lObjectUnInst.name										= aParticle;
-				lObjectUnInst.transform.parent							= clGameRefs.pPlayfield.mGetParentFolder(101);
+				lObjectUnInst.transform.parent							= clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
 				lObjectUnInst.transform.position						= new Vector3(0.0f, 0.0f, -50.0f);
 			}
 		}	
@@ -76,15 +76,15 @@ public class clLoader : MonoBehaviour
 
 	private void mFireParticles()
 	{
-		mFireParticle("Splash");
-        mFireParticle("SplashFinal");
+		mFireParticle(clGameDefs.cPARTICLE_SPLASH);
+        mFireParticle(clGameDefs.cPARTICLE_SPLASH_FINAL);
         
-        mFireParticle("CollectMoney");
-		mFireParticle("SkipTap");
-		mFireParticle("SkipBurst");
-		mFireParticle("PerfectSpeedBurst");
+        mFireParticle(clGameDefs.cPARTICLE_COLLECT_MONEY);
+		mFireParticle(clGameDefs.cPARTICLE_SKIP_TAP);
+		mFireParticle(clGameDefs.cPARTICLE_SKIP_BURST);
+		mFireParticle(clGameDefs.cPARTICLE_PERFECT_SPEED_BURST);
 
-        mFireParticle("SplashMud");
+        mFireParticle(clGameDefs.cPARTICLE_HIT_MUD);
 	}
 
 	private void mCreateSoundManager()
@@ -187,7 +187,7 @@ public class clLoader : MonoBehaviour
             case 1:
                 Boolean lSoundDone = clGameRefs.pSoundManager.mLoadAudio();
                 pLoadStep.pInner++;
-                lPctInner							= pLoadStep.pInner * 10  / 3;
+                lPctInner							= pLoadStep.pInner * 10  / clSoundManager.cLOAD_AUDIO_STEP_COUNT;
                 if (lSoundDone)
                 {
                     pLoadStep.pOuter++;

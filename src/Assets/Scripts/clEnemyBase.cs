@@ -109,7 +109,7 @@ public abstract class clEnemyBase : MonoBehaviour
         {
             return;
         }
-        string lParticlePath = "Particles/PAR_" + aParticle;
+        string lParticlePath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 
         GameObject lParticle = Instantiate(Resources.Load(lParticlePath)) as GameObject;
 

@@ -133,7 +133,7 @@ public class clEnemyDispenser : MonoBehaviour {
 			if(Random.Range(0, 4) == 3)
 				continue;
 
-			int enemyIdx = SpawnEnemy(27);
+			int enemyIdx = SpawnEnemy(clEnemyFactory.cENEMY_OBSTACLE);
 			if(enemyIdx != -1)
 				enemyFactory.enemyArray[enemyIdx].StartEnemy(150 + k*100, 0);
 				
@@ -346,11 +346,11 @@ public class clEnemyDispenser : MonoBehaviour {
 
 			landPatchSkipCounter = 15 + Random.Range(0, 10);
 
-			int enemyType = 28;
+			int enemyType = clEnemyFactory.cENEMY_LAND_PATCH;
 
 
 			if(clAbTests.BigAndMoreObstacles() && Random.Range(0,2) == 0)
-				enemyType = 29;
+				enemyType = clEnemyFactory.cENEMY_BIG_OBSTACLE;
 
 				
 				
@@ -369,10 +369,10 @@ public class clEnemyDispenser : MonoBehaviour {
 
 				if(jumpCount > 1)
 				{
-					int enemyType = 27;
+					int enemyType = clEnemyFactory.cENEMY_OBSTACLE;
 
 					if(clAbTests.JumpBoost() && Random.Range(0,5) == 0)
-						enemyType = 30;
+						enemyType = clEnemyFactory.cENEMY_JUMP_BOOST;
 
 					int enemyIdx = SpawnEnemy(enemyType);
 					if(enemyIdx != -1)

@@ -85,7 +85,7 @@ public class clEnemyFactory : MonoBehaviour {
 				{
 					enemyArray[startingIndex] = enemyRef;
 					enemyArray[startingIndex].id = startingIndex;
-					enemyArray[startingIndex].currentState = -333;
+					enemyArray[startingIndex].currentState = clEnemyBase.STATE_LIMBO;
 					enemyArray[startingIndex].factoryType = i;
 					startingIndex++;
 
@@ -109,7 +109,7 @@ public class clEnemyFactory : MonoBehaviour {
 		for(int i=0; i<ENEMY_COUNT; ++i)
 		{
 
-			if(enemyArray[i].currentState != -333)
+			if(enemyArray[i].currentState != clEnemyBase.STATE_LIMBO)
 				enemyArray[i].Process();
 
 		}

@@ -15,7 +15,7 @@ public class clMissionCallbacks : MonoBehaviour
 
         if (eventName != clMissionDefs.missionDefinitions[missionID].missionEvent)
         {
-            return -1;
+            return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
         }
         else
         {
@@ -23,11 +23,11 @@ public class clMissionCallbacks : MonoBehaviour
 
             if (clMissionSystem.missionSlot.executedAmount >= clMissionDefs.missionDefinitions[missionID].targetAmount)
             {
-                return 1;
+                return clMissionDefs.MISSION_RESULT_COMPLETED;
             }
             else
             {
-                return 0;
+                return clMissionDefs.MISSION_RESULT_NOT_COMPLETED;
             }
         }
     }
@@ -43,13 +43,13 @@ public class clMissionCallbacks : MonoBehaviour
 
         if (eventName != clMissionDefs.missionDefinitions[missionID].missionEvent)
         {
-            return -1;
+            return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
         }
         else
         {
             if (paramCount != clMissionDefs.missionDefinitions[missionID].targetSubType)
             {
-                return -1;
+                return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
             }
             else
             {
@@ -57,11 +57,11 @@ public class clMissionCallbacks : MonoBehaviour
 
                 if (clMissionSystem.missionSlot.executedAmount >= clMissionDefs.missionDefinitions[missionID].targetAmount)
                 {
-                    return 1;
+                    return clMissionDefs.MISSION_RESULT_COMPLETED;
                 }
                 else
                 {
-                    return 0;
+                    return clMissionDefs.MISSION_RESULT_NOT_COMPLETED;
                 }
             }
         }
@@ -78,7 +78,7 @@ public class clMissionCallbacks : MonoBehaviour
 
         if (eventName != clMissionDefs.missionDefinitions[missionID].missionEvent)
         {
-            return -1;
+            return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
         }
         else
         {
@@ -88,16 +88,16 @@ public class clMissionCallbacks : MonoBehaviour
 
                 if (clMissionSystem.missionSlot.executedAmount >= clMissionDefs.missionDefinitions[missionID].targetAmount)
                 {
-                    return 1;
+                    return clMissionDefs.MISSION_RESULT_COMPLETED;
                 }
                 else
                 {
-                    return 0;
+                    return clMissionDefs.MISSION_RESULT_NOT_COMPLETED;
                 }
             }
             else
             {
-                return -1;
+                return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
             }
         }
     }
@@ -111,7 +111,7 @@ public class clMissionCallbacks : MonoBehaviour
 
         if (eventName != clMissionDefs.missionDefinitions[missionID].missionEvent)
         {
-            return -1;
+            return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
         }
         else
         {
@@ -121,16 +121,16 @@ public class clMissionCallbacks : MonoBehaviour
 
                 if (clMissionSystem.missionSlot.executedAmount >= clMissionDefs.missionDefinitions[missionID].targetAmount)
                 {
-                    return 1;
+                    return clMissionDefs.MISSION_RESULT_COMPLETED;
                 }
                 else
                 {
-                    return 0;
+                    return clMissionDefs.MISSION_RESULT_NOT_COMPLETED;
                 }
             }
             else
             {
-                return -1;
+                return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
             }
         }
     }
@@ -144,7 +144,7 @@ public class clMissionCallbacks : MonoBehaviour
 
         if (eventName != clMissionDefs.missionDefinitions[missionID].missionEvent)
         {
-            return -1;
+            return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
         }
         else
         {
@@ -156,16 +156,16 @@ public class clMissionCallbacks : MonoBehaviour
 
                 if (clMissionSystem.missionSlot.executedAmount >= clMissionDefs.missionDefinitions[missionID].targetAmount)
                 {
-                    return 1;
+                    return clMissionDefs.MISSION_RESULT_COMPLETED;
                 }
                 else
                 {
-                    return 0;
+                    return clMissionDefs.MISSION_RESULT_NOT_COMPLETED;
                 }
             }
             else
             {
-                return -1;
+                return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
             }
         }
     }
@@ -180,7 +180,7 @@ public class clMissionCallbacks : MonoBehaviour
 
         if (eventName != clMissionDefs.missionDefinitions[missionID].missionEvent)
         {
-            return -1;
+            return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
         }
         else
         {
@@ -191,11 +191,11 @@ public class clMissionCallbacks : MonoBehaviour
 
             if (clMissionSystem.missionSlot.executedAmount >= clMissionDefs.missionDefinitions[missionID].targetAmount)
             {
-                return 1;
+                return clMissionDefs.MISSION_RESULT_COMPLETED;
             }
             else
             {
-                return 0;
+                return clMissionDefs.MISSION_RESULT_NOT_COMPLETED;
             }
         }
     }
@@ -210,7 +210,7 @@ public class clMissionCallbacks : MonoBehaviour
 
         if (eventName != clMissionDefs.missionDefinitions[missionID].missionEvent)
         {
-            return -1;
+            return clMissionDefs.MISSION_RESULT_NOT_RELEVANT;
         }
         else
         {
@@ -222,11 +222,11 @@ public class clMissionCallbacks : MonoBehaviour
 
             if (clMissionSystem.missionSlot.executedAmount >= clMissionDefs.missionDefinitions[missionID].targetAmount)
             {
-                return 1;
+                return clMissionDefs.MISSION_RESULT_COMPLETED;
             }
             else
             {
-                return 0;
+                return clMissionDefs.MISSION_RESULT_NOT_COMPLETED;
             }
         }
     }

@@ -130,9 +130,9 @@ public class clMissionDefs
         new stMissionDefinition(clMissionLocStrings.cMSTR_STONE_SKIP_6_TIMES_1_GAME, MISSION_EVENT_STONE_SKIP, false, false, string.Empty, 6, 0, 0, 0, MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK, -1, -1, clMissionCallbacks.MCB_Execute_X_Times, false, string.Empty),
         new stMissionDefinition(clMissionLocStrings.cMSTR_SCORE_OVER_1500, MISSION_EVENT_SCORE, false, false, string.Empty, 1, 0, 1500, 0, MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK, -1, -1, clMissionCallbacks.MCB_Execute_X_Times_ValueOverMinimum, false, string.Empty),
         new stMissionDefinition(clMissionLocStrings.cMSTR_NO_HIT_OBSTACLE_2_GAMES, MISSION_EVENT_END_NO_HIT, true, false, string.Empty, 2, 0, 0, 0, MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK, -1, -1, clMissionCallbacks.MCB_Execute_X_Times, false, string.Empty),
-        new stMissionDefinition(clMissionLocStrings.cMSTR_HIT_OBSTALCE_FRIDGE, MISSION_EVENT_HIT_OBSTACLE, true, false, string.Empty, 1, 5, 0, 0, MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK, -1, -1, clMissionCallbacks.MCB_Execute_X_Times_Subtype, false, string.Empty),
+        new stMissionDefinition(clMissionLocStrings.cMSTR_HIT_OBSTALCE_FRIDGE, MISSION_EVENT_HIT_OBSTACLE, true, false, string.Empty, 1, clEnemy_B.cOBSTACLE_FRIDGE, 0, 0, MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK, -1, -1, clMissionCallbacks.MCB_Execute_X_Times_Subtype, false, string.Empty),
         new stMissionDefinition(clMissionLocStrings.cMSTR_END_MUD_2_TIMES, MISSION_EVENT_END_MUD, true, false, string.Empty, 2, 0, 0, 0, MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK, -1, -1, clMissionCallbacks.MCB_Execute_X_Times, false, string.Empty),
-        new stMissionDefinition(clMissionLocStrings.cMSTR_HIT_OBSTALCE_FLAMINGO_2_TIMES, MISSION_EVENT_HIT_OBSTACLE, true, false, string.Empty, 2, 3, 0, 0, MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK, -1, -1, clMissionCallbacks.MCB_Execute_X_Times_Subtype, false, string.Empty),
+        new stMissionDefinition(clMissionLocStrings.cMSTR_HIT_OBSTALCE_FLAMINGO_2_TIMES, MISSION_EVENT_HIT_OBSTACLE, true, false, string.Empty, 2, clEnemy_B.cOBSTACLE_FLAMINGO, 0, 0, MISSION_REWARD_TYPE_CHALLENGE_CHAR_UNLOCK, -1, -1, clMissionCallbacks.MCB_Execute_X_Times_Subtype, false, string.Empty),
     };
 
     public static int   MISSION_COUNT                                       = missionDefinitions.Length;

@@ -80,7 +80,7 @@ public class clMissionSystem : MonoBehaviour
 								break;
 							}
 							feedbackScript.SetText(clMissionLocStrings.cMSTR_MISSION_COMPLETED[clGameData.pLocalization.pLanguageIdx]);
-							clGameRefs.pSoundManager.mPlaySound(18);
+							clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_MISSION_COMPLETED);
 						}
 						else
 						{
@@ -225,13 +225,13 @@ public class clMissionSystem : MonoBehaviour
 	{
 		if(pProfilesMissionData.pCompleted == 1)
 		{
-			return 2;
+			return cMISSION_STATE_COMPLETED;
 		}
 		if(pProfilesMissionData.pIsLocked)
 		{
-			return 1;
+			return cMISSION_STATE_LOCKED;
 		}
-		return 0;
+		return cMISSION_STATE_UNLOCKED;
 	}
 	
 	///////////////////////////////
@@ -331,11 +331,11 @@ public class clMissionSystem : MonoBehaviour
 		
 		if(clAbTests.debugCohortsAreActive)
 		{
-			pProfilesMissionData.pMissionUnlockTargetTime = DateTime.Now.AddMinutes(1);
+			pProfilesMissionData.pMissionUnlockTargetTime = DateTime.Now.AddMinutes(clMissionDefs.cMISSION_LOCK_TIME_DEFAULT_MINUTES);
 		}
 		else
 		{
-			pProfilesMissionData.pMissionUnlockTargetTime = DateTime.Now.AddHours(16);			
+			pProfilesMissionData.pMissionUnlockTargetTime = DateTime.Now.AddHours(clMissionDefs.cMISSION_LOCK_TIME_DEFAULT_HOURS);			
 		}
 		///////////////////////////////////////////////////////////
 		
@@ -581,14 +581,14 @@ public class clMissionSystem : MonoBehaviour
 		
 		switch(lCallbackResult)
 		{
-			case 0:	// incremented, check for imediate eval flag
+			case clMissionDefs.MISSION_RESULT_NOT_COMPLETED:	// incremented, check for imediate eval flag
 				if(clMissionDefs.missionDefinitions[lValidMissionID].requireImediateEvaluation)
 				{
 					imediateEvaluationRequestFlag = true;
 				}
 				break;
 			
-			case 1:	// done
+			case clMissionDefs.MISSION_RESULT_COMPLETED:	// done
 				// Handle completion data here
 				// Register on ingameAchivement center
 

@@ -56,7 +56,7 @@ public class clTutorial : MonoBehaviour {
 				stages [1].SetActive (true);
 
 				clGameRefs.pEngine.pScript.precision.TutorialSetInputEnabled (false);
-				clGameRefs.pEngine.pScript.theInterface.ActivateTab (0);
+				clGameRefs.pEngine.pScript.theInterface.ActivateTab (clInterface.cTAB_STRENGTH);
 				clGameRefs.pEngine.pScript.theInterface.TutorialSetTabButtonInputEnabled (false);
 			}
 			else

@@ -93,7 +93,7 @@ public class clGameManager : MonoBehaviour
 	
 	private void mCreateMainMenu()
 	{
-		clGameRefs.pMenuManager.RequestMenuIndex(0);
+		clGameRefs.pMenuManager.RequestMenuIndex(clMenuManager.SUB_IDX_MAIN_MENU);
 	}
 	
 	private void mHoldersEnabled(bool aEnable)
@@ -118,7 +118,7 @@ public class clGameManager : MonoBehaviour
 	
 	private void mCreateShop()
 	{
-		clGameRefs.pMenuManager.RequestMenuIndex(5);
+		clGameRefs.pMenuManager.RequestMenuIndex(clMenuManager.SUB_IDX_SHOP);
 	}
 	#endregion
 	
@@ -257,7 +257,7 @@ public class clGameManager : MonoBehaviour
 	#region Actions
 	private void mVictory()
 	{		
-		clGameRefs.pMenuManager.RequestMenuIndex(2);	// Display Victory page
+		clGameRefs.pMenuManager.RequestMenuIndex(clMenuManager.SUB_IDX_GAME_OVER);	// Display Victory page
 		
 		pPrgCtrl = enPrgCtrl.Null;
 	}
@@ -276,7 +276,7 @@ public class clGameManager : MonoBehaviour
 			clGameRefs.pMenuManager.pPopupManager.RequestDismissPopUp(pPopUpInterID);
 			pPopUpInterID = 0;
 		}
-		clGameRefs.pMenuManager.RequestMenuIndex(2);	// Display Game Over page
+		clGameRefs.pMenuManager.RequestMenuIndex(clMenuManager.SUB_IDX_GAME_OVER);	// Display Game Over page
 		
 		pPrgCtrl = enPrgCtrl.Null;
 	}
@@ -289,7 +289,7 @@ public class clGameManager : MonoBehaviour
 
 		if (pPrgCtrl == enPrgCtrl.Idle && 
 			clGameData.pGame.pRunning == false && 
-			clGameRefs.pMenuManager.activeSubMenuIndex != 2) {
+			clGameRefs.pMenuManager.activeSubMenuIndex != clMenuManager.SUB_IDX_GAME_OVER) {
 			
 			mRequestGameOverMenu();
 		}
@@ -316,7 +316,7 @@ public class clGameManager : MonoBehaviour
 	
 	public void mEventBtTutorial()
 	{
-		clGameRefs.pMenuManager.RequestMenuIndex(3);
+		clGameRefs.pMenuManager.RequestMenuIndex(clMenuManager.SUB_IDX_TUTORIAL);
 	}
 	
 	public void mEventMainMenuBtPlay()

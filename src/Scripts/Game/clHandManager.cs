@@ -44,7 +44,7 @@ public abstract class clHandManager : MonoBehaviour {
 	protected void mFireParticle (string aParticle, Vector3 aPosition, Transform theParent) {
 		if (aParticle.Length > 0)
 		{
-			string lParticle = "Particles/PAR_"+aParticle;
+			string lParticle = clGameDefs.cPREFAB_PARTICLE_PATH+aParticle;
 			GameObject lObject = Instantiate(Resources.Load(lParticle)) as GameObject;
 			
 			if (lObject != null)

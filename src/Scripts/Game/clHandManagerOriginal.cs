@@ -97,7 +97,7 @@ public class clHandManagerOriginal : clHandManager {
 	
 	public override void FirePerfectStage1Particles()
 	{
-		mFireParticle("PerfectStage1", new Vector3(0f, -0.8f, -0.5f), jumperAttachPoint);
+		mFireParticle(clGameDefs.cPARTICLE_PERFECT_STAGE_1, new Vector3(0f, -0.8f, -0.5f), jumperAttachPoint);
 	}
 	
 	public void ANIM_EVENT_THROW_STONE()
@@ -112,7 +112,7 @@ public class clHandManagerOriginal : clHandManager {
 	public void ANIM_EVENT_THROW_STONE_POINT()
 	{
 		subAnimator.SetTrigger(Point);
-		clGameRefs.pSoundManager.mPlaySound(10);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_THROW_2);
 	}
 	
 	public void ANIM_EVENT_RESET_IDLE_SUB_ANIM(){

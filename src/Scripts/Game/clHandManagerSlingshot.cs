@@ -62,7 +62,7 @@ public class clHandManagerSlingshot : clHandManager
         helperState = true;
         helperRoot.SetActive(true);
         helperRoot.transform.parent = clGameRefs.pEngine.pTransform;
-        currentState = 0;
+        currentState = STATE_IDLE;
     }
 
     public override void ThrowStone()
@@ -244,7 +244,7 @@ public class clHandManagerSlingshot : clHandManager
                 if (positionInterpolationValue >= 1)
                 {
                     positionInterpolationValue = 1;
-                    clGameRefs.pSoundManager.mPlaySound(10);
+                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_THROW_2);
                     currentState = STATE_MOVE_FORWARD;
                 }
 

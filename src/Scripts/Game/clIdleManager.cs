@@ -90,7 +90,7 @@ public class clIdleManager : MonoBehaviour
         {
             DEBUG_ShowOffLinePopup = false;
             clPopupOfflineEarnings.offlineEarningsBaseAmount = 10;
-            clGameRefs.pMenuManager.pPopupManager.RequestPopupYesNo(17, string.Empty, string.Empty, string.Empty, string.Empty, "NTF_BTN_COLLECT_OFFLINE", true);
+            clGameRefs.pMenuManager.pPopupManager.RequestPopupYesNo(clPopupManager.POPUP_ID_OFFLINE_EARNINGS, string.Empty, string.Empty, string.Empty, string.Empty, "NTF_BTN_COLLECT_OFFLINE", true);
         }
 
         //Frame delayed startup evaluation
@@ -413,7 +413,7 @@ public class clIdleManager : MonoBehaviour
         if (success == true)
         {
             clPopupFunnyUnlock.BallToBeUnlockedIndex = unlockIndex;
-            clGameRefs.pMenuManager.pPopupManager.RequestPopupOK(6, string.Empty, string.Empty, string.Empty, "NTF_FIRE_COLLECT_RUN_MONEY_POPUP", false);
+            clGameRefs.pMenuManager.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_UNLOCK_CHAR, string.Empty, string.Empty, string.Empty, "NTF_FIRE_COLLECT_RUN_MONEY_POPUP", false);
         }
         else
         {
@@ -429,16 +429,16 @@ public class clIdleManager : MonoBehaviour
 
     void FireCollectRunMoneyPopup()
     {
-        clGameRefs.pMenuManager.pPopupManager.RequestPopupYesNo(16, string.Empty, string.Empty, string.Empty, string.Empty, "NTF_BTN_COLLECT_RUN", false);
+        clGameRefs.pMenuManager.pPopupManager.RequestPopupYesNo(clPopupManager.POPUP_ID_END_RUN, string.Empty, string.Empty, string.Empty, string.Empty, "NTF_BTN_COLLECT_RUN", false);
     }
     //Collect Ball Popup Response
     public void NTF_BTN_COLLECT_RUN(clNotification n)
     {
-        int response = (int)n.pData["result"];
+        int response = (int)n.pData[clPopupManager.HASH_RESULT];
 
         switch (response)
         {
-            case 0:
+            case clPopupManager.RESULT_BTN_A:
                 if(DEBUG_Verbose)
                 {
                     Debug.Log("Just collect");
@@ -446,7 +446,7 @@ public class clIdleManager : MonoBehaviour
                 CollectRunMoney(false);
                 break;
 
-            case 1:
+            case clPopupManager.RESULT_BTN_B:
                 if (DEBUG_Verbose)
                 {
                     Debug.Log("Collect Double Video reward");
@@ -469,7 +469,7 @@ public class clIdleManager : MonoBehaviour
 
     public void FireLockPopup()
     {
-        pPopUpInterID = clGameRefs.pMenuManager.pPopupManager.RequestPopupNoButtons(8, string.Empty, string.Empty, string.Empty, false, 0f);
+        pPopUpInterID = clGameRefs.pMenuManager.pPopupManager.RequestPopupNoButtons(clPopupManager.POPUP_ID_JUST_SPINNER, string.Empty, string.Empty, string.Empty, false, 0f);
     }
 
     public void HasVideoRewardResult(bool completed)
@@ -672,17 +672,17 @@ public class clIdleManager : MonoBehaviour
         {
             collectingOfflinePopupActive = true;
             clPopupOfflineEarnings.offlineEarningsBaseAmount = calculatedEarnings;
-            clGameRefs.pMenuManager.pPopupManager.RequestPopupYesNo(17, string.Empty, string.Empty, string.Empty, string.Empty, "NTF_BTN_COLLECT_OFFLINE", true);
+            clGameRefs.pMenuManager.pPopupManager.RequestPopupYesNo(clPopupManager.POPUP_ID_OFFLINE_EARNINGS, string.Empty, string.Empty, string.Empty, string.Empty, "NTF_BTN_COLLECT_OFFLINE", true);
         }
     }
 
     public void NTF_BTN_COLLECT_OFFLINE(clNotification n)
     {
-        int response = (int)n.pData["result"];
+        int response = (int)n.pData[clPopupManager.HASH_RESULT];
 
         switch (response)
         {
-            case 0:
+            case clPopupManager.RESULT_BTN_A:
                 if (DEBUG_Verbose)
                 {
                     Debug.Log("Just collect offline");
@@ -690,7 +690,7 @@ public class clIdleManager : MonoBehaviour
                 CollectOfflineMoney(false);
                 break;
 
-            case 1:
+            case clPopupManager.RESULT_BTN_B:
                 if (DEBUG_Verbose)
                 {
                     Debug.Log("Collect offline Double Video reward");

@@ -217,7 +217,7 @@ public class clMenuColorFader : MonoBehaviour {
 	            }
 
 				// If the interpolation is one we should do somthing
-	            if (status == 1)
+	            if (status == clInterpolator.DIR_CHANGED)
 	            {
 					// What style are we using for this fade. Should it loop? Should it not? How many times should it loop?
 	                switch (style)
@@ -292,7 +292,7 @@ public class clMenuColorFader : MonoBehaviour {
 	                }
 	            }
                 
-                if (status == 1)
+                if (status == clInterpolator.DIR_CHANGED)
                 {
                     switch (style)
                     {

@@ -101,14 +101,14 @@ public class clProfileManager : MonoBehaviour
 					case 1:
 					case 2:
 						for(int i = 0; i < 38; i++) {pData.pShop.pProduct[i] = BR.ReadBoolean();}
-						for(int i = 38; i < 52; i++) {pData.pShop.pProduct[i] = false;}
+						for(int i = 38; i < clGameDefs.cNUMBER_PRODUCTS; i++) {pData.pShop.pProduct[i] = false;}
 						break;
 					case 3:
 						for(int i = 0; i < 42; i++) {pData.pShop.pProduct[i] = BR.ReadBoolean();}
-						for(int i = 42; i < 52; i++) {pData.pShop.pProduct[i] = false;}
+						for(int i = 42; i < clGameDefs.cNUMBER_PRODUCTS; i++) {pData.pShop.pProduct[i] = false;}
 						break;
 					default:
-						for(int i = 0; i < 52; i++) {pData.pShop.pProduct[i] = BR.ReadBoolean();}
+						for(int i = 0; i < clGameDefs.cNUMBER_PRODUCTS; i++) {pData.pShop.pProduct[i] = BR.ReadBoolean();}
 						break;
 				}
 
@@ -182,7 +182,7 @@ public class clProfileManager : MonoBehaviour
 			BW.Write(pData.pShop.pTokens);
 			BW.Write(pData.pShop.pJumpPoints);
 			BW.Write(pData.pShop.pIndex);
-			for(int i = 0; i < 52; i++) {BW.Write(pData.pShop.pProduct[i]);}
+			for(int i = 0; i < clGameDefs.cNUMBER_PRODUCTS; i++) {BW.Write(pData.pShop.pProduct[i]);}
 
 			// AdManager
 			BW.Write(pData.pStore.pNoAds);
@@ -567,7 +567,7 @@ public class clProfileManager : MonoBehaviour
 		pData.pShop.pTokens 		= 	aData.pTokens;
 		pData.pShop.pJumpPoints 	= 	aData.pJumpPoints;
 		pData.pShop.pIndex			=	aData.pIndex;
-		for(int i = 0; i < 52; i++) {pData.pShop.pProduct[i] = aData.pProduct[i];}
+		for(int i = 0; i < clGameDefs.cNUMBER_PRODUCTS; i++) {pData.pShop.pProduct[i] = aData.pProduct[i];}
 	}
 
 

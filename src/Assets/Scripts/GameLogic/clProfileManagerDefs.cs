@@ -60,7 +60,7 @@ public class clProfileManagerDefs
 			pShop.pTokens			= 0;
 			pShop.pJumpPoints		= 0;
 			pShop.pIndex			= 0;
-			pShop.pProduct			= new bool[52];
+			pShop.pProduct			= new bool[clGameDefs.cNUMBER_PRODUCTS];
 			pShop.pProduct[0]		= true;
 						
 			pStore.pNoAds			= false;

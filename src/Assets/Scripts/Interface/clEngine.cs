@@ -106,9 +106,9 @@ public class clEngine : MonoBehaviour
 		precisionObject.transform.parent = this.transform;
 		this.precision = precisionObject.GetComponent<clPrecision>();
 		if( clAbTests.Slingshot() ) {
-			this.precision.SetInputMode( 1 );
+			this.precision.SetInputMode( clPrecision.cINPUT_MODE_SLINGSHOT );
 		} else {
-			this.precision.SetInputMode( 0 );
+			this.precision.SetInputMode( clPrecision.cINPUT_MODE_TAP );
 		}
 	}
 
@@ -139,7 +139,7 @@ public class clEngine : MonoBehaviour
 		{
 			case MANAGE_ACTION_MENU:
 			{
-				clGameRefs.pMenuManager.RequestMenuIndex( 4 );
+				clGameRefs.pMenuManager.RequestMenuIndex( clMenuManager.SUB_IDX_PAUSE );
 			}
 			break;
 			

@@ -71,7 +71,7 @@ public class clGameData
 	{
 		pProperties = new stProperties();
 		pGame		= new stGame();
-		pGame.pSpeed = 6.0f;
+		pGame.pSpeed = clGameDefs.cGAME_SPEED_DEFAULT;
 		pPlayer		= new stPlayer();
 		pPlayer.pID = 0;
 	}

@@ -164,7 +164,7 @@ public class clInterface : MonoBehaviour
 	// -----------------------------------------------------------------------------------
 	public void FireLockPopup()
 	{
-		pPopUpInterID = clGameRefs.pMenuManager.pPopupManager.RequestPopupNoButtons(8,string.Empty,string.Empty,string.Empty);
+		pPopUpInterID = clGameRefs.pMenuManager.pPopupManager.RequestPopupNoButtons(clPopupManager.POPUP_ID_JUST_SPINNER,string.Empty,string.Empty,string.Empty);
 
 	}
 
@@ -253,7 +253,7 @@ public class clInterface : MonoBehaviour
 	//------------------------------------
 	private void FireDailyRewardPopup()
 	{
-		clMenuManager.GetInstance().pPopupManager.RequestPopupOK(18,string.Empty,string.Empty,string.Empty,"NTF_FLASH_DAILY_CHALLENGE",true);
+		clMenuManager.GetInstance().pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_DAILY_CHALLENGE_UNLOCKED,string.Empty,string.Empty,string.Empty,"NTF_FLASH_DAILY_CHALLENGE",true);
 	}
 
 	private void EvaluateMissionReadyToCollect()
@@ -275,7 +275,7 @@ public class clInterface : MonoBehaviour
 	//------------------------------------------
 	public void NTF_FLASH_DAILY_CHALLENGE()
 	{
-		mFireParticle("TabFlash",tcSettingsButtons[cSETTINGS_BTN_MISSION].gameObject.transform.position,false);
+		mFireParticle(clGameDefs.cPARTICLE_TAB_FLASH,tcSettingsButtons[cSETTINGS_BTN_MISSION].gameObject.transform.position,false);
 	}
 
 	public void HintEnableMissionWarning()
@@ -313,7 +313,7 @@ public class clInterface : MonoBehaviour
 		clGameRefs.pEngine.pScript.precision.IdleStateHide();
 		clGameRefs.pEngine.pScript.handManager.HideHand();
 		HideIdleInterface();
-		clMenuManager.GetInstance().RequestMenuIndex(5);
+		clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_SHOP);
 	}
 
 	// -----------------------------------------------------------------------------------
@@ -324,7 +324,7 @@ public class clInterface : MonoBehaviour
 		clGameRefs.pEngine.pScript.precision.IdleStateHide();
 		clGameRefs.pEngine.pScript.handManager.HideHand();
 		HideIdleInterface();
-		clMenuManager.GetInstance().RequestMenuIndex(1);
+		clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_OPTIONS);
 	}
 	
 	// -----------------------------------------------------------------------------------
@@ -335,7 +335,7 @@ public class clInterface : MonoBehaviour
 		clGameRefs.pEngine.pScript.precision.IdleStateHide();
 		clGameRefs.pEngine.pScript.handManager.HideHand();
 		HideIdleInterface();
-		clMenuManager.GetInstance().RequestMenuIndex(6);
+		clMenuManager.GetInstance().RequestMenuIndex(clMenuManager.SUB_IDX_MISSIONS);
 	}
 
 	// -----------------------------------------------------------------------------------
@@ -417,7 +417,7 @@ public class clInterface : MonoBehaviour
 			percent = 1.0f;
 			if(progressTargetReached == false)
 			{
-				clGameRefs.pSoundManager.mPlaySound(6);
+				clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_TARGET_REACHED);
 				progressTargetReached = true;
 				srGaugeSprite.color = colorGaugeTargetReached;
 			}
@@ -430,8 +430,8 @@ public class clInterface : MonoBehaviour
 		if(newHighScoreReached == false && playerZ > bestScoreValue)
 		{
 			newHighScoreReached = true;
-			clGameRefs.pSoundManager.mPlaySound(2);
-			clMissionSystem.NotifyMissionEvent(2,1,null);
+			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_NEW_HIGHSCORE);
+			clMissionSystem.NotifyMissionEvent(clMissionDefs.MISSION_EVENT_BEAT_BEST_SCORE,1,null);
 			if(bestScoreValue != 0)
 				FireTextParticleNewBest();
 		}
@@ -524,10 +524,10 @@ public class clInterface : MonoBehaviour
 		bool skippingAffordable = (clIdleManager.GetInstance().GetSkippingUpgradeCost() <= tokens || cTAB_SKIPPING == videoUpgrade.videoUpgradeTargetTab);
 		bool offlineAffordable = (clIdleManager.GetInstance().GetOfflineUpgradeCost() <= tokens || cTAB_OFFLINE == videoUpgrade.videoUpgradeTargetTab);
 		
-		warningTabs[0].SetActive(strengthAffordable && clIdleManager.GetInstance().strengthLevel < 200);
-		warningTabs[1].SetActive(speedAffordable && clIdleManager.GetInstance().speedLevel < 200);
-		warningTabs[2].SetActive(skippingAffordable && clIdleManager.GetInstance().skippingLevel < 200);
-		warningTabs[3].SetActive(offlineAffordable && clIdleManager.GetInstance().offlineLevel < 200);
+		warningTabs[0].SetActive(strengthAffordable && clIdleManager.GetInstance().strengthLevel < clIdleManager.cMAX_LEVEL);
+		warningTabs[1].SetActive(speedAffordable && clIdleManager.GetInstance().speedLevel < clIdleManager.cMAX_LEVEL);
+		warningTabs[2].SetActive(skippingAffordable && clIdleManager.GetInstance().skippingLevel < clIdleManager.cMAX_LEVEL);
+		warningTabs[3].SetActive(offlineAffordable && clIdleManager.GetInstance().offlineLevel < clIdleManager.cMAX_LEVEL);
 
 	}
 	
@@ -536,13 +536,13 @@ public class clInterface : MonoBehaviour
 		switch(statIndex)
 		{
 			case clInterface.cTAB_STRENGTH:
-				return clIdleManager.GetInstance().strengthLevel < 200;
+				return clIdleManager.GetInstance().strengthLevel < clIdleManager.cMAX_LEVEL;
 			case clInterface.cTAB_SPEED:
-				return clIdleManager.GetInstance().speedLevel < 200;
+				return clIdleManager.GetInstance().speedLevel < clIdleManager.cMAX_LEVEL;
 			case clInterface.cTAB_SKIPPING:
-				return clIdleManager.GetInstance().skippingLevel < 200;
+				return clIdleManager.GetInstance().skippingLevel < clIdleManager.cMAX_LEVEL;
 			case clInterface.cTAB_OFFLINE:
-				return clIdleManager.GetInstance().offlineLevel < 200;
+				return clIdleManager.GetInstance().offlineLevel < clIdleManager.cMAX_LEVEL;
 			default:
 				return false;
 		}
@@ -558,18 +558,18 @@ public class clInterface : MonoBehaviour
 		switch(idx)
 		{
 		case cTAB_STRENGTH:
-			clGameData.pLocalization.pLanguageIdx = 9;
+			clGameData.pLocalization.pLanguageIdx = clGameData.cLANGUAGE_IDX_CN_S;
 			txtTabTitle.color = srBaseBar.color = srUpgradeButton.color = colorTabStrenght;
 			long nextCost = clIdleManager.GetInstance().GetStrengthUpgradeCost();
 			if(idx == videoUpgrade.videoUpgradeTargetTab || nextCost <= clGameRefs.pProfileManager.mGetShopTokens())
 			{
-				if(clIdleManager.GetInstance().strengthLevel < 200)
+				if(clIdleManager.GetInstance().strengthLevel < clIdleManager.cMAX_LEVEL)
 					canUpgrade = true;
 			}
 			//title
 			txtTabTitle.text = clLocStrings.cLST_STRENGTH[clGameData.pLocalization.pLanguageIdx];
 			txtTabDesc.text = clLocStrings.cLST_THROW[clGameData.pLocalization.pLanguageIdx] + " " + clIdleManager.GetInstance().GetStrengthPercentage() + clLocStrings.cLST_HARDER[clGameData.pLocalization.pLanguageIdx];
-			if(clIdleManager.GetInstance().strengthLevel < 200)
+			if(clIdleManager.GetInstance().strengthLevel < clIdleManager.cMAX_LEVEL)
 			{
 				txtTabLevel.text = clLocStrings.cLST_LV[clGameData.pLocalization.pLanguageIdx] + " " + (clIdleManager.GetInstance().strengthLevel + 1);
 				txtTabUpgradeCost.text = clLocStrings.cLST_UPGRADE_FOR[clGameData.pLocalization.pLanguageIdx] + " " + clLocStrings.cLST_CURRENCY_PREFIX[clGameData.pLocalization.pLanguageIdx] + clAuxFunctions.mFormatValue(nextCost) + clLocStrings.cLST_CURRENCY_SUFFIX[clGameData.pLocalization.pLanguageIdx] + clLocStrings.cLST_UPGRADE_FOR_SUFFIX[clGameData.pLocalization.pLanguageIdx];
@@ -581,18 +581,18 @@ public class clInterface : MonoBehaviour
 			}
 			break;
 		case cTAB_SPEED:
-			clGameData.pLocalization.pLanguageIdx = 9;
+			clGameData.pLocalization.pLanguageIdx = clGameData.cLANGUAGE_IDX_CN_S;
 			txtTabTitle.color = srBaseBar.color = srUpgradeButton.color = colorTabSpeed;
 			nextCost = clIdleManager.GetInstance().GetSpeedUpgradeCost();
 			if(idx == videoUpgrade.videoUpgradeTargetTab || nextCost <= clGameRefs.pProfileManager.mGetShopTokens())
 			{
-				if(clIdleManager.GetInstance().speedLevel < 200)
+				if(clIdleManager.GetInstance().speedLevel < clIdleManager.cMAX_LEVEL)
 					canUpgrade = true;
 			}
 			//title
 			txtTabTitle.text = clLocStrings.cLST_SPEED[clGameData.pLocalization.pLanguageIdx];
 			txtTabDesc.text = clLocStrings.cLST_STONES_GO[clGameData.pLocalization.pLanguageIdx] + " " + clIdleManager.GetInstance().GetSpeedPercentage() + clLocStrings.cLST_FASTER[clGameData.pLocalization.pLanguageIdx];
-			if(clIdleManager.GetInstance().speedLevel < 200)
+			if(clIdleManager.GetInstance().speedLevel < clIdleManager.cMAX_LEVEL)
 			{
 				txtTabLevel.text = clLocStrings.cLST_LV[clGameData.pLocalization.pLanguageIdx] + " " + (clIdleManager.GetInstance().speedLevel + 1);
 				txtTabUpgradeCost.text = clLocStrings.cLST_UPGRADE_FOR[clGameData.pLocalization.pLanguageIdx] + " " + clLocStrings.cLST_CURRENCY_PREFIX[clGameData.pLocalization.pLanguageIdx] + clAuxFunctions.mFormatValue(nextCost) + clLocStrings.cLST_CURRENCY_SUFFIX[clGameData.pLocalization.pLanguageIdx] + clLocStrings.cLST_UPGRADE_FOR_SUFFIX[clGameData.pLocalization.pLanguageIdx];
@@ -604,18 +604,18 @@ public class clInterface : MonoBehaviour
 			}
 			break;
 		case cTAB_SKIPPING:
-			clGameData.pLocalization.pLanguageIdx = 9;
+			clGameData.pLocalization.pLanguageIdx = clGameData.cLANGUAGE_IDX_CN_S;
 			txtTabTitle.color = srBaseBar.color = srUpgradeButton.color = colorTabSkipping;
 			nextCost = clIdleManager.GetInstance().GetSkippingUpgradeCost();
 			if(idx == videoUpgrade.videoUpgradeTargetTab || nextCost <= clGameRefs.pProfileManager.mGetShopTokens())
 			{
-				if(clIdleManager.GetInstance().skippingLevel < 200)
+				if(clIdleManager.GetInstance().skippingLevel < clIdleManager.cMAX_LEVEL)
 					canUpgrade = true;
 			}
 			//title
 			txtTabTitle.text = clLocStrings.cLST_SKIPPING[clGameData.pLocalization.pLanguageIdx];
 			txtTabDesc.text = clLocStrings.cLST_STONES_SKIP[clGameData.pLocalization.pLanguageIdx] + " " + clIdleManager.GetInstance().GetSkippingPercentage() + clLocStrings.cLST_MORE[clGameData.pLocalization.pLanguageIdx];
-			if(clIdleManager.GetInstance().skippingLevel < 200)
+			if(clIdleManager.GetInstance().skippingLevel < clIdleManager.cMAX_LEVEL)
 			{
 				txtTabLevel.text = clLocStrings.cLST_LV[clGameData.pLocalization.pLanguageIdx] + " " + (clIdleManager.GetInstance().skippingLevel + 1);
 				txtTabUpgradeCost.text = clLocStrings.cLST_UPGRADE_FOR[clGameData.pLocalization.pLanguageIdx] + " " + clLocStrings.cLST_CURRENCY_PREFIX[clGameData.pLocalization.pLanguageIdx] + clAuxFunctions.mFormatValue(nextCost) + clLocStrings.cLST_CURRENCY_SUFFIX[clGameData.pLocalization.pLanguageIdx] + clLocStrings.cLST_UPGRADE_FOR_SUFFIX[clGameData.pLocalization.pLanguageIdx];
@@ -627,18 +627,18 @@ public class clInterface : MonoBehaviour
 			}
 			break;
 		case cTAB_OFFLINE:
-			clGameData.pLocalization.pLanguageIdx = 9;
+			clGameData.pLocalization.pLanguageIdx = clGameData.cLANGUAGE_IDX_CN_S;
 			txtTabTitle.color = srBaseBar.color = srUpgradeButton.color = colorTabOffline;
 			nextCost = clIdleManager.GetInstance().GetOfflineUpgradeCost();
 			if(idx == videoUpgrade.videoUpgradeTargetTab || nextCost <= clGameRefs.pProfileManager.mGetShopTokens())
 			{
-				if(clIdleManager.GetInstance().offlineLevel < 200)
+				if(clIdleManager.GetInstance().offlineLevel < clIdleManager.cMAX_LEVEL)
 					canUpgrade = true;
 			}
 			//title
 			txtTabTitle.text = clLocStrings.cLST_OFFLINE[clGameData.pLocalization.pLanguageIdx];
 			txtTabDesc.text = clLocStrings.cLST_EARNING[clGameData.pLocalization.pLanguageIdx] + " " + clLocStrings.cLST_CURRENCY_PREFIX[clGameData.pLocalization.pLanguageIdx] + ((clIdleManager.GetInstance().GetOfflineEarningsPerMinute())*60).ToString("N0") + clLocStrings.cLST_CURRENCY_SUFFIX[clGameData.pLocalization.pLanguageIdx] + " " + clLocStrings.cLST_PER_HOUR[clGameData.pLocalization.pLanguageIdx];
-			if(clIdleManager.GetInstance().offlineLevel < 200)
+			if(clIdleManager.GetInstance().offlineLevel < clIdleManager.cMAX_LEVEL)
 			{
 				txtTabLevel.text = clLocStrings.cLST_LV[clGameData.pLocalization.pLanguageIdx] + " " + (clIdleManager.GetInstance().offlineLevel + 1);
 				txtTabUpgradeCost.text = clLocStrings.cLST_UPGRADE_FOR[clGameData.pLocalization.pLanguageIdx] + " " + clLocStrings.cLST_CURRENCY_PREFIX[clGameData.pLocalization.pLanguageIdx] + clAuxFunctions.mFormatValue(nextCost) + clLocStrings.cLST_CURRENCY_SUFFIX[clGameData.pLocalization.pLanguageIdx] + clLocStrings.cLST_UPGRADE_FOR_SUFFIX[clGameData.pLocalization.pLanguageIdx];
@@ -660,7 +660,7 @@ public class clInterface : MonoBehaviour
 		else
 		{
 			tcBtnUpgrade.SetInputEnabled(true);
-			clGameData.pLocalization.pLanguageIdx = 9;
+			clGameData.pLocalization.pLanguageIdx = clGameData.cLANGUAGE_IDX_CN_S;
 			if(idx == videoUpgrade.videoUpgradeTargetTab)
 			{
 				txtTabUpgradeCost.text = clLocStrings.cLST_FREE_UPGRADE[clGameData.pLocalization.pLanguageIdx];
@@ -692,7 +692,7 @@ public class clInterface : MonoBehaviour
 				bridge.CallStatic ("mediaLoadNative");
 			}
 		}
-		clGameRefs.pSoundManager.mPlaySound(0);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
 	}
 
 	public void NTF_ACTIVATE_TAB_1()
@@ -707,7 +707,7 @@ public class clInterface : MonoBehaviour
 				bridge.CallStatic ("mediaLoadNative");
 			}
 		}
-		clGameRefs.pSoundManager.mPlaySound(0);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
 	}
 
 	public void NTF_ACTIVATE_TAB_2()
@@ -722,7 +722,7 @@ public class clInterface : MonoBehaviour
 				bridge.CallStatic ("mediaLoadNative");
 			}
 		}
-		clGameRefs.pSoundManager.mPlaySound(0);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
 	}
 
 	public void NTF_ACTIVATE_TAB_3()
@@ -737,7 +737,7 @@ public class clInterface : MonoBehaviour
 				bridge.CallStatic ("mediaLoadNative");
 			}
 		}
-		clGameRefs.pSoundManager.mPlaySound(0);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
 	}
 
 	public void NTF_BTN_UPGRADE()
@@ -786,8 +786,8 @@ public class clInterface : MonoBehaviour
 		}
 		ActivateTab(activeTab); // flash the new value
 		UpdateTopPivotData();
-		clGameRefs.pSoundManager.mPlaySound(12);
-		clMissionSystem.NotifyMissionEvent(7,1,null);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_UPGRADE);
+		clMissionSystem.NotifyMissionEvent(clMissionDefs.MISSION_EVENT_LEVEL_UP,1,null);
 	}
 
 	// -----------------------------------------------------------------------------------
@@ -803,7 +803,7 @@ public class clInterface : MonoBehaviour
 	{
 		if(aParticle.Length > 0)
 		{
-			GameObject vGo = UnityEngine.Object.Instantiate(Resources.Load("Particles/PAR_"+aParticle)) as GameObject;
+			GameObject vGo = UnityEngine.Object.Instantiate(Resources.Load(clGameDefs.cPREFAB_PARTICLE_PATH+aParticle)) as GameObject;
 			if(vGo != null)
 			{
 				vGo.name = aParticle;

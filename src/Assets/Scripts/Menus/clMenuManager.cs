@@ -115,8 +115,8 @@ public class clMenuManager : MonoBehaviour
                     pPopupManager.Initialize();
                     
                     requestedClearMenus = false;
-					activeSubMenuIndex = -1;
-                    previousSubMenuIndex = -1;
+					activeSubMenuIndex = SUB_IDX_NONE;
+                    previousSubMenuIndex = SUB_IDX_NONE;
 
                     requestedDisableMenuCamera = false;
                     cameraDisableRequestElapsedTime = 0;
@@ -129,7 +129,7 @@ public class clMenuManager : MonoBehaviour
                 
             case STATE.TRANSITION_IN:
                     activeSubMenuIndex = requestedMenuIndexBuffer;
-                    requestedMenuIndexBuffer = -1;
+                    requestedMenuIndexBuffer = SUB_IDX_NONE;
 
                     pCurrentState = STATE.IDLE;
                 break;
@@ -141,7 +141,7 @@ public class clMenuManager : MonoBehaviour
                     requestedClearMenus = false;
 
                     previousSubMenuIndex = activeSubMenuIndex;
-                    activeSubMenuIndex = -1;
+                    activeSubMenuIndex = SUB_IDX_NONE;
 
                     if (pSubMenu != null)
                     {
@@ -200,7 +200,7 @@ public class clMenuManager : MonoBehaviour
                 if (requestedClearMenus)
                 {
                     //is a menu currently active?
-                    if (activeSubMenuIndex != -1)
+                    if (activeSubMenuIndex != SUB_IDX_NONE)
                     {
                         if (pSubMenu != null)
                         {
@@ -219,13 +219,13 @@ public class clMenuManager : MonoBehaviour
                         requestedClearMenus = false;
                     }
                 }
-                else if (requestedMenuIndexBuffer != -1)
+                else if (requestedMenuIndexBuffer != SUB_IDX_NONE)
                 {
 
                     if (requestedMenuIndexBuffer != activeSubMenuIndex)
                     {
 
-                        if (activeSubMenuIndex == -1)
+                        if (activeSubMenuIndex == SUB_IDX_NONE)
                         {
 							string prefabPath = cPREFAB_SUB_MENUS_PATH + pSubMenus[requestedMenuIndexBuffer];
 
@@ -277,7 +277,7 @@ public class clMenuManager : MonoBehaviour
                     else
                     {
                         //no change really.
-                        requestedMenuIndexBuffer = -1;
+                        requestedMenuIndexBuffer = SUB_IDX_NONE;
                     }
 
                 }
@@ -352,7 +352,7 @@ public class clMenuManager : MonoBehaviour
 
     public void NTF_NEWSFEED_RESULT(clNotification n)
     {
-        int result = (int)n.pData["result"];
+        int result = (int)n.pData[clPopupManager.HASH_RESULT];
 
         switch (result)
         {

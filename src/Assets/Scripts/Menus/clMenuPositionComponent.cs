@@ -104,12 +104,12 @@ public class clMenuPositionComponent : MonoBehaviour {
     {
         if (useWorldPosition)
         {
-            float scaledOffset = pOriginalShowingOffset * pCamera.aspect / 0.7496617f;
+            float scaledOffset = pOriginalShowingOffset * pCamera.aspect / clGameDefs.cASPECT_RATIO;
 
             pWorkingShowingPosition = new Vector2(scaledOffset, 
                                                   showingPosition.y);
 
-            scaledOffset = pOriginalHiddingOffset * pCamera.aspect / 0.7496617f;
+            scaledOffset = pOriginalHiddingOffset * pCamera.aspect / clGameDefs.cASPECT_RATIO;
 
             pWorkingHiddenPosition = new Vector2(scaledOffset,
                                                  hiddenPosition.y);

@@ -59,10 +59,10 @@ public class clPopupFunnyUnlock : clPopup
         elapsedTime = 0.0f;
         txtCaption.text = clLocStrings.cLST_NEW_ITEM_UNLOCKED[clGameData.pLocalization.pLanguageIdx];
 
-        if (clGameData.pLocalization.pLanguageIdx == 6 || clGameData.pLocalization.pLanguageIdx == 7 ||
-           clGameData.pLocalization.pLanguageIdx == 8 || clGameData.pLocalization.pLanguageIdx == 5 ||
-           clGameData.pLocalization.pLanguageIdx == 3 || clGameData.pLocalization.pLanguageIdx == 1 ||
-           clGameData.pLocalization.pLanguageIdx == 2)
+        if (clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_IT || clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_RU ||
+           clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_JP || clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_DE ||
+           clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_ES || clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_PT ||
+           clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_BR)
             txtCaption.fontSize-=1.5f;
     }
 
@@ -151,7 +151,7 @@ public class clPopupFunnyUnlock : clPopup
         if (aParticle.Length <= 0)
             return;
 
-        string prefabPath = "Particles/PAR_" + aParticle;
+        string prefabPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
         GameObject particleInstance = Instantiate(Resources.Load(prefabPath)) as GameObject;
         if (particleInstance == null)
             return;

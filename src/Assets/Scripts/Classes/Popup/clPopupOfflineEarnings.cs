@@ -28,7 +28,7 @@ public class clPopupOfflineEarnings : clPopup
 
         buttonAText.text = clLocStrings.cLST_COLLECT[clGameData.pLocalization.pLanguageIdx];
         buttonBText.text = clLocStrings.cLST_COLLECT[clGameData.pLocalization.pLanguageIdx];
-        if (clGameData.pLocalization.pLanguageIdx == 5)
+        if (clGameData.pLocalization.pLanguageIdx == clGameData.cLANGUAGE_IDX_DE)
         {
             buttonAText.fontSize -= 0.5f;
             buttonBText.fontSize -= 0.5f;

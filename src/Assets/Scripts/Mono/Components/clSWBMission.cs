@@ -114,15 +114,15 @@ public class clSWBMission : clSwipeControlBlock
         {
             switch (state)
             {
-                case 2:
+                case clMissionSystem.cMISSION_STATE_COMPLETED:
                     currentState = STATE_COLLECT;
                     break;
 
-                case 1:
+                case clMissionSystem.cMISSION_STATE_LOCKED:
                     currentState = STATE_NEXT;
                     break;
 
-                case 0:
+                case clMissionSystem.cMISSION_STATE_UNLOCKED:
                     currentState = STATE_UNLOCKED;
                     break;
             }

@@ -188,8 +188,8 @@ public class clSWBStoreProduct : clSwipeControlBlock
                 {
                     notPurchasedPivot.SetActive(true);
                     socialPurchasesPivot.SetActive(true);
-                    if (clSubShop.cProductMetaData[productID].cost == 0) facebookPurchasePivot.SetActive(true);
-                    if (clSubShop.cProductMetaData[productID].cost == 2) instagramPurchasePivot.SetActive(true);
+                    if (clSubShop.cProductMetaData[productID].cost == clSubShop.META_SOCIAL_FACEBOOK) facebookPurchasePivot.SetActive(true);
+                    if (clSubShop.cProductMetaData[productID].cost == clSubShop.META_SOCIAL_INSTAGRAM) instagramPurchasePivot.SetActive(true);
                 }
                 break;
 
@@ -247,14 +247,14 @@ public class clSWBStoreProduct : clSwipeControlBlock
     {
         switch (clSubShop.cProductMetaData[productID].power)
         {
-            case 0:
+            case clSubShop.META_POWER_NONE:
                 t.text = string.Empty;
                 break;
 
-            case 1:
+            case clSubShop.META_POWER_JUMP_POINTS_X2:
                 break;
 
-            case 2:
+            case clSubShop.META_POWER_COINS_X2:
                 break;
 
             default:
@@ -278,7 +278,7 @@ public class clSWBStoreProduct : clSwipeControlBlock
 
     public void SimulateShareTouch()
     {
-        clGameRefs.pSoundManager.mPlaySound(0, false);
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP, false);
     }
 
     public void RefreshCost()
