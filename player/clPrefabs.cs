@@ -743,7 +743,7 @@ public static class clPrefabs
 
 		foreach (string lName in cPARTICLES)
 		{
-			StandIn.Register("Particles/PAR_" + lName, clBuild.mParticle("PAR_" + lName));
+			StandIn.Register(clGameDefs.cPREFAB_PARTICLE_PATH + lName, clBuild.mParticle("PAR_" + lName));
 		}
 
 		GameObject lNewBest = clBuild.mObject("TextParticleNewBest", null);

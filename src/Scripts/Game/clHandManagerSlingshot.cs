@@ -72,7 +72,7 @@ public class clHandManagerSlingshot : clHandManager
 
     public override void FirePerfectStage1Particles()
     {
-        mFireParticle("PerfectStage1", new Vector3(0, -0.8f, -0.5f), jumperAttachPoint);
+        mFireParticle(clGameDefs.cPARTICLE_PERFECT_STAGE_1, new Vector3(0, -0.8f, -0.5f), jumperAttachPoint);
     }
 
     void Update()

@@ -515,7 +515,7 @@ public class clIdleManager : MonoBehaviour
             clGameRefs.pEngine.pScript.theInterface.EventPlayerReceivedMoney();
         }
         
-        mFireParticle("CollectMoney", vectorParticleCollect);
+        mFireParticle(clGameDefs.cPARTICLE_COLLECT_MONEY, vectorParticleCollect);
 
         if (doubleAmount != true)
         {
@@ -739,14 +739,14 @@ public class clIdleManager : MonoBehaviour
             clGameRefs.pEngine.pScript.theInterface.EventPlayerReceivedMoney();
         }
 
-        mFireParticle("CollectMoney", vectorParticleCollect);
+        mFireParticle(clGameDefs.cPARTICLE_COLLECT_MONEY, vectorParticleCollect);
     }
 
     protected void mFireParticle(string aParticle, Vector3 aPosition)
     {
         if (aParticle.Length > 0)
         {
-            string lParticleName = "Particles/PAR_" + aParticle;
+            string lParticleName = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
             GameObject lParticle = Instantiate(Resources.Load(lParticleName)) as GameObject;
 
             if (lParticle != null)

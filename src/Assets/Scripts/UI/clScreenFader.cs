@@ -11,7 +11,7 @@ public class clScreenFader : MonoBehaviour
 	//---------- CONSTS ----------
 	private const int cTEXTURE_WIDTH		= 128;
 	private const int cTEXTURE_HEIGHT		= 128;
-	private const int cTEXTURE_SIZE			= 128 * 128;
+	private const int cTEXTURE_SIZE			= cTEXTURE_WIDTH * cTEXTURE_HEIGHT;
 
 
 	//---------- STRUCTURES ----------
