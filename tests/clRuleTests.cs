@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on, related cases grouped.
+// The game's rules that play rests on, related cases grouped.
 public class clRuleTests
 {
 	private static string mNewFolder()

@@ -4,8 +4,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// One short test a job, each through the player's scene, frames and commands.
-public class clJobTests
+// What a player does, one short test each, through the player's scene, frames and commands.
+public class clPlayTests
 {
 	[Fact]
 	public void Start_ShowsTheSplashAndPercentage_ThenTheMainMenu()
