@@ -328,9 +328,7 @@ public class clEnemyDispenser : MonoBehaviour {
 	public static int					obstacleSkipCounter=0;
 	public void PlaceNewEnemy()
 	{
-		float cameraZ;
-		Vector3 cameraPosition = clGameRefs.pMainCamera.pTransform.position;
-		cameraZ = cameraPosition.z;
+		float cameraZ = clGameRefs.pMainCamera.pTransform.position.z;
 
 		int jumpCount = clGameRefs.pEngine.pScript.jumper.skipCounter;
 		
